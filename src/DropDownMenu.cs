@@ -248,9 +248,9 @@ public class DropDownMenu : MonoBehaviour
 			{
 				Vector3 touchVec = TouchManager.Inst.touchPos[0];
 				Vector3 touchPos = Camera.main.ScreenToWorldPoint(
-					new Vector3(touchVec.x, touchVec.y, touch.box.GetLocalPositionRelativeTo (Camera.main.gameObject).z));
+					new Vector3(touchVec.x, touchVec.y, UsefulFunctions.GetLocalPositionRelativeTo (touch.box, Camera.main.gameObject).z));
 				
-				float z = new Vector3 (0, touchPos.y, 0).GetLocalPositionRelativeTo (touch.menu.gameObject).z;
+				float z = UsefulFunctions.GetLocalPositionRelativeTo (new Vector3 (0, touchPos.y, 0), touch.menu.gameObject).z;
 
 				if (!wasTouchedLastFrame)
 				{

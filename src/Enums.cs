@@ -10,7 +10,8 @@ public enum Mode
 	SHARING,
 	FEEDING,
 	PLAY_GAME,
-	PLAY_MENU
+	PLAY_MENU,
+	WELCOME
 }
 	
 public enum MenuType

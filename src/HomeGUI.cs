@@ -293,7 +293,7 @@ public class HomeGUI : MonoBehaviour
 
 		// During a door transition, the Xmas check runs from the door tween's completion instead,
 		// so the scene does not animate under the doors.
-		if(!TempVariables.Instance.transitioning)
+		if(!transitioning)
 			CheckToDisplayXmasScene();
 
 		// Sets the first countdown. The interval read after each ad below has a different default.

@@ -125,7 +125,7 @@ public class Keyboard : MonoBehaviour
         this.Close();
     }
 
-    public void Open(TouchScreenKeyboardType type, bool hideInput, string presetText, bool multiLine, OrderTextBox textBox)
+    public void Open(TouchScreenKeyboardType type, bool hideInput, string presetText, bool multiLine, OrderTextBox textBox = null)
     {
         inUse = true;
 

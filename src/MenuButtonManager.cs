@@ -206,7 +206,7 @@ public class MenuButtonManager : MonoBehaviour {
                     //top buttons
                     case "Starter":
                         TempVariables.Instance.SetCurrentState(CurrentState.GALLERY);
-                        MonsterObject.Instance.TryToSaveMonster(true);
+                        MonsterObject.Instance.TryToSaveMonster(true, false);
                         GameplayCamera.Instance.ResetCamera();
                         HomeGUI.Instance.OpenMenu("StarterMenu");
                         return;
@@ -279,7 +279,7 @@ public class MenuButtonManager : MonoBehaviour {
                                 break;
                             }
                         }
-                        AutoProgression.Inst.AddMoveToMenuListing(makeMenu, menuIndex);
+                        AutoProgression.Inst.AddMoveToMenuListing(makeMenu, menuIndex, false, true);
                         AutoProgression.Inst.StartSequence();
                         return;
 
@@ -1307,7 +1307,7 @@ public class MenuButtonManager : MonoBehaviour {
                 EyeBlinking.Instance.OpenEyes();
                 MonsterAnimator.Instance.PlayAnim("Idle");
                 HomeGUI.Instance.SetMonsterNameText(monster.name);
-                HomeGUI.Instance.homeDescription.text = UsefulFunctions.GetWrappedText(monster.description);
+                HomeGUI.Instance.homeDescription.text = UsefulFunctions.GetWrappedText(monster.description, 46);
                 break;
             case "PoseMenu":
                 switch (name)

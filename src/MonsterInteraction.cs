@@ -60,7 +60,7 @@ public class MonsterInteraction : MonoBehaviour
 	{
 		// Idle time only accumulates in the Global room with no touch, no tutorial and no popup;
 		// any of those resets it to zero.
-		if(TopMenu.inst != null && TopMenu.inst.GetRoom() == MonsterRooms.Global && !TouchManager.Inst.isTouching() && !TempVariables.tutorialActive && TempVariables.Instance.currentState != CurrentState.POPUP)
+		if(TopMenu.inst != null && TopMenu.inst.GetRoom() == Room.Home && !TouchManager.Inst.isTouching() && !TempVariables.tutorialActive && TempVariables.Instance.currentState != CurrentState.POPUP)
 			this.idleTime += Time.deltaTime;
 		else
 			this.idleTime = 0f;
@@ -93,7 +93,7 @@ public class MonsterInteraction : MonoBehaviour
 				// So you can't interact while feeding texts are showing.
 				if(HomeGUI.Instance != null)
 				{
-					if(HomeGUI.Instance.currentMode == HomeMenuMode.NORMAL)
+					if(HomeGUI.Instance.currentMode == Mode.HOME)
 					{
 						interact = true;
 						cam = Camera.main;

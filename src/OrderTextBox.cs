@@ -51,15 +51,15 @@ public class OrderTextBox : MonoBehaviour
 			case OrderBoxType.TEXT:
 			case OrderBoxType.ZIP_CODE:
 			case OrderBoxType.REDEMPTION_CODE:
-				Keyboard.inst.Open(TouchScreenKeyboardType.Default, false, fullText, show: false, requestingBox: this);
+				Keyboard.inst.Open(TouchScreenKeyboardType.Default, false, fullText, multiLine: false, textBox: this);
 				box.renderer.material.color = Color.white;
 				break;
 			case OrderBoxType.EMAIL:
-				Keyboard.inst.Open(TouchScreenKeyboardType.EmailAddress, false, fullText, show: false, requestingBox: this);
+				Keyboard.inst.Open(TouchScreenKeyboardType.EmailAddress, false, fullText, multiLine: false, textBox: this);
 				box.renderer.material.color = Color.white;
 				break;
 			case OrderBoxType.PHONE_NUMBER:
-				Keyboard.inst.Open(TouchScreenKeyboardType.NumberPad, false, fullText, show: false, requestingBox: this);
+				Keyboard.inst.Open(TouchScreenKeyboardType.NumberPad, false, fullText, multiLine: false, textBox: this);
 				box.renderer.material.color = Color.white;
 				break;
 			case OrderBoxType.STATE:

@@ -188,8 +188,8 @@ public class TempVariables : UnityEngine.MonoBehaviour
 		{
 			UnlockedAll = true;
 		}
-		waitToDropTime = UnityEngine.PlayerPrefs.GetInt("WaitToDropTime", 0);
-		totalPointsGained = UnityEngine.PlayerPrefs.GetInt("totalPointsGained", 0);
+		waitToDropTime = UnityEngine.PlayerPrefs.GetFloat("WaitToDropTime", 0f);
+		totalPointsGained = (int)UnityEngine.PlayerPrefs.GetFloat("TotalPointsGained", 0f);
 		Instance.AppUsageCounter = UnityEngine.PlayerPrefs.GetInt("AppUsageCounter", 0);
 		// The counter goes up once per Awake and is written back straight away.
 		Instance.AppUsageCounter++;

@@ -224,7 +224,7 @@ public class UsefulFunctions : MonoBehaviour {
 	}
 
 	//returns total time for animation
-	public static float PopOpen(GameObject gameObject, Vector3 endingScale, float bulgeAmount, float totalTime, float delay) {
+	public static float PopOpen(GameObject gameObject, Vector3 endingScale, float bulgeAmount, float totalTime, float delay = 0f) {
 		// The scale goes to bulgeAmount times, then 0.9 times, then to endingScale. These take
 		// 50%, 25% and 25% of totalTime; with the default of 0.32 that is 0.16, 0.08 and 0.08
 		// seconds.

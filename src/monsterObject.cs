@@ -4,22 +4,6 @@ using System.IO;
 using System.Collections.Generic;
 using System;
 
-public class UnsavedTexture{
-	public Texture2D tex = null;
-	public bool isBody = false;
-	public float hue = 0;
-	
-	/// <summary>
-	/// hue is boxed and must be a float when not null, or the cast throws. tex must be a Texture2D,
-	/// or tex becomes null.
-	/// </summary>
-	public UnsavedTexture(object tex, object hue, bool isBody){
-		this.tex = tex as Texture2D;
-		if (hue != null) this.hue = (float)hue;
-		this.isBody = isBody;
-	}
-}
-
 public class MonsterObject : MonoBehaviour
 {
 	#region Variables
