@@ -39,6 +39,15 @@ public static class Scenes
 
 	static IEnumerable<string> Numbered(string prefix, int count) { return Enumerable.Range(0, count).Select(i => prefix + i); }
 
+	// One listing per piece after the "none" listing; the pieces MenuButtonManager looks for by name keep it.
+	static IEnumerable<string> Listings(string prefix, List<Piece> pieces)
+	{
+		Pieces all = MonsterObject.Instance.pieces;
+		var named = new Dictionary<Piece, string> { { all.paintballMask, "paintballMask" }, { all.tikiMask, "tikiMask" }, { all.xmasBeard, "xmasBeard" } };
+		yield return prefix + 0;
+		for (int i = 0; i < pieces.Count; i++) yield return named.ContainsKey(pieces[i]) ? named[pieces[i]] : prefix + (i + 1);
+	}
+
 	public static void Register()
 	{
 		Resources.Kinds["_Project/Audio/"] = typeof(AudioClip);
@@ -48,13 +57,20 @@ public static class Scenes
 		Headless.RegisterScene("StartMenu", () =>
 		{
 			Make("SplashScreen", null, typeof(SplashScreen));
-			Make("_MonsterManager", null, typeof(TempVariables), typeof(SoundManager), typeof(UnlockManager), typeof(Metrics),
+			GameObject managers = Make("_MonsterManager", null, typeof(TempVariables), typeof(SoundManager), typeof(UnlockManager), typeof(Metrics),
 				typeof(RewardedAds), typeof(ParticleManager), typeof(MenuButtonManager), typeof(UsefulFunctions), typeof(MonsterManager),
-				typeof(TouchManager), typeof(Keyboard), typeof(Sharing), typeof(AutoProgression));
+				typeof(TouchManager), typeof(Keyboard), typeof(Sharing), typeof(AutoProgression), typeof(Feeding));
+			managers.GetComponent<MonsterManager>().skins = Enumerable.Range(0, 20).Select(i => new Texture2D(4, 4)).ToArray();
 			GameObject monster = Make("monster", null);
 			GameObject all = Make("MonsterAll", monster.transform, typeof(Animation));
 			Make("Monster_Body", all.transform);
 			Make("_Back3_JNT", all.transform);
+			// Pieces whose second material takes the body hue.
+			foreach (string piece in new[] { "Arm_Fluff", "RockHorns", "SciFi_Brain_Hat" })
+			{
+				Renderer r = Make(piece, all.transform).GetComponent<Renderer>();
+				r.sharedMaterials = new[] { r.sharedMaterial, new Material(r.sharedMaterial) };
+			}
 			monster.AddComponent<MonsterObject>();
 			monster.AddComponent<MonsterAnimator>();
 			monster.AddComponent<MonsterInteraction>();
@@ -71,22 +87,24 @@ public static class Scenes
 			cam.AddComponent<GameplayCamera>();
 			cam.AddComponent<ScreenshotTaker>();
 			Pieces pieces = MonsterObject.Instance.pieces;
+			Make("TutorialManager", null, typeof(TutorialManager));
 			GameObject gui = Make("HomeGUI", null);
+			HomeGUI home = gui.AddComponent<HomeGUI>();
 			Transform menus = Make("designMenu", gui.transform).transform;
 			var designMenus = new List<GameObject>
 			{
-				Menu("ArmPiecesMenu", menus, Numbered("Arms", pieces.arms.Count + 1)),
+				Menu("ArmPiecesMenu", menus, Listings("Arms", pieces.arms)),
 				Menu("BodyTextureMenu", menus, Numbered("Skin", pieces.skinTextures.Count)),
 				Menu("EyeSliders", menus, new string[0]),
 				Menu("EyesTextureMenu", menus, Numbered("Eyes", pieces.eyeTextures.Count)),
-				Menu("FacePiecesMenu", menus, Numbered("Face", pieces.face.Count + 1)),
+				Menu("FacePiecesMenu", menus, Listings("Face", pieces.face)),
 				Menu("FoodMenu", menus, new string[0]),
-				Menu("HeadPiecesMenu", menus, Numbered("Head", pieces.head.Count + 1)),
-				Menu("LegPiecesMenu", menus, Numbered("Legs", pieces.legs.Count + 1)),
+				Menu("HeadPiecesMenu", menus, Listings("Head", pieces.head)),
+				Menu("LegPiecesMenu", menus, Listings("Legs", pieces.legs)),
 				Menu("MakeMenu", menus, new[] { "Figurine" }),
-				Menu("MouthPiecesMenu", menus, Numbered("Mouth", pieces.mouth.Count + 1)),
+				Menu("MouthPiecesMenu", menus, Listings("Mouth", pieces.mouth)),
 				Menu("NameInfoMenu", menus, new[] { "Name", "Description" }),
-				Menu("OthersPiecesMenu", menus, Numbered("Others", pieces.others.Count + 1)),
+				Menu("OthersPiecesMenu", menus, Listings("Others", pieces.others)),
 				Menu("PaintColorMenu", menus, Numbered("Color", 13)),
 				Menu("PaintMenu", menus, new[] { "PaintShape", "PaintSize", "PaintColor", "PaintClearAll", "PaintBackground", "PaintDone" }),
 				Menu("PaintShapeMenu", menus, new[] { "Circle", "Oval", "Splat", "Bubbles", "Star" }),
@@ -98,14 +116,12 @@ public static class Scenes
 			};
 			Make("TongueSliderManager", null, typeof(TongueSliderManager));
 			Make("NewMonsterListing", null, typeof(MenuListing));
-			HomeGUI home = gui.AddComponent<HomeGUI>();
 			home.designMenus = designMenus;
 			Make("TopMenu", null, typeof(TopMenu));
 			Make("PopupManager", null, typeof(PopupManager));
 			Make("InternalAd", null, typeof(InternalAd));
 			Make("SlidingPages", null, typeof(SlidingPages));
 			Make("OptionsMenuManager", null, typeof(OptionsMenuManager));
-			Make("TutorialManager", null, typeof(TutorialManager));
 			Make("HintsManager", null, typeof(HintsManager));
 			Make("NameEntry", null, typeof(NameEntry));
 			Make("OrderManager", null, typeof(OrderManager));
@@ -113,7 +129,6 @@ public static class Scenes
 			Make("PoseFX", null, typeof(PoseFX));
 			Make("ComingSoonFX", null, typeof(ComingSoonFX));
 			Make("PaintManager", null, typeof(PaintManager));
-			Make("Feeding", null, typeof(Feeding));
 			Make("FartGame", null, typeof(FartGame));
 			Make("Sleeping", null, typeof(Sleeping));
 			Make("EyeSliderManager", null, typeof(EyeSliderManager));

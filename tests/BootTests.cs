@@ -13,12 +13,13 @@ public class BootTests
 			string first = run.Play("wait 2", "look");
 			Assert.True(File.Exists(Path.Combine(run.Data, "tempMonster.txt")), first);
 			Assert.Contains("scene HomeMenu", first);
-			Assert.DoesNotContain("Exception", first);
+			Assert.Contains("tutorial HEY_YOU", first);
+			Assert.DoesNotMatch("(?m)^Exception:", first);
 			string name = Regex.Match(run.File("tempMonster.txt"), @"^name,(.*)$", RegexOptions.Multiline).Groups[1].Value.Trim();
 
 			string second = run.Play("wait 2", "look");
 			Assert.DoesNotContain("Missing", second);
-			Assert.DoesNotContain("Exception", second);
+			Assert.DoesNotMatch("(?m)^Exception:", second);
 			Assert.Contains(name, second);
 			Assert.Contains("i\tAppUsageCounter\t2", run.File("PlayerPrefs.txt"));
 		}

@@ -58,6 +58,13 @@ namespace UnityEngine
 			try
 			{
 				scenes[name]();
+				// A name Find stood in for now has real scene content: the stand-in goes.
+				foreach (var found in foundPlaceholders.ToList())
+					if (objects.Any(g => Object.Alive(g) && !g.placeholder && g.name == found.Key))
+					{
+						DestroyNow(found.Value);
+						foundPlaceholders.Remove(found.Key);
+					}
 				for (int i = 0; i < list.Count; i++) FillPlaceholders(list[i], list, 0);
 			}
 			finally { deferred = null; }
@@ -405,9 +412,10 @@ namespace UnityEngine
 				else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
 				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
 				else if (typeof(Object).IsAssignableFrom(ft)) f.SetValue(target, MakePlaceholder(f.Name, ft, owner, scene));
-				else if (ft.IsClass && ft.IsSerializable && IsGameType(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+				else if (ft.IsClass && ft.IsSerializable && IsGameType(ft))
 				{
-					object o = Activator.CreateInstance(ft);
+					object o = ft.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(ft)
+						: System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(ft);
 					f.SetValue(target, o);
 					FillPlaceholders(o, scene, depth + 1);
 				}
@@ -428,12 +436,11 @@ namespace UnityEngine
 						?? objects.Where(g => Object.Alive(g)).Select(g => g.GetComponent(t)).FirstOrDefault(c => c != null);
 					if (existing != null) return existing;
 				}
-				GameObject go = t == typeof(GameObject) ? Blank(name) : new GameObject(name);
-				go.placeholder = true;
+				GameObject go = Blank(name);
 				if (owner != null) go.transform.SetParent(owner.transform, false);
 				if (t == typeof(GameObject)) return go;
-				Component c = t == typeof(Transform) ? go.transform : go.AddComponent(t);
-				if (c is Renderer && ((Renderer)c).sharedMaterial == null) ((Renderer)c).sharedMaterial = new Material(Shader.Find("Diffuse"));
+				Component c = go.GetComponent(t) ?? go.AddComponent(t);
+				if (c is Camera) go.tag = "Untagged";
 				if (c is MonoBehaviour) FillPlaceholders(c, scene, 1);
 				return c;
 			}
