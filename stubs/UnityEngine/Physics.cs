@@ -102,9 +102,8 @@ namespace UnityEngine
 				}
 			}
 			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
-			GameObject target = Input.Target;
-			if (target != null && ray.screenPoint.HasValue && Input.touchCount > 0
-				&& (ray.screenPoint.Value - (Vector3)Input.GetTouch(0).position).sqrMagnitude < 1f)
+			GameObject target = ray.screenPoint.HasValue ? Input.TargetAt(ray.screenPoint.Value) : null;
+			if (target != null)
 			{
 				Collider c = target.GetComponents<Collider>().FirstOrDefault(x => x.Hittable);
 				if (c != null)

@@ -275,7 +275,13 @@ namespace UnityEngine
 		// The start program queues one FrameInput a frame; frames with nothing queued have no input.
 		public static void Enqueue(FrameInput f) { script.Enqueue(f); }
 		public static int Queued { get { return script.Count; } }
-		internal static GameObject Target { get { return now.target; } }
+		// The object under the finger, for a ray cast through where the finger is or just was.
+		internal static GameObject TargetAt(Vector3 screenPoint)
+		{
+			foreach (FrameInput f in new[] { now, before })
+				if (f.target != null && f.touches.Count > 0 && (screenPoint - (Vector3)f.touches[0].position).sqrMagnitude < 1f) return f.target;
+			return null;
+		}
 
 		internal static void BeginFrame()
 		{
