@@ -440,7 +440,6 @@ namespace UnityEngine
 				if (owner != null) go.transform.SetParent(owner.transform, false);
 				if (t == typeof(GameObject)) return go;
 				Component c = go.GetComponent(t) ?? go.AddComponent(t);
-				if (c is Camera) go.tag = "Untagged";
 				if (c is MonoBehaviour) FillPlaceholders(c, scene, 1);
 				return c;
 			}
