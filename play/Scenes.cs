@@ -14,6 +14,22 @@ public static class Scenes
 		return go;
 	}
 
+	// An object that only holds scripts: nothing to see or touch.
+	static GameObject Plain(string name, Transform parent, params Type[] components)
+	{
+		GameObject go = new GameObject(name, components);
+		if (parent != null) go.transform.SetParent(parent, false);
+		return go;
+	}
+
+	// Something seen but not touched: the monster's meshes.
+	static GameObject Mesh(string name, Transform parent)
+	{
+		GameObject go = Plain(name, parent, typeof(MeshRenderer));
+		go.GetComponent<Renderer>().sharedMaterial = new Material(Shader.Find("Diffuse")) { name = name };
+		return go;
+	}
+
 	static T Add<T>(string name, Transform parent = null) where T : Component { return Make(name, parent, typeof(T)).GetComponent<T>(); }
 
 	static GameObject Camera(string name)
@@ -39,14 +55,59 @@ public static class Scenes
 
 	static IEnumerable<string> Numbered(string prefix, int count) { return Enumerable.Range(0, count).Select(i => prefix + i); }
 
-	// One listing per piece after the "none" listing; the pieces MenuButtonManager looks for by name keep it.
+	// One listing per piece after the "none" listing, named after the Pieces field that holds it, as the code
+	// looks listings up (the ice cream hat's is "iceCreamHead").
 	static IEnumerable<string> Listings(string prefix, List<Piece> pieces)
 	{
 		Pieces all = MonsterObject.Instance.pieces;
-		var named = new Dictionary<Piece, string> { { all.paintballMask, "paintballMask" }, { all.tikiMask, "tikiMask" }, { all.xmasBeard, "xmasBeard" } };
+		var named = new Dictionary<Piece, string>();
+		foreach (var f in typeof(Pieces).GetFields().Where(f => f.FieldType == typeof(Piece)))
+			if (f.GetValue(all) is Piece p && !named.ContainsKey(p)) named[p] = f.Name == "iceCreamHat" ? "iceCreamHead" : f.Name;
 		yield return prefix + 0;
 		for (int i = 0; i < pieces.Count; i++) yield return named.ContainsKey(pieces[i]) ? named[pieces[i]] : prefix + (i + 1);
 	}
+
+	static readonly string[] Skins = { "plainSkin", "blueSkin", "hairySkin", "lavaSkin", "muscleSkin", "graffitiSkin", "orangeSkin", "hawaiianSkin",
+		"iceCreamSkin", "scifiSkin", "rockstarSkin", "bwSkin", "paintballSkin", "blackSkin", "xmasSkin" };
+
+	// The premade monsters, one per set in MonsterSet order.
+	static readonly string[] Starters = { "AverageJoe", "BeastMonster", "HawaiianMonster", "IceCreamMonster", "LavaMonster", "PatchMonster", "ScifiMonster",
+		"RockstarMonster", "BWMonster", "XmasMonster", "PaintballMonster", "EyesMonster", "TikiMonster", "ComingSoon" };
+
+	static void Set(object target, string field, object value)
+	{
+		target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
+	}
+
+	// The order form's text boxes, each named after the PlayerPrefs key it keeps, with its own box to tap.
+	static void OrderBoxes(OrderManager order)
+	{
+		var types = new Dictionary<string, OrderTextBox.OrderBoxType> { { "zipcode", OrderTextBox.OrderBoxType.ZIP_CODE }, { "country", OrderTextBox.OrderBoxType.COUNTRY },
+			{ "state", OrderTextBox.OrderBoxType.STATE }, { "email", OrderTextBox.OrderBoxType.EMAIL }, { "phoneNumber", OrderTextBox.OrderBoxType.PHONE_NUMBER },
+			{ "shippingMethod", OrderTextBox.OrderBoxType.SHIPPING_METHOD }, { "redemptionCode", OrderTextBox.OrderBoxType.REDEMPTION_CODE } };
+		foreach (string field in new[] { "firstName", "lastName", "address1", "address2", "city", "zipcode", "country", "state", "email", "phoneNumber", "shippingMethod", "redemptionCode" })
+		{
+			string key = char.ToUpper(field[0]) + field.Substring(1);
+			OrderTextBox box = Add<OrderTextBox>(key, order.transform);
+			box.boxType = types.ContainsKey(field) ? types[field] : OrderTextBox.OrderBoxType.TEXT;
+			Set(box, "text", Add<TextMesh>(key + "Text", box.transform));
+			Set(box, "box", Make(key + "Box", box.transform));
+			Set(order, field, box);
+		}
+	}
+
+	// The rig's joints, in metres from the feet, the monster facing the camera (+z); "_L_" joints are mirrored
+	// to "_R_". The code gives them their colliders (MonsterObject.SetBodyCollisions).
+	static readonly (string, float, float, float)[] Rig =
+	{
+		("_Pelvis_JNT", 0, 0.06f, 0), ("_Back1_JNT", 0, 0.09f, 0), ("_Back2_JNT", 0, 0.117f, 0), ("_Back3_JNT", 0, 0.15f, 0), ("_Back4_JNT", 0, 0.18f, 0),
+		("_L_Shoulder_JNT", 0.05f, 0.13f, 0), ("_L_Elbow", 0.085f, 0.11f, 0), ("_L_wrist", 0.11f, 0.09f, 0), ("_L_fingers_01", 0.13f, 0.08f, 0), ("_L_thumb_01", 0.12f, 0.09f, 0.01f),
+		("_L_Hip_JNT", 0.03f, 0.05f, 0), ("_L_Knee_JNT", 0.035f, 0.03f, 0), ("_L_Ankle_JNT", 0.035f, 0.012f, 0), ("_L_Foot_JNT", 0.035f, 0.005f, 0.01f), ("_L_Toe_JNT", 0.035f, 0, 0.03f),
+		("_L_Eye_JNT", 0.03f, 0.2f, 0.04f), ("_C_Eye_JNT", 0, 0.21f, 0.045f), ("_L_EyeBlink_JNT", 0.03f, 0.2f, 0.04f), ("_C_EyeBlink_JNT", 0, 0.21f, 0.045f),
+		("_Mouth_All_JNT", 0, 0.18f, 0.04f), ("_Mouth_Lower_L_JNT", 0.02f, 0.17f, 0.05f), ("_Mouth_Lower_Mid_JNT", 0, 0.165f, 0.05f),
+		("_Mouth_Lower_R_JNT", -0.02f, 0.17f, 0.05f), ("_Mouth_Upper_L_JNT", 0.02f, 0.19f, 0.05f), ("_Mouth_Upper_Mid_JNT", 0, 0.195f, 0.05f),
+		("_Mouth_Upper_R_JNT", -0.02f, 0.19f, 0.05f), ("CTL", 0, 0, 0), ("JNT", 0, 0, 0), ("Null_JNT", 0, 0, 0),
+	};
 
 	public static void Register()
 	{
@@ -56,19 +117,29 @@ public static class Scenes
 
 		Headless.RegisterScene("StartMenu", () =>
 		{
-			Make("SplashScreen", null, typeof(SplashScreen));
-			GameObject managers = Make("_MonsterManager", null, typeof(TempVariables), typeof(SoundManager), typeof(UnlockManager), typeof(Metrics),
+			Plain("SplashScreen", null, typeof(SplashScreen));
+			GameObject managers = Plain("_MonsterManager", null, typeof(TempVariables), typeof(SoundManager), typeof(UnlockManager), typeof(Metrics),
 				typeof(RewardedAds), typeof(ParticleManager), typeof(MenuButtonManager), typeof(UsefulFunctions), typeof(MonsterManager),
 				typeof(TouchManager), typeof(Keyboard), typeof(Sharing), typeof(AutoProgression), typeof(Feeding));
 			managers.GetComponent<MonsterManager>().skins = Enumerable.Range(0, 20).Select(i => new Texture2D(4, 4)).ToArray();
-			GameObject monster = Make("monster", null);
-			GameObject all = Make("MonsterAll", monster.transform, typeof(Animation));
-			Make("Monster_Body", all.transform);
-			Make("_Back3_JNT", all.transform);
+			GameObject monster = Plain("monster", null);
+			GameObject all = Plain("MonsterAll", monster.transform, typeof(Animation));
+			Mesh("Monster_Body", all.transform);
+			foreach (var joint in Rig)
+			{
+				new GameObject(joint.Item1).transform.SetParent(all.transform, false);
+				all.transform.Find(joint.Item1).localPosition = new Vector3(joint.Item2, joint.Item3, joint.Item4);
+				if (joint.Item1.StartsWith("_L_") && joint.Item2 != 0)
+				{
+					new GameObject("_R_" + joint.Item1.Substring(3)).transform.SetParent(all.transform, false);
+					all.transform.Find("_R_" + joint.Item1.Substring(3)).localPosition = new Vector3(-joint.Item2, joint.Item3, joint.Item4);
+				}
+			}
+			new GameObject("_R_fingers_02").transform.SetParent(all.transform.Find("_R_fingers_01"), false);
 			// Pieces whose second material takes the body hue.
 			foreach (string piece in new[] { "Arm_Fluff", "RockHorns", "SciFi_Brain_Hat" })
 			{
-				Renderer r = Make(piece, all.transform).GetComponent<Renderer>();
+				Renderer r = Mesh(piece, all.transform).GetComponent<Renderer>();
 				r.sharedMaterials = new[] { r.sharedMaterial, new Material(r.sharedMaterial) };
 			}
 			monster.AddComponent<MonsterObject>();
@@ -77,24 +148,27 @@ public static class Scenes
 			monster.AddComponent<MonsterLateUpdate>();
 			monster.AddComponent<EyeBlinking>();
 			monster.AddComponent<MicrophoneInput>();
-			Make("FocusPoint", null);
-			Make("StartMenu", null, typeof(StartMenu));
+			Plain("FocusPoint", null);
+			Plain("StartMenu", null, typeof(StartMenu));
 		});
 
 		Headless.RegisterScene("HomeMenu", () =>
 		{
+			// The gyro rig turns; the camera under it is the one GameplayCamera moves.
 			GameObject cam = Camera("Main Camera");
-			cam.AddComponent<GameplayCamera>();
 			cam.AddComponent<ScreenshotTaker>();
+			GameObject rig = new GameObject("CameraRig");
+			cam.transform.SetParent(rig.transform, false);
+			rig.AddComponent<GameplayCamera>().currentCamera = cam.GetComponent<Camera>();
 			Pieces pieces = MonsterObject.Instance.pieces;
-			Make("TutorialManager", null, typeof(TutorialManager));
-			GameObject gui = Make("HomeGUI", null);
+			Plain("TutorialManager", null, typeof(TutorialManager));
+			GameObject gui = Plain("HomeGUI", null, typeof(MeshRenderer));
 			HomeGUI home = gui.AddComponent<HomeGUI>();
-			Transform menus = Make("designMenu", gui.transform).transform;
+			Transform menus = Plain("designMenu", gui.transform).transform;
 			var designMenus = new List<GameObject>
 			{
 				Menu("ArmPiecesMenu", menus, Listings("Arms", pieces.arms)),
-				Menu("BodyTextureMenu", menus, Numbered("Skin", pieces.skinTextures.Count)),
+				Menu("BodyTextureMenu", menus, Skins),
 				Menu("EyeSliders", menus, new string[0]),
 				Menu("EyesTextureMenu", menus, Numbered("Eyes", pieces.eyeTextures.Count)),
 				Menu("FacePiecesMenu", menus, Listings("Face", pieces.face)),
@@ -111,36 +185,51 @@ public static class Scenes
 				Menu("PartsMenu", menus, new[] { "Body", "Arms", "Head", "Face", "Mouth", "Legs", "Others", "Paint", "Starter", "Make", "NameInfo", "Options", "GPButton", "MoreApps" }),
 				Menu("PoseMenu", menus, new[] { "Pose1", "Pose2", "Pose3" }),
 				Menu("ShareMenu", menus, new[] { "PhotoRoll", "EmailInvite", "TextInvite", "FacebookShare", "TwitterShare", "IntentShare" }),
-				Menu("StarterMenu", menus, Numbered("Monster", 15)),
+				Menu("StarterMenu", menus, Starters),
 				Make("TongueSlider", menus, typeof(TongueSlider)),
 			};
-			Make("TongueSliderManager", null, typeof(TongueSliderManager));
+			Plain("TongueSliderManager", null, typeof(TongueSliderManager));
 			Make("NewMonsterListing", null, typeof(MenuListing));
 			home.designMenus = designMenus;
-			Make("TopMenu", null, typeof(TopMenu));
-			Make("PopupManager", null, typeof(PopupManager));
-			Make("InternalAd", null, typeof(InternalAd));
-			Make("SlidingPages", null, typeof(SlidingPages));
-			Make("OptionsMenuManager", null, typeof(OptionsMenuManager));
-			Make("HintsManager", null, typeof(HintsManager));
-			Make("NameEntry", null, typeof(NameEntry));
-			Make("OrderManager", null, typeof(OrderManager));
-			Make("OrderUploader", null, typeof(OrderUploader));
-			Make("PoseFX", null, typeof(PoseFX));
-			Make("ComingSoonFX", null, typeof(ComingSoonFX));
-			Make("PaintManager", null, typeof(PaintManager));
-			Make("FartGame", null, typeof(FartGame));
-			Make("Sleeping", null, typeof(Sleeping));
-			Make("EyeSliderManager", null, typeof(EyeSliderManager));
-			Make("MouthJoysticks", null, typeof(MouthJoysticks));
-			Make("paintBrush", null, typeof(PukeCleaning), typeof(TexturePaintInfluenceActor));
-			Make("MonsterWindow", null);
+			home.currentMenuController = designMenus.Single(m => m.name == "PartsMenu").GetComponent<MenuController>();
+			List<MenuListing> starters = designMenus.Single(m => m.name == "StarterMenu").GetComponent<MenuController>().menuItems;
+			for (int i = 0; i < starters.Count; i++) starters[i].monsterSet = (MonsterSet)i;
+			Transform top = Plain("TopMenu", null).transform;
+			// The top-bar buttons whose textures the code swaps keep a TextureManager.
+			foreach (string button in new[] { "cameraButton", "makeButton", "randomButton" }) Make(button, top, typeof(TextureManager));
+			top.gameObject.AddComponent<TopMenu>();
+			Plain("PopupManager", null, typeof(PopupManager));
+			Plain("InternalAd", null, typeof(InternalAd));
+			Plain("SlidingPages", null, typeof(SlidingPages));
+			Plain("OptionsMenuManager", null, typeof(OptionsMenuManager));
+			// The hint picture, closed until a hint pops it open.
+			Make("HintsManager", null, typeof(HintsManager)).transform.localScale = Vector3.zero;
+			GameObject food = Make("Food", null, typeof(Food));
+			Make("Larva", food.transform);
+			Make("Mushroom", food.transform);
+			Plain("NameEntry", null, typeof(NameEntry));
+			OrderBoxes(Plain("OrderManager", null, typeof(OrderManager)).GetComponent<OrderManager>());
+			Plain("OrderUploader", null, typeof(OrderUploader));
+			Plain("PoseFX", null, typeof(PoseFX));
+			Plain("ComingSoonFX", null, typeof(ComingSoonFX));
+			Plain("PaintManager", null, typeof(PaintManager));
+			Plain("FartGame", null, typeof(FartGame));
+			Plain("Sleeping", null, typeof(Sleeping));
+			Plain("EyeSliderManager", null, typeof(EyeSliderManager));
+			Plain("MouthJoysticks", null, typeof(MouthJoysticks));
+			Plain("paintBrush", null, typeof(PukeCleaning), typeof(TexturePaintInfluenceActor));
+			// The drag area behind the monster; HomeGUI sizes its collider (15 x 1 x 9.5 local units).
+			GameObject window = Make("MonsterWindow", null);
+			window.transform.localPosition = new Vector3(0, 0.1f, -0.15f);
+			window.transform.localEulerAngles = new Vector3(90, 0, 0);
+			window.transform.localScale = new Vector3(0.05f, 0.05f, 0.05f);
+			home.MonsterWindowCollider = window.GetComponent<BoxCollider>();
 		});
 
 		Headless.RegisterScene("LoadingScene", () =>
 		{
 			Camera("Main Camera");
-			Make("Loading", null, typeof(Loading), typeof(YieldableObject));
+			Plain("Loading", null, typeof(Loading), typeof(YieldableObject));
 		});
 
 		Headless.RegisterScene("ARScene", () =>
@@ -148,9 +237,9 @@ public static class Scenes
 			GameObject cam = Camera("Main Camera");
 			cam.AddComponent<ScreenshotTaker>();
 			Camera("UICamera").tag = "Untagged";
-			Make("ARGUI", null, typeof(ARGUI));
-			Make("PopupManager", null, typeof(PopupManager));
-			Make("TutorialManager", null, typeof(TutorialManager));
+			Plain("ARGUI", null, typeof(ARGUI));
+			Plain("PopupManager", null, typeof(PopupManager));
+			Plain("TutorialManager", null, typeof(TutorialManager));
 		});
 	}
 }

@@ -29,6 +29,12 @@ public sealed class GameRun : IDisposable
 		}
 	}
 
+	// What each "look" printed, in order.
+	public static string[] Looks(string output)
+	{
+		return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(output.Split('\n'), l => l.StartsWith("> scene ")));
+	}
+
 	public string File(string name) { return System.IO.File.ReadAllText(Path.Combine(Data, name)); }
 
 	public void Dispose() { try { Directory.Delete(Data, true); } catch (IOException) { } }

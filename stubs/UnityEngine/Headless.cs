@@ -432,9 +432,10 @@ namespace UnityEngine
 					return t == typeof(GameObject) ? (Object)named : named.GetComponent(t);
 				if (typeof(MonoBehaviour).IsAssignableFrom(t))
 				{
-					Object existing = scene.FirstOrDefault(c => Object.Alive(c) && t.IsInstanceOfType(c))
-						?? objects.Where(g => Object.Alive(g)).Select(g => g.GetComponent(t)).FirstOrDefault(c => c != null);
-					if (existing != null) return existing;
+					// The one component of this type in the game (a manager); with several, the field gets its own.
+					var existing = scene.Where(c => Object.Alive(c) && t.IsInstanceOfType(c))
+						.Concat(objects.Where(g => Object.Alive(g)).Select(g => g.GetComponent(t)).Where(c => c != null)).Distinct().ToList();
+					if (existing.Count == 1) return existing[0];
 				}
 				GameObject go = Blank(name);
 				if (owner != null) go.transform.SetParent(owner.transform, false);

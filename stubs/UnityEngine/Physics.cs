@@ -88,13 +88,14 @@ namespace UnityEngine
 		public const int DefaultRaycastLayers = -5;
 
 		// Hits in order of distance. A ray cast through the point the finger is on hits the object the finger
-		// was put on first, while it is active and its collider enabled.
+		// was put on first, while it is active and its collider enabled. Placeholders have no shape: only a
+		// finger put on them by name hits them.
 		public static RaycastHit[] RaycastAll(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
 			var hits = new List<RaycastHit>();
 			foreach (GameObject go in Headless.objects.ToArray())
 			{
-				if (!Object.Alive(go) || !go.activeInHierarchy) continue;
+				if (!Object.Alive(go) || !go.activeInHierarchy || go.placeholder) continue;
 				foreach (Collider c in go.GetComponents<Collider>())
 				{
 					RaycastHit h;
