@@ -135,6 +135,8 @@ public static class Scenes
 					all.transform.Find("_R_" + joint.Item1.Substring(3)).localPosition = new Vector3(-joint.Item2, joint.Item3, joint.Item4);
 				}
 			}
+			// The clips that loop (the others play once): the code counts their loops.
+			foreach (string clip in new[] { "Sleeping", "ListenLoop", "TeethLoop", "DizzyLoop" }) all.GetComponent<Animation>()[clip].wrapMode = WrapMode.Loop;
 			new GameObject("_R_fingers_02").transform.SetParent(all.transform.Find("_R_fingers_01"), false);
 			// Pieces whose second material takes the body hue.
 			foreach (string piece in new[] { "Arm_Fluff", "RockHorns", "SciFi_Brain_Hat" })
