@@ -176,6 +176,7 @@ public static class Program
 		if (TopMenu.inst != null && Application.loadedLevelName == "HomeMenu") parts.Add("room " + TopMenu.inst.GetRoom());
 		if (HomeGUI.Instance != null && Application.loadedLevelName == "HomeMenu") parts.Add("mode " + HomeGUI.Instance.currentMode);
 		if (MonsterAnimator.Instance != null) parts.Add("anim " + MonsterAnimator.Instance.currentAnim);
+		if (TempVariables.Instance != null && TempVariables.Instance.isTalking) parts.Add("talking, mouth " + TempVariables.Instance.talkOpenAmount.ToString("0.000"));
 		if (TempVariables.tutorialActive && TutorialManager.inst != null) parts.Add("tutorial " + TutorialManager.inst.currentState);
 		var texts = UnityEngine.Object.FindObjectsOfType<TextMesh>().Where(t => t.GetComponent<Renderer>() == null || t.GetComponent<Renderer>().enabled)
 			.Select(t => t.text).Where(t => !string.IsNullOrEmpty(t)).Select(t => "\"" + t.Replace("\n", " ") + "\"");

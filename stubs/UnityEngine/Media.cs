@@ -122,6 +122,7 @@ namespace UnityEngine
 		}
 		public bool GetData(float[] target, int offset)
 		{
+			Microphone.Fill(this);
 			for (int i = 0; i < target.Length; i++) target[i] = data.Length == 0 ? 0 : data[(offset * channels + i) % data.Length];
 			return true;
 		}
@@ -242,6 +243,9 @@ namespace UnityEngine
 			Fill();
 			return (int)((Time.realtimeSinceStartup - started + Headless.FrameTime) * recording.frequency) % recording.samples;
 		}
+
+		// The live recording holds what was heard up to now.
+		internal static void Fill(AudioClip clip) { if (clip == recording) Fill(); }
 
 		static void Fill()
 		{
