@@ -25,6 +25,8 @@ public static class Program
 		string line;
 		while ((line = Console.ReadLine()) != null)
 			if (!Command(line.Trim())) break;
+		// The player leaves the app: a phone pauses it, then ends it.
+		Headless.Broadcast("OnApplicationPause", true);
 		Headless.Broadcast("OnApplicationQuit");
 		return 0;
 	}
@@ -176,6 +178,7 @@ public static class Program
 		if (TopMenu.inst != null && Application.loadedLevelName == "HomeMenu") parts.Add("room " + TopMenu.inst.GetRoom());
 		if (HomeGUI.Instance != null && Application.loadedLevelName == "HomeMenu") parts.Add("mode " + HomeGUI.Instance.currentMode);
 		if (MonsterAnimator.Instance != null) parts.Add("anim " + MonsterAnimator.Instance.currentAnim);
+		if (Feeding.inst != null) parts.Add("hunger " + Feeding.inst.hungerLevel.ToString("0"));
 		if (TempVariables.Instance != null && TempVariables.Instance.isTalking) parts.Add("talking, mouth " + TempVariables.Instance.talkOpenAmount.ToString("0.000"));
 		if (TempVariables.tutorialActive && TutorialManager.inst != null) parts.Add("tutorial " + TutorialManager.inst.currentState);
 		var texts = UnityEngine.Object.FindObjectsOfType<TextMesh>().Where(t => t.GetComponent<Renderer>() == null || t.GetComponent<Renderer>().enabled)

@@ -219,7 +219,13 @@ public static class Scenes
 			Plain("Sleeping", null, typeof(Sleeping));
 			Plain("EyeSliderManager", null, typeof(EyeSliderManager));
 			Plain("MouthJoysticks", null, typeof(MouthJoysticks));
-			Plain("paintBrush", null, typeof(PukeCleaning), typeof(TexturePaintInfluenceActor));
+			// The splat cover over the whole view, untouchable until the puke needs wiping.
+			GameObject cover = Make("ScreenCover", cam.transform);
+			cover.transform.localPosition = new Vector3(0, 0, 0.3f);
+			cover.transform.localScale = new Vector3(0.27f, 0.35f, 0.01f);
+			cover.GetComponent<Collider>().enabled = false;
+			Set(MonsterAnimator.Instance, "screenCover", cover);
+			Set(Plain("paintBrush", null, typeof(PukeCleaning), typeof(TexturePaintInfluenceActor)).GetComponent<PukeCleaning>(), "screenCover", cover);
 			// The drag area behind the monster; HomeGUI sizes its collider (15 x 1 x 9.5 local units).
 			GameObject window = Make("MonsterWindow", null);
 			window.transform.localPosition = new Vector3(0, 0.1f, -0.15f);
