@@ -215,7 +215,9 @@ public static class Scenes
 			Plain("PoseFX", null, typeof(PoseFX));
 			Plain("ComingSoonFX", null, typeof(ComingSoonFX));
 			Plain("PaintManager", null, typeof(PaintManager));
-			Plain("FartGame", null, typeof(FartGame));
+			// The memory game's four buttons, named as its taps are matched.
+			FartGame fart = Plain("FartGame", null, typeof(FartGame)).GetComponent<FartGame>();
+			foreach (string button in new[] { "Green", "Red", "Blue", "Yellow" }) Set(fart, button.ToLower(), Make(button, fart.transform));
 			Plain("Sleeping", null, typeof(Sleeping));
 			Plain("EyeSliderManager", null, typeof(EyeSliderManager));
 			Plain("MouthJoysticks", null, typeof(MouthJoysticks));

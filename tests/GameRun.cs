@@ -2,6 +2,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Text;
 
 public sealed class GameRun : IDisposable
 {
@@ -12,27 +14,68 @@ public sealed class GameRun : IDisposable
 	// Starts the game, types the commands, and returns everything it printed.
 	public string Play(params string[] commands)
 	{
-		var info = new ProcessStartInfo("dotnet", "\"" + typeof(Program).Assembly.Location + "\"")
+		using (Session game = Start())
 		{
-			RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false,
-		};
-		info.Environment["GAME_DATA"] = Data;
-		using (Process p = Process.Start(info))
+			foreach (string c in commands) game.Do(c);
+			return game.Quit();
+		}
+	}
+
+	// Starts the game for commands typed one at a time, each answered before the next.
+	public Session Start() { return new Session(Data); }
+
+	public sealed class Session : IDisposable
+	{
+		readonly Process process;
+		readonly System.Threading.Tasks.Task<string> error;
+		readonly StringBuilder output = new StringBuilder();
+
+		internal Session(string data)
 		{
-			var error = p.StandardError.ReadToEndAsync();
-			foreach (string c in commands) p.StandardInput.WriteLine(c);
-			p.StandardInput.WriteLine("quit");
-			p.StandardInput.Close();
-			string output = p.StandardOutput.ReadToEnd();
-			if (!p.WaitForExit(120000)) p.Kill();
+			var info = new ProcessStartInfo("dotnet", "\"" + typeof(Program).Assembly.Location + "\"")
+			{
+				RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false,
+			};
+			info.Environment["GAME_DATA"] = data;
+			process = Process.Start(info);
+			error = process.StandardError.ReadToEndAsync();
+		}
+
+		// Types one command and returns what the game printed up to the line that answers it.
+		public string Do(string command)
+		{
+			process.StandardInput.WriteLine(command);
+			var said = new StringBuilder();
+			string line;
+			while ((line = process.StandardOutput.ReadLine()) != null)
+			{
+				said.AppendLine(line);
+				if (line.StartsWith("> ")) break;
+			}
+			output.Append(said);
+			return said.ToString();
+		}
+
+		// Leaves the game and returns everything it printed.
+		public string Quit()
+		{
+			if (!process.HasExited)
+			{
+				process.StandardInput.WriteLine("quit");
+				process.StandardInput.Close();
+				output.Append(process.StandardOutput.ReadToEnd());
+				if (!process.WaitForExit(120000)) process.Kill();
+			}
 			return output + error.Result;
 		}
+
+		public void Dispose() { Quit(); process.Dispose(); }
 	}
 
 	// What each "look" printed, in order.
 	public static string[] Looks(string output)
 	{
-		return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(output.Split('\n'), l => l.StartsWith("> scene ")));
+		return output.Split('\n').Where(l => l.StartsWith("> scene ")).ToArray();
 	}
 
 	public string File(string name) { return System.IO.File.ReadAllText(Path.Combine(Data, name)); }
