@@ -44,7 +44,7 @@ public static class Scenes
 	// A menu of listings, each with its MenuListing, named as the code that switches on them expects.
 	static GameObject Menu(string name, Transform parent, IEnumerable<string> listings)
 	{
-		GameObject menu = Make(name, parent);
+		GameObject menu = Plain(name, parent);
 		MenuController controller = menu.AddComponent<MenuController>();
 		controller.menuItems = new List<MenuListing>();
 		controller.distanceBetweenButtons = 0.02f;
@@ -164,8 +164,20 @@ public static class Scenes
 			rig.AddComponent<GameplayCamera>().currentCamera = cam.GetComponent<Camera>();
 			Pieces pieces = MonsterObject.Instance.pieces;
 			Plain("TutorialManager", null, typeof(TutorialManager));
-			GameObject gui = Plain("HomeGUI", null, typeof(MeshRenderer));
+			// The tutorial's picture and buttons in front of the camera, closed until a step opens them.
+			foreach (string part in new[] { "TutorialGraphic", "Glow", "TutorialHand", "SkipButton", "SkipButton2", "TutorialBeginButton" })
+			{
+				GameObject go = Make(part, cam.transform);
+				go.transform.localPosition = new Vector3(0, 0, 0.4f);
+				go.transform.localScale = Vector3.zero;
+			}
+			// The menus sit in front of the camera, along the bottom of the view; lowered or closed they drop out of it.
+			GameObject gui = Plain("HomeGUI", cam.transform, typeof(MeshRenderer));
+			gui.transform.localPosition = new Vector3(0, -0.14f, 0.3f);
 			HomeGUI home = gui.AddComponent<HomeGUI>();
+			home.mainMenuContainer = Plain("mainMenuContainer", gui.transform);
+			home.mainMenu = Menu("PartsMenu", home.mainMenuContainer.transform,
+				new[] { "Body", "Arms", "Head", "Face", "Mouth", "Legs", "Others", "Paint", "Starter", "Make", "NameInfo", "Options", "GPButton", "MoreApps" });
 			Transform menus = Plain("designMenu", gui.transform).transform;
 			var designMenus = new List<GameObject>
 			{
@@ -184,7 +196,6 @@ public static class Scenes
 				Menu("PaintColorMenu", menus, Numbered("Color", 13)),
 				Menu("PaintMenu", menus, new[] { "PaintShape", "PaintSize", "PaintColor", "PaintClearAll", "PaintBackground", "PaintDone" }),
 				Menu("PaintShapeMenu", menus, new[] { "Circle", "Oval", "Splat", "Bubbles", "Star" }),
-				Menu("PartsMenu", menus, new[] { "Body", "Arms", "Head", "Face", "Mouth", "Legs", "Others", "Paint", "Starter", "Make", "NameInfo", "Options", "GPButton", "MoreApps" }),
 				Menu("PoseMenu", menus, new[] { "Pose1", "Pose2", "Pose3" }),
 				Menu("ShareMenu", menus, new[] { "PhotoRoll", "EmailInvite", "TextInvite", "FacebookShare", "TwitterShare", "IntentShare" }),
 				Menu("StarterMenu", menus, Starters),
@@ -193,7 +204,7 @@ public static class Scenes
 			Plain("TongueSliderManager", null, typeof(TongueSliderManager));
 			Make("NewMonsterListing", null, typeof(MenuListing));
 			home.designMenus = designMenus;
-			home.currentMenuController = designMenus.Single(m => m.name == "PartsMenu").GetComponent<MenuController>();
+			home.currentMenuController = home.mainMenu.GetComponent<MenuController>();
 			List<MenuListing> starters = designMenus.Single(m => m.name == "StarterMenu").GetComponent<MenuController>().menuItems;
 			for (int i = 0; i < starters.Count; i++) starters[i].monsterSet = (MonsterSet)i;
 			Transform top = Plain("TopMenu", null).transform;

@@ -33,7 +33,7 @@ public class FeedTests
 		using (var run = new GameRun())
 		{
 			var feeds = Enumerable.Repeat(new[] { "drag Food 0 200", "wait 1.5" }, 6).SelectMany(c => c);
-			var wipes = new[] { 700, 500, 300, 100 }.Select(y => "swipe 0 " + y + " 768 " + y);
+			var wipes = new[] { 700, 500, 300, 220 }.Select(y => "swipe 0 " + y + " 768 " + y);
 			string output = run.Play(ToFeed.Concat(feeds).Concat(new[] { "wait 3", "look", "swipe 0 900 768 900", "wait 0.5", "look" })
 				.Concat(wipes).Concat(new[] { "wait 1", "look" }).ToArray());
 			string[] looks = GameRun.Looks(output);
