@@ -41,7 +41,7 @@ public static class Program
 	static GameObject Touchable(string name)
 	{
 		return Headless.objects.Where(g => g && g.name == name && g.activeInHierarchy)
-			.OrderByDescending(g => g.GetComponent<Collider>() != null && g.GetComponent<Collider>().enabled).FirstOrDefault();
+			.OrderBy(g => Headless.IsPlaceholder(g)).ThenByDescending(g => g.GetComponent<Collider>() != null && g.GetComponent<Collider>().enabled).FirstOrDefault();
 	}
 
 	static Vector2 ScreenOf(GameObject go)
@@ -102,7 +102,7 @@ public static class Program
 					GameObject target = Touchable(w[1]);
 					if (target == null) { Console.WriteLine("> no object named " + w[1] + " is showing"); return true; }
 					Vector2 at = ScreenOf(target);
-					if (w[0] == "tap") Gesture(target, at, at, 0, 0);
+					if (w[0] == "tap") Gesture(target, at, at, 0, 2); // a finger rests a few frames, as on glass
 					else if (w[0] == "hold") Gesture(target, at, at, 0, Mathf.RoundToInt(Number(w[2]) / Headless.FrameTime));
 					else Gesture(target, at, at + new Vector2(Number(w[2]), Number(w[3])), 10, 0);
 					Console.WriteLine("> " + w[0] + " " + w[1] + " at " + at);

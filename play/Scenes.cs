@@ -48,6 +48,8 @@ public static class Scenes
 		MenuController controller = menu.AddComponent<MenuController>();
 		controller.menuItems = new List<MenuListing>();
 		controller.distanceBetweenButtons = 0.02f;
+		controller.smallestSize = 0.0035f;
+		controller.largestSize = 0.00504f;
 		foreach (string listing in listings)
 			controller.menuItems.Add(Add<MenuListing>(listing, menu.transform));
 		return menu;
@@ -108,6 +110,57 @@ public static class Scenes
 		("_Mouth_Lower_R_JNT", -0.02f, 0.17f, 0.05f), ("_Mouth_Upper_L_JNT", 0.02f, 0.19f, 0.05f), ("_Mouth_Upper_Mid_JNT", 0, 0.195f, 0.05f),
 		("_Mouth_Upper_R_JNT", -0.02f, 0.19f, 0.05f), ("CTL", 0, 0, 0), ("JNT", 0, 0, 0), ("Null_JNT", 0, 0, 0),
 	};
+
+	static GameObject Part(string name, Transform parent, Vector3 position, Vector3 scale, float turnZ = 0)
+	{
+		GameObject go = Make(name, parent);
+		go.transform.localPosition = position;
+		go.transform.localScale = scale;
+		go.transform.localEulerAngles = new Vector3(0, 0, turnZ);
+		return go;
+	}
+
+	// The hue slider: a 20 cm bar along the strip, its knob, and its OK button.
+	static GameObject TongueSlider(Transform menus)
+	{
+		TongueSlider slider = Plain("TongueSlider", menus, typeof(TongueSlider)).GetComponent<TongueSlider>();
+		slider.sliderBar = Part("TongueSliderBar", slider.transform, Vector3.zero, new Vector3(0.2f, 0.01f, 0.002f));
+		slider.knob = Part("TongueSliderKnob", slider.transform, Vector3.zero, new Vector3(0.01f, 0.01f, 0.002f));
+		Part("TongueSliderOk", slider.transform, new Vector3(0.12f, 0, 0), new Vector3(0.012f, 0.012f, 0.002f));
+		return slider.gameObject;
+	}
+
+	// Three eye sliders (a 6 cm bar standing up, its local x pointing down, and an eyeball) and the OK button;
+	// their manager stays active, as the face menu asks it for the eye count before the sliders first open.
+	static GameObject EyeSliders(GameObject menu)
+	{
+		EyeSliderManager manager = Plain("EyeSliderManager", null, typeof(EyeSliderManager)).GetComponent<EyeSliderManager>();
+		for (int i = 1; i <= 3; i++)
+		{
+			EyeSlider slider = Plain("EyeSlider" + i, menu.transform, typeof(EyeSlider)).GetComponent<EyeSlider>();
+			slider.sliderBar = Part("EyeSlider" + i + "Bar", slider.transform, Vector3.zero, new Vector3(0.06f, 0.008f, 0.002f), -90);
+			slider.eyeball = Part("EyeSlider" + i + "Ball", slider.transform, Vector3.zero, new Vector3(0.012f, 0.012f, 0.002f));
+			Set(manager, "slider" + i, slider);
+		}
+		Part("EyeSliderOk", menu.transform, new Vector3(0.12f, 0, 0), new Vector3(0.012f, 0.012f, 0.002f));
+		return menu;
+	}
+
+	// Two joysticks, each on a 3 cm pad turned so that its local z points up the screen; they move 0.4 pad widths.
+	static GameObject MouthJoysticks(GameObject menu)
+	{
+		MouthJoysticks mouth = menu.AddComponent<MouthJoysticks>();
+		mouth.okButton = Part("MouthJoysticksOk", menu.transform, new Vector3(0.12f, 0, 0), new Vector3(0.012f, 0.012f, 0.002f));
+		foreach (string side in new[] { "Left", "Right" })
+		{
+			GameObject pad = Part(side + "JoystickPad", menu.transform, new Vector3(side == "Left" ? -0.05f : 0.05f, 0, 0), new Vector3(0.03f, 0.03f, 0.03f));
+			pad.transform.localEulerAngles = new Vector3(-90, 0, 0);
+			Joystick stick = Part(side + "Joystick", pad.transform, new Vector3(0, 0.03f, 0), new Vector3(0.3f, 0.3f, 0.3f)).AddComponent<Joystick>();
+			stick.movementLimit = 0.4f;
+			if (side == "Left") mouth.leftJoystick = stick; else mouth.rightJoystick = stick;
+		}
+		return menu;
+	}
 
 	public static void Register()
 	{
@@ -178,12 +231,18 @@ public static class Scenes
 			home.mainMenuContainer = Plain("mainMenuContainer", gui.transform);
 			home.mainMenu = Menu("PartsMenu", home.mainMenuContainer.transform,
 				new[] { "Body", "Arms", "Head", "Face", "Mouth", "Legs", "Others", "Paint", "Starter", "Make", "NameInfo", "Options", "GPButton", "MoreApps" });
-			Transform menus = Plain("designMenu", gui.transform).transform;
+			// The design menus and their exit button slide up into a strip above the parts bar.
+			Transform panel = Plain("designPanel", gui.transform).transform;
+			panel.localPosition = new Vector3(0, 0.06f, 0);
+			Transform menus = Plain("designMenu", panel).transform;
+			GameObject exit = Plain("menuExitButtonContainer", panel);
+			exit.transform.localScale = new Vector3(0.004f, 0.004f, 0.004f);
+			Make("menuExitButton", exit.transform);
 			var designMenus = new List<GameObject>
 			{
 				Menu("ArmPiecesMenu", menus, Listings("Arms", pieces.arms)),
 				Menu("BodyTextureMenu", menus, Skins),
-				Menu("EyeSliders", menus, new string[0]),
+				EyeSliders(Plain("EyeSliders", menus)),
 				Menu("EyesTextureMenu", menus, Numbered("Eyes", pieces.eyeTextures.Count)),
 				Menu("FacePiecesMenu", menus, Listings("Face", pieces.face)),
 				Menu("FoodMenu", menus, new string[0]),
@@ -199,7 +258,8 @@ public static class Scenes
 				Menu("PoseMenu", menus, new[] { "Pose1", "Pose2", "Pose3" }),
 				Menu("ShareMenu", menus, new[] { "PhotoRoll", "EmailInvite", "TextInvite", "FacebookShare", "TwitterShare", "IntentShare" }),
 				Menu("StarterMenu", menus, Starters),
-				Make("TongueSlider", menus, typeof(TongueSlider)),
+				TongueSlider(menus),
+				MouthJoysticks(Plain("MouthJoysticks", menus)),
 			};
 			Plain("TongueSliderManager", null, typeof(TongueSliderManager));
 			Make("NewMonsterListing", null, typeof(MenuListing));
@@ -230,8 +290,6 @@ public static class Scenes
 			FartGame fart = Plain("FartGame", null, typeof(FartGame)).GetComponent<FartGame>();
 			foreach (string button in new[] { "Green", "Red", "Blue", "Yellow" }) Set(fart, button.ToLower(), Make(button, fart.transform));
 			Plain("Sleeping", null, typeof(Sleeping));
-			Plain("EyeSliderManager", null, typeof(EyeSliderManager));
-			Plain("MouthJoysticks", null, typeof(MouthJoysticks));
 			// The splat cover over the whole view, untouchable until the puke needs wiping.
 			GameObject cover = Make("ScreenCover", cam.transform);
 			cover.transform.localPosition = new Vector3(0, 0, 0.3f);

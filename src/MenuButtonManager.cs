@@ -82,10 +82,10 @@ public class MenuButtonManager : MonoBehaviour {
 
         if (paintballMaskListing != null && tikiMaskListing != null && beardListing != null)
         {
-            // While mouth index 11 is active, both mask listings fade to 40% alpha and their
+            // While mouth index 10 (the Xmas beard) is active, both mask listings fade to 40% alpha and their
             // colliders turn off, so they cannot be tapped. They return to full white and tappable
             // for any other mouth.
-            if (monster.activeMouthIndex == 11)
+            if (monster.activeMouthIndex == 10)
             {
                 paintballMaskListing.renderer.material.color = new Color(1f, 1f, 1f, 0.4f);
                 tikiMaskListing.renderer.material.color = new Color(1f, 1f, 1f, 0.4f);
@@ -443,9 +443,9 @@ public class MenuButtonManager : MonoBehaviour {
                 break;
             case "MouthPiecesMenu":
                 TempVariables.Instance.SetCurrentState(CurrentState.EDIT);
-                // Mouth index 11 opens no mouth joysticks. Update also dims the two mask listings
+                // Mouth index 10 (the Xmas beard) opens no mouth joysticks. Update also dims the two mask listings
                 // while this index is active.
-                if (monster.activeMouthIndex != 11)
+                if (monster.activeMouthIndex != 10)
                 {
                     HomeGUI.Instance.SwapMenuWithNewMenu("MouthJoysticks", string.Empty);
                 }

@@ -362,6 +362,8 @@ namespace UnityEngine
 			return go;
 		}
 
+		public static bool IsPlaceholder(GameObject go) { return go.placeholder; }
+
 		internal static GameObject FindPlaceholder(string path)
 		{
 			string name = path.Substring(path.LastIndexOf('/') + 1);

@@ -39,8 +39,11 @@ namespace UnityEngine
 		{
 			get
 			{
-				Vector3 s = transform.lossyScale;
-				return new Bounds(transform.TransformPoint(center), new Vector3(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y), Mathf.Abs(size.z * s.z)));
+				// The world box around the turned corners.
+				Bounds b = new Bounds(transform.TransformPoint(center), Vector3.zero);
+				for (int i = 0; i < 8; i++)
+					b.Encapsulate(transform.TransformPoint(center + Vector3.Scale(size, new Vector3((i & 1) - 0.5f, (i >> 1 & 1) - 0.5f, (i >> 2) - 0.5f))));
+				return b;
 			}
 		}
 	}
