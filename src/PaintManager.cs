@@ -85,7 +85,7 @@ public class PaintManager : MonoBehaviour {
 			return;
 		}
 		isRotating = TouchManager.Inst.touchPos.Count > 1;
-		if (!isRotating && TouchManager.Inst.isObjectTouched("MonsterWindow")) {
+		if (!isRotating && TouchManager.Inst.isTouching() && TouchManager.Inst.isObjectTouched("MonsterWindow")) {
 			Stamp(TouchManager.Inst.touchPos[0]);
 		}
 	}
