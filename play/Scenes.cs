@@ -51,7 +51,7 @@ public static class Scenes
 		controller.smallestSize = 0.0035f;
 		controller.largestSize = 0.00504f;
 		foreach (string listing in listings)
-			controller.menuItems.Add(Add<MenuListing>(listing, menu.transform));
+			controller.menuItems.Add((MenuListing)Make(listing, menu.transform, typeof(MenuListing), typeof(TextureManager)).GetComponent(typeof(MenuListing)));
 		return menu;
 	}
 
@@ -229,8 +229,13 @@ public static class Scenes
 			gui.transform.localPosition = new Vector3(0, -0.14f, 0.3f);
 			HomeGUI home = gui.AddComponent<HomeGUI>();
 			home.mainMenuContainer = Plain("mainMenuContainer", gui.transform);
+			// The starter button sits at the left end of the parts bar.
+			GameObject starter = Plain("starterButtonBackground", home.mainMenuContainer.transform);
+			starter.transform.localScale = new Vector3(0.004f, 0.004f, 0.004f);
+			Make("StarterButton", starter.transform);
 			home.mainMenu = Menu("PartsMenu", home.mainMenuContainer.transform,
 				new[] { "Body", "Arms", "Head", "Face", "Mouth", "Legs", "Others", "Paint", "Starter", "Make", "NameInfo", "Options", "GPButton", "MoreApps" });
+			Make("SaveMonsterButton", gui.transform, typeof(SaveMonsterButton)).transform.localPosition = new Vector3(0.1f, 0.2f, 0);
 			// The design menus and their exit button slide up into a strip above the parts bar.
 			Transform panel = Plain("designPanel", gui.transform).transform;
 			panel.localPosition = new Vector3(0, 0.06f, 0);

@@ -288,9 +288,9 @@ public class MonsterObject : MonoBehaviour
 			// out of range.
 			activeIndex = UnityEngine.Random.Range(1, list.Count);
 			keepLooping = false;
-			// Skin textures are indexed directly, with slot 0 as a real texture. Other lists are
-			// indexed from 1, where 0 means none, so the item is at activeIndex - 1.
-			if(list == pieces.skinTextures)
+			// Skin and eye textures are indexed directly, with slot 0 as a real texture. Other lists
+			// are indexed from 1, where 0 means none, so the item is at activeIndex - 1.
+			if(list == pieces.skinTextures || list == pieces.eyeTextures)
 				monsterSet = list[activeIndex].monsterSet;
 			else
 				monsterSet = list[activeIndex - 1].monsterSet;
@@ -654,7 +654,7 @@ public class MonsterObject : MonoBehaviour
 			}
 			if(reset)
 			{
-				PlayerPrefs.SetInt("currentSaveFileIndex", this.currentSaveFileIndex);
+				PlayerPrefs.SetInt("currentSaveFileIndex", curSaveFileIndex);
 			}
 		}
 		return curSaveFileIndex;
