@@ -87,13 +87,15 @@ public static class Scenes
 		var types = new Dictionary<string, OrderTextBox.OrderBoxType> { { "zipcode", OrderTextBox.OrderBoxType.ZIP_CODE }, { "country", OrderTextBox.OrderBoxType.COUNTRY },
 			{ "state", OrderTextBox.OrderBoxType.STATE }, { "email", OrderTextBox.OrderBoxType.EMAIL }, { "phoneNumber", OrderTextBox.OrderBoxType.PHONE_NUMBER },
 			{ "shippingMethod", OrderTextBox.OrderBoxType.SHIPPING_METHOD }, { "redemptionCode", OrderTextBox.OrderBoxType.REDEMPTION_CODE } };
+		// The boxes the keyboard stays open for (Keyboard.Update) go by these names.
+		var boxNames = new Dictionary<string, string> { { "address1", "Address1" }, { "address2", "Address2" }, { "city", "City" }, { "phoneNumber", "PhoneBox" } };
 		foreach (string field in new[] { "firstName", "lastName", "address1", "address2", "city", "zipcode", "country", "state", "email", "phoneNumber", "shippingMethod", "redemptionCode" })
 		{
 			string key = char.ToUpper(field[0]) + field.Substring(1);
-			OrderTextBox box = Add<OrderTextBox>(key, order.transform);
+			OrderTextBox box = Plain(key, order.transform, typeof(OrderTextBox)).GetComponent<OrderTextBox>();
 			box.boxType = types.ContainsKey(field) ? types[field] : OrderTextBox.OrderBoxType.TEXT;
 			Set(box, "text", Add<TextMesh>(key + "Text", box.transform));
-			Set(box, "box", Make(key + "Box", box.transform));
+			Set(box, "box", Make(boxNames.ContainsKey(field) ? boxNames[field] : key + "Box", box.transform));
 			Set(order, field, box);
 		}
 	}

@@ -129,7 +129,7 @@ public class Keyboard : MonoBehaviour
     {
         inUse = true;
 
-        if (currentTextBox != null)
+        if (currentTextBox != null && currentTextBox != textBox)
             currentTextBox.setActive(false);
 
         currentTextBox = textBox;
