@@ -279,7 +279,8 @@ public static class Scenes
 			foreach (string button in new[] { "cameraButton", "makeButton", "randomButton" }) Make(button, top, typeof(TextureManager));
 			top.gameObject.AddComponent<TopMenu>();
 			Plain("PopupManager", null, typeof(PopupManager));
-			Plain("InternalAd", null, typeof(InternalAd));
+			// The in-house ad's banner holds its make button.
+			Make("MakeButton", Make("Part2", Plain("InternalAd", null, typeof(InternalAd)).transform).transform);
 			Plain("SlidingPages", null, typeof(SlidingPages));
 			Plain("OptionsMenuManager", null, typeof(OptionsMenuManager));
 			// The hint picture, closed until a hint pops it open.

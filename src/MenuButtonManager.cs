@@ -669,6 +669,8 @@ public class MenuButtonManager : MonoBehaviour {
     {
 
         string name = listing.transform.name;
+        // The set a "BigEditLock" tap offers to unlock is the one last previewed.
+        setToUnlock = listing.monsterSet;
         switch (listing.transform.parent.name)
         {
             case "PartsMenu":

@@ -162,6 +162,7 @@ public class UnlockManager : MonoBehaviour
 		if( e.PurchasedItem.downloadableContentId == "com.LittleMonster.UnlockAll" )
 		{
 			PlayerPrefs.SetString("UnlockedAll", "True");
+			hasUnlockedAll = true;
 			
 			for(int i = 0; i < 13 /* -1 since we want to skip CUSTOM */; i++)
 			{

@@ -1,0 +1,36 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+public class UnlockTests
+{
+	// Job 14, with the game in this test's own process so that the test itself can report a purchase to the billing
+	// stand-in: a locked skin offers unlocking; the price is not paid, so nothing unlocks; the big lock offers the set
+	// last previewed; the purchase the test reports unlocks every set.
+	[Fact]
+	public void OnlyAReportedPurchaseUnlocks()
+	{
+		string data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		Environment.SetEnvironmentVariable("GAME_DATA", data);
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
+		Program.Start();
+		foreach (string c in new[] { "wait 2", "tap SkipButton", "wait 1", "tap Body", "wait 1", "tap scifiSkin", "wait 1.5" }) Program.Command(c);
+		Assert.Equal(CurrentState.POPUP, TempVariables.Instance.currentState);
+		foreach (string c in new[] { "tap unlockAllPriceText", "wait 1" }) Program.Command(c);
+		Assert.False(UnlockManager.Inst.IsUnlocked(MonsterSet.SCI_FI));
+		Assert.False(UnlockManager.hasUnlockedAll);
+
+		foreach (string c in new[] { "drag lavaSkin -700 0", "wait 2", "tap BigEditLock", "wait 1" }) Program.Command(c);
+		Assert.Contains(UnlockManager.Inst.setToUnlock, new[] { MonsterSet.SCI_FI, MonsterSet.PAINTBALL, MonsterSet.TIKI });
+		foreach (string c in new[] { "tap cancelButton", "wait 1" }) Program.Command(c);
+
+		Unibiller.ReportPurchase("com.LittleMonster.UnlockAll");
+		Program.Command("wait 1");
+		Assert.True(UnlockManager.hasUnlockedAll);
+		Assert.All(Enumerable.Range(0, 13), i => Assert.True(UnlockManager.Inst.IsUnlocked((MonsterSet)i)));
+		Assert.Contains("s\tUnlockedAll\tTrue", File.ReadAllText(Path.Combine(data, "PlayerPrefs.txt")));
+		Directory.Delete(data, true);
+	}
+}
