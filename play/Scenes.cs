@@ -164,6 +164,36 @@ public static class Scenes
 		return menu;
 	}
 
+	// The two page panels, each with its arrows, and the buttons the monster rules page shows.
+	static void SlidingPages(Transform cam)
+	{
+		SlidingPages pages = Plain("SlidingPages", cam, typeof(SlidingPages)).GetComponent<SlidingPages>();
+		for (int i = 1; i <= 2; i++)
+		{
+			GameObject panel = Part("panel" + i, pages.transform, Vector3.zero, new Vector3(0.02f, 0.02f, 0.002f));
+			Set(pages, "panel" + i, panel);
+			Set(pages, "panel" + i + "Back", Part("BackArrow", panel.transform, new Vector3(-0.4f, -0.4f, 0), new Vector3(0.1f, 0.1f, 1)));
+			Set(pages, "panel" + i + "Next", Part("NextArrow", panel.transform, new Vector3(0.4f, -0.4f, 0), new Vector3(0.1f, 0.1f, 1)));
+		}
+		foreach (string button in new[] { "Continue", "Warning", "Disclaimer" })
+			Set(pages, button.ToLower() + "Button", Part("Pages" + button + "Button", pages.transform, new Vector3(0, -0.05f, 0.28f), new Vector3(0.01f, 0.01f, 0.002f)));
+		Part("PagesCancelButton", pages.transform, new Vector3(-0.1f, 0.14f, 0.28f), new Vector3(0.01f, 0.01f, 0.002f));
+	}
+
+	// The options popup: its first page of buttons and the inner page with the sound toggles.
+	static void Options(Transform cam)
+	{
+		OptionsMenuManager options = Plain("OptionsMenuManager", cam, typeof(OptionsMenuManager)).GetComponent<OptionsMenuManager>();
+		options.transform.localPosition = new Vector3(0, 0, 0.3f);
+		options.transform.localScale = new Vector3(0.01f, 0.01f, 0.01f);
+		GameObject main = Plain("MainMenu", options.transform), inside = Plain("InsideOptionsMenu", options.transform);
+		foreach (string button in new[] { "OptionsButton", "CreditsButton", "DisclaimerButton", "WarningButton", "FAQButton", "RestoreButton", "OptionsCancelButton" })
+			Make(button, main.transform);
+		foreach (string button in new[] { "OptionsCancelButton2", "TutorialRestartButton" }) Make(button, inside.transform);
+		Set(options, "musicToggleButton", Make("MusicToggle", inside.transform));
+		Set(options, "soundfxToggleButton", Make("FXToggle", inside.transform));
+	}
+
 	public static void Register()
 	{
 		Resources.Kinds["_Project/Audio/"] = typeof(AudioClip);
@@ -281,8 +311,8 @@ public static class Scenes
 			Plain("PopupManager", null, typeof(PopupManager));
 			// The in-house ad's banner holds its make button.
 			Make("MakeButton", Make("Part2", Plain("InternalAd", null, typeof(InternalAd)).transform).transform);
-			Plain("SlidingPages", null, typeof(SlidingPages));
-			Plain("OptionsMenuManager", null, typeof(OptionsMenuManager));
+			SlidingPages(cam.transform);
+			Options(cam.transform);
 			// The hint picture, closed until a hint pops it open.
 			Make("HintsManager", null, typeof(HintsManager)).transform.localScale = Vector3.zero;
 			GameObject food = Make("Food", null, typeof(Food));

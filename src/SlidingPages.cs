@@ -60,7 +60,7 @@ public class SlidingPages : MonoBehaviour {
 				
 				SoundManager.Instance.PlaySound("BackButton");
 				
-				if(pageType == SlidingPageType.MONSTER_RULES || pageType == SlidingPageType.WARNING || pageType == SlidingPageType.DISCLAIMER)PoseFX.inst.StartOpenSequence();
+				if((pageType == SlidingPageType.MONSTER_RULES || pageType == SlidingPageType.WARNING || pageType == SlidingPageType.DISCLAIMER) && whenFinished != "BackToOptionsMenu")PoseFX.inst.StartOpenSequence();
 				
 				ClosePages();
 				
@@ -109,12 +109,12 @@ public class SlidingPages : MonoBehaviour {
 			case SlidingPageType.DISCLAIMER:
 					maxPages = 1;
 					pageTexPath = "_Project/Textures/gui/OptionsMenu/Disclaimer/iPhone_Options_Disclaimer";
-					whenFinished = "BackToMonsterRules";
+					whenFinished = OptionsMenuManager.inst.isActive ? "BackToOptionsMenu" : "BackToMonsterRules";
 					break;
 			case SlidingPageType.WARNING:
 					maxPages = 1;
 					pageTexPath = "_Project/Textures/gui/OptionsMenu/Disclaimer/iPhone_Options_Warning";
-					whenFinished = "BackToMonsterRules";
+					whenFinished = OptionsMenuManager.inst.isActive ? "BackToOptionsMenu" : "BackToMonsterRules";
 					break;
 			case SlidingPageType.MONSTER_RULES:
 					maxPages = 1;

@@ -32,7 +32,13 @@ public class SaveTests
 			string kept = run.File("tempMonster.txt");
 			Assert.Contains("\"" + Name(run, "tempMonster.txt") + "\"", look);
 			Assert.Contains("s\tIsRandomlyCreatedMonster\ttrue", run.File("PlayerPrefs.txt"));
-			RollUntil(game, true);
+			for (int i = 0; i < 60; i++)
+			{
+				kept = run.File("tempMonster.txt");
+				game.Do("tap randomButton");
+				game.Do("wait 1");
+				if (game.Do("look").Contains(", locked,")) break;
+			}
 			Assert.Equal(kept, run.File("tempMonster.txt"));
 			Assert.Contains("Achievement unlocked: ACHIEVEMENT_ID_DONT_TOUCH_THE_RED_BUTTON", game.Quit());
 		}
