@@ -274,7 +274,7 @@ public static class Scenes
 			Transform menus = Plain("designMenu", panel).transform;
 			GameObject exit = Plain("menuExitButtonContainer", panel);
 			exit.transform.localScale = new Vector3(0.004f, 0.004f, 0.004f);
-			Make("menuExitButton", exit.transform);
+			home.menuExitButton = Make("MenuExitButton", exit.transform);
 			var designMenus = new List<GameObject>
 			{
 				Menu("ArmPiecesMenu", menus, Listings("Arms", pieces.arms)),
@@ -306,11 +306,10 @@ public static class Scenes
 			for (int i = 0; i < starters.Count; i++) starters[i].monsterSet = (MonsterSet)i;
 			Transform top = Plain("TopMenu", null).transform;
 			// The top-bar buttons whose textures the code swaps keep a TextureManager.
-			foreach (string button in new[] { "cameraButton", "makeButton", "randomButton" }) Make(button, top, typeof(TextureManager));
-			top.gameObject.AddComponent<TopMenu>();
+			foreach (string button in new[] { "cameraButton", "randomButton" }) Make(button, top, typeof(TextureManager));
+			top.gameObject.AddComponent<TopMenu>().makeButton = Make("MakeButton", top, typeof(TextureManager));
 			Plain("PopupManager", null, typeof(PopupManager));
-			// The in-house ad's banner holds its make button.
-			Make("MakeButton", Make("Part2", Plain("InternalAd", null, typeof(InternalAd)).transform).transform);
+			Plain("InternalAd", null, typeof(InternalAd));
 			SlidingPages(cam.transform);
 			Options(cam.transform);
 			// The hint picture, closed until a hint pops it open.
@@ -321,7 +320,7 @@ public static class Scenes
 			Plain("NameEntry", null, typeof(NameEntry));
 			OrderBoxes(Plain("OrderManager", null, typeof(OrderManager)).GetComponent<OrderManager>());
 			Plain("OrderUploader", null, typeof(OrderUploader));
-			Plain("PoseFX", null, typeof(PoseFX));
+			Set(Plain("PoseFX", null, typeof(PoseFX)).GetComponent<PoseFX>(), "backButton", Make("BackButton", null));
 			Plain("ComingSoonFX", null, typeof(ComingSoonFX));
 			Plain("PaintManager", null, typeof(PaintManager));
 			// The memory game's four buttons, named as its taps are matched.

@@ -24,7 +24,7 @@ public class CustomiseTests
 				"tap Body", "wait 1", "tap blueSkin", "wait 1", "drag TongueSliderBar 150 0", "wait 0.5", "tap TongueSliderOk", "wait 1",
 				"tap Face", "wait 1", "tap eyesFull", "wait 1", "tap Eyes0", "wait 1", "drag EyeSlider1Bar 0 60", "wait 0.5", "tap EyeSliderOk", "wait 1",
 				"tap Mouth", "wait 1", "tap squareTeeth", "wait 1", "drag LeftJoystick 0 30", "wait 0.5", "tap MouthJoysticksOk", "wait 1",
-				"tap menuExitButton", "wait 2",
+				"tap MenuExitButton", "wait 2",
 			}).ToArray());
 			Assert.Equal(1, Saved(run, "activeSkinIndex")[0]);
 			Assert.InRange(Saved(run, "bodyHue")[0], 0.7f, 0.8f);
@@ -42,9 +42,9 @@ public class CustomiseTests
 	{
 		using (var run = new GameRun())
 		{
-			run.Play(ToHome.Concat(new[] { "tap Body", "wait 1", "drag plainSkin -180 0", "wait 2", "tap menuExitButton", "wait 2" }).ToArray());
+			run.Play(ToHome.Concat(new[] { "tap Body", "wait 1", "drag plainSkin -180 0", "wait 2", "tap MenuExitButton", "wait 2" }).ToArray());
 			Assert.Equal(3, Saved(run, "activeSkinIndex")[0]);
-			string output = run.Play("wait 2", "tap Body", "wait 1", "drag lavaSkin -700 0", "wait 2", "tap menuExitButton", "wait 2");
+			string output = run.Play("wait 2", "tap Body", "wait 1", "drag lavaSkin -700 0", "wait 2", "tap MenuExitButton", "wait 2");
 			Assert.Equal(3, Saved(run, "activeSkinIndex")[0]);
 			Assert.DoesNotContain("KING_DIVA", output);
 		}

@@ -25,7 +25,7 @@ public class PaintTests
 	{
 		using (var run = new GameRun())
 		{
-			string output = run.Play(GreenPaint.Concat(new[] { "look", "tap menuExitButton", "wait 2", "look" }).ToArray());
+			string output = run.Play(GreenPaint.Concat(new[] { "look", "tap MenuExitButton", "wait 2", "look" }).ToArray());
 			Assert.Contains("state PAINTING", GameRun.Looks(output)[0]);
 			Assert.Contains("state HOME, room Home", GameRun.Looks(output)[1]);
 			var texture = new Texture2D(2, 2);
@@ -40,7 +40,7 @@ public class PaintTests
 	{
 		using (var run = new GameRun())
 		{
-			run.Play(GreenPaint.Concat(new[] { "tap PaintColor", "wait 1", "tap Color0", "wait 1", "swipe 300 500 300 700", "wait 0.5", "tap menuExitButton", "wait 2" }).ToArray());
+			run.Play(GreenPaint.Concat(new[] { "tap PaintColor", "wait 1", "tap Color0", "wait 1", "swipe 300 500 300 700", "wait 0.5", "tap MenuExitButton", "wait 2" }).ToArray());
 			Assert.Equal(0, Painted(run));
 		}
 	}
@@ -56,7 +56,7 @@ public class PaintTests
 			game.Do("tap PaintClearAll");
 			game.Do("wait 1");
 			Assert.Contains("state POPUP", game.Do("look"));
-			foreach (string c in new[] { "tap noButton", "wait 1", "tap menuExitButton", "wait 2" }) game.Do(c);
+			foreach (string c in new[] { "tap noButton", "wait 1", "tap MenuExitButton", "wait 2" }) game.Do(c);
 			Assert.True(Painted(run) > 1000);
 			foreach (string c in new[] { "tap Paint", "wait 1" }) game.Do(c);
 			game.Do("tap PaintClearAll");

@@ -10,7 +10,7 @@ public class RoomTests
 		{
 			string output = run.Play("wait 2", "tap SkipButton", "wait 1",
 				"tap rightArrow", "wait 1", "look", "tap rightArrow", "wait 1", "look", "tap leftArrow", "wait 1", "look",
-				"tap leftArrow", "wait 1", "tap makeButton", "wait 2", "look", "back", "wait 2", "look");
+				"tap leftArrow", "wait 1", "tap MakeButton", "wait 2", "look", "back", "wait 2", "look");
 			string[] looks = GameRun.Looks(output);
 			Assert.Contains("room Play, mode PLAY_GAME", looks[0]);
 			Assert.Contains("\"PLAY\"", looks[0]);
