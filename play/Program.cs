@@ -188,6 +188,7 @@ public static class Program
 		if (HomeGUI.Instance != null && Application.loadedLevelName == "HomeMenu") parts.Add("mode " + HomeGUI.Instance.currentMode);
 		if (MonsterAnimator.Instance != null) parts.Add("anim " + MonsterAnimator.Instance.currentAnim);
 		if (HomeGUI.Instance != null && HomeGUI.Instance.isLockedRandomMonster) parts.Add("locked");
+		if (HintsManager.inst != null && HintsManager.inst.transform.localScale.x > 0) parts.Add("hint showing");
 		if (Feeding.inst != null) parts.Add("hunger " + Feeding.inst.hungerLevel.ToString("0"));
 		if (TempVariables.Instance != null && TempVariables.Instance.isTalking) parts.Add("talking, mouth " + TempVariables.Instance.talkOpenAmount.ToString("0.000"));
 		if (TempVariables.tutorialActive && TutorialManager.inst != null) parts.Add("tutorial " + TutorialManager.inst.currentState);

@@ -312,8 +312,12 @@ public static class Scenes
 			Plain("InternalAd", null, typeof(InternalAd));
 			SlidingPages(cam.transform);
 			Options(cam.transform);
-			// The hint picture, closed until a hint pops it open.
-			Make("HintsManager", null, typeof(HintsManager)).transform.localScale = Vector3.zero;
+			// The hint picture in front of the camera, closed until a hint pops it open; rate-me borrows the
+			// tutorial's two buttons.
+			HintsManager hints = Make("HintsManager", cam.transform, typeof(HintsManager), typeof(TextureManager)).GetComponent<HintsManager>();
+			hints.transform.localScale = Vector3.zero;
+			Set(hints, "skipButton", cam.transform.Find("SkipButton2").gameObject);
+			Set(hints, "beginButton", cam.transform.Find("TutorialBeginButton").gameObject);
 			GameObject food = Make("Food", null, typeof(Food));
 			Make("Larva", food.transform);
 			Make("Mushroom", food.transform);

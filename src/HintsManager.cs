@@ -27,6 +27,7 @@ public class HintsManager : MonoBehaviour {
 	
 	void Update()
 	{
+		ManageHints();
 		if (activeHint)
 		{
 			timeToSwitchImage -= Time.deltaTime;
