@@ -93,6 +93,7 @@ public static class Scenes
 		{
 			string key = char.ToUpper(field[0]) + field.Substring(1);
 			OrderTextBox box = Plain(key, order.transform, typeof(OrderTextBox)).GetComponent<OrderTextBox>();
+			if (field == "state") box.gameObject.AddComponent<TextMesh>(); // its label names the country's area type
 			box.boxType = types.ContainsKey(field) ? types[field] : OrderTextBox.OrderBoxType.TEXT;
 			Set(box, "text", Add<TextMesh>(key + "Text", box.transform));
 			Set(box, "box", Make(boxNames.ContainsKey(field) ? boxNames[field] : key + "Box", box.transform));

@@ -1132,7 +1132,7 @@ public class OrderManager : MonoBehaviour
 						}));
                         this.selectedCountry = this.tempCountry;
                         float multiplier = 1f;
-                        this.exchangeRates.TryGetValue(this.selectedCountry.currency, out multiplier);
+                        if (!this.exchangeRates.TryGetValue(this.selectedCountry.currency, out multiplier)) multiplier = 1f;
                         this.itemCost = this.currentItem.price_USD * multiplier;
 						this.shippingCost = 0f;
 
@@ -1410,12 +1410,15 @@ public class OrderManager : MonoBehaviour
 
 		string tempCountryString = PlayerPrefs.GetString("Country", string.Empty);
 		SelectCountry(tempCountryString);
+		// The saved country is the one the order ships to, so it sets the price.
+		if (this.tempCountry != null && this.tempCountry.name == tempCountryString) this.selectedCountry = this.tempCountry;
 
 		this.currentItem = this.orderItems[(int) orderType];
 		if (selectedCountry != null)
 		{
 			float multiplier = 1f;
-            this.exchangeRates.TryGetValue(this.selectedCountry.currency, out multiplier);
+            // A currency missing from the rates keeps the dollar price rather than a zero one.
+            if (!this.exchangeRates.TryGetValue(this.selectedCountry.currency, out multiplier)) multiplier = 1f;
             this.itemCost = this.currentItem.price_USD * multiplier;
 		}
 		else
