@@ -174,10 +174,11 @@ public static class Program
 	// In front of the camera, inside the screen, and not shrunk to nothing.
 	static bool OnScreen(Transform t)
 	{
-		Camera cam = UnityEngine.Camera.main;
-		if (cam == null) return true;
-		Vector3 p = cam.WorldToScreenPoint(t.position);
-		return t.lossyScale.x != 0 && p.z > 0 && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
+		return t.lossyScale.x != 0 && UnityEngine.Object.FindObjectsOfType<Camera>().Any(cam =>
+		{
+			Vector3 p = cam.WorldToScreenPoint(t.position);
+			return cam.enabled && p.z > 0 && p.z < cam.farClipPlane && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
+		});
 	}
 
 	public static string Look()
@@ -192,7 +193,7 @@ public static class Program
 		if (Feeding.inst != null) parts.Add("hunger " + Feeding.inst.hungerLevel.ToString("0"));
 		if (TempVariables.Instance != null && TempVariables.Instance.isTalking) parts.Add("talking, mouth " + TempVariables.Instance.talkOpenAmount.ToString("0.000"));
 		if (TempVariables.tutorialActive && TutorialManager.inst != null) parts.Add("tutorial " + TutorialManager.inst.currentState);
-		var texts = UnityEngine.Object.FindObjectsOfType<TextMesh>().Where(t => (t.GetComponent<Renderer>() == null || t.GetComponent<Renderer>().enabled) && OnScreen(t.transform))
+		var texts = UnityEngine.Object.FindObjectsOfType<TextMesh>().Where(t => (t.GetComponent<Renderer>() == null || t.GetComponent<Renderer>().enabled) && t.color.a > 0 && OnScreen(t.transform))
 			.Select(t => t.text).Where(t => !string.IsNullOrEmpty(t)).Select(t => "\"" + t.Replace("\n", " ") + "\"");
 		parts.Add("texts " + string.Join(" ", texts));
 		return string.Join(", ", parts);

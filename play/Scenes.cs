@@ -89,11 +89,17 @@ public static class Scenes
 			{ "shippingMethod", OrderTextBox.OrderBoxType.SHIPPING_METHOD }, { "redemptionCode", OrderTextBox.OrderBoxType.REDEMPTION_CODE } };
 		// The boxes the keyboard stays open for (Keyboard.Update) go by these names.
 		var boxNames = new Dictionary<string, string> { { "address1", "Address1" }, { "address2", "Address2" }, { "city", "City" }, { "phoneNumber", "PhoneBox" } };
+		// The address is typed on the shipping popup; shipping and coupon sit on the order form.
+		Transform orderPopup = Plain("orderPopup", order.transform).transform, shippingPopup = Plain("shippingPopup", order.transform).transform;
+		Set(order, "checkBox", Make("Checkbox", orderPopup));
+		foreach (string button in new[] { "TermsCollisionBox", "PrivacyCollisionBox", "OrderCancelButton" }) Make(button, orderPopup);
+		Make("ShippingCancelButton", shippingPopup);
 		foreach (string field in new[] { "firstName", "lastName", "address1", "address2", "city", "zipcode", "country", "state", "email", "phoneNumber", "shippingMethod", "redemptionCode" })
 		{
 			string key = char.ToUpper(field[0]) + field.Substring(1);
-			OrderTextBox box = Plain(key, order.transform, typeof(OrderTextBox)).GetComponent<OrderTextBox>();
+			OrderTextBox box = Mesh(key, field == "shippingMethod" || field == "redemptionCode" ? orderPopup : shippingPopup).AddComponent<OrderTextBox>();
 			if (field == "state") box.gameObject.AddComponent<TextMesh>(); // its label names the country's area type
+			if (field == "redemptionCode") box.gameObject.AddComponent<BoxCollider>(); // switched on for each new order
 			box.boxType = types.ContainsKey(field) ? types[field] : OrderTextBox.OrderBoxType.TEXT;
 			Set(box, "text", Add<TextMesh>(key + "Text", box.transform));
 			Set(box, "box", Make(boxNames.ContainsKey(field) ? boxNames[field] : key + "Box", box.transform));
@@ -324,6 +330,10 @@ public static class Scenes
 			Make("Mushroom", food.transform);
 			Plain("NameEntry", null, typeof(NameEntry));
 			OrderBoxes(Plain("OrderManager", null, typeof(OrderManager)).GetComponent<OrderManager>());
+			// The order form has its own view where OrderManager puts it (y 16.2); popups slid away (z 1.5) are beyond it.
+			GameObject orderView = new GameObject("OrderCamera");
+			orderView.AddComponent<Camera>().farClipPlane = 1f;
+			orderView.transform.position = new Vector3(0, 16.2f, -0.6f);
 			Plain("OrderUploader", null, typeof(OrderUploader));
 			Set(Plain("PoseFX", null, typeof(PoseFX)).GetComponent<PoseFX>(), "backButton", Make("BackButton", null));
 			Plain("ComingSoonFX", null, typeof(ComingSoonFX));

@@ -1289,7 +1289,7 @@ public class OrderManager : MonoBehaviour
 				}
 			}
 		}
-		if (this.processingText.renderer.material.color.a == 1)
+		if (this.processingText.color.a == 1)
 		{
 			this.dotTimer += Time.deltaTime;
 			if (this.dotTimer > this.dotChangeTime)
@@ -1506,7 +1506,6 @@ public class OrderManager : MonoBehaviour
 				this.SetShippingMethod(TempVariables.Instance.shippingMethod - 1, false);
 			}
 		}
-        SetShippingMethod(0, false);
         SetTotalPrice();
 
         TempVariables.Instance.allowInteraction = true;

@@ -9,6 +9,9 @@ public sealed class GameRun : IDisposable
 {
 	public readonly string Data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
+	// The shop's address (WWW_SERVER) for the game's web requests; none means offline.
+	public string Server;
+
 	public GameRun() { Directory.CreateDirectory(Data); }
 
 	// Starts the game, types the commands, and returns everything it printed.
@@ -22,7 +25,7 @@ public sealed class GameRun : IDisposable
 	}
 
 	// Starts the game for commands typed one at a time, each answered before the next.
-	public Session Start() { return new Session(Data); }
+	public Session Start() { return new Session(Data, Server); }
 
 	public sealed class Session : IDisposable
 	{
@@ -30,13 +33,14 @@ public sealed class GameRun : IDisposable
 		readonly System.Threading.Tasks.Task<string> error;
 		readonly StringBuilder output = new StringBuilder();
 
-		internal Session(string data)
+		internal Session(string data, string server)
 		{
 			var info = new ProcessStartInfo("dotnet", "\"" + typeof(Program).Assembly.Location + "\"")
 			{
 				RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false,
 			};
 			info.Environment["GAME_DATA"] = data;
+			if (server != null) info.Environment["WWW_SERVER"] = server;
 			process = Process.Start(info);
 			error = process.StandardError.ReadToEndAsync();
 		}

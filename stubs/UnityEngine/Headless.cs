@@ -244,7 +244,7 @@ namespace UnityEngine
 			if (endOfFrame) return false;
 			if (y is WaitForSeconds) return Time.time >= c.waitUntil - 1e-5f;
 			if (y is Coroutine) return ((Coroutine)y).done;
-			if (y is WWW) return ((WWW)y).isDone;
+			if (y is WWW) return ((WWW)y).WaitDone();
 			if (y is AsyncOperation) return ((AsyncOperation)y).isDone;
 			return Time.frameCount >= c.resumeFrame;
 		}

@@ -31,6 +31,8 @@ namespace UnityEngine
 		public string url { get; private set; }
 		public string error { get; private set; }
 		public bool isDone { get { return task.IsCompleted; } }
+		// A coroutine waiting on the request: the answer (or its failure) comes within the frame.
+		internal bool WaitDone() { task.Wait(TimeSpan.FromSeconds(25)); return isDone; }
 		public float progress { get { return isDone ? 1f : 0f; } }
 		public float uploadProgress { get { return isDone ? 1f : 0f; } }
 
