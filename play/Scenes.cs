@@ -30,6 +30,13 @@ public static class Scenes
 		return go;
 	}
 
+	// A "Please wait" text, clear until something is being processed.
+	static TextMesh Hidden(TextMesh text)
+	{
+		text.color = new Color(1, 1, 1, 0);
+		return text;
+	}
+
 	static T Add<T>(string name, Transform parent = null) where T : Component { return Make(name, parent, typeof(T)).GetComponent<T>(); }
 
 	static GameObject Camera(string name)
@@ -92,6 +99,7 @@ public static class Scenes
 		// The address is typed on the shipping popup; shipping and coupon sit on the order form.
 		Transform orderPopup = Plain("orderPopup", order.transform).transform, shippingPopup = Plain("shippingPopup", order.transform).transform;
 		Set(order, "checkBox", Make("Checkbox", orderPopup));
+		order.processingText = Hidden(Add<TextMesh>("processingText", order.transform));
 		foreach (string button in new[] { "TermsCollisionBox", "PrivacyCollisionBox", "OrderCancelButton" }) Make(button, orderPopup);
 		Make("ShippingCancelButton", shippingPopup);
 		foreach (string field in new[] { "firstName", "lastName", "address1", "address2", "city", "zipcode", "country", "state", "email", "phoneNumber", "shippingMethod", "redemptionCode" })
@@ -367,8 +375,24 @@ public static class Scenes
 		{
 			GameObject cam = Camera("Main Camera");
 			cam.AddComponent<ScreenshotTaker>();
-			Camera("UICamera").tag = "Untagged";
-			Plain("ARGUI", null, typeof(ARGUI));
+			GameObject ui = Camera("UICamera");
+			ui.tag = "Untagged";
+			// The photo screen's buttons in front of the UI camera, named as ARGUI matches its taps.
+			ARGUI ar = Plain("ARGUI", null, typeof(ARGUI)).GetComponent<ARGUI>();
+			ar.SceneCamera = cam.GetComponent<Camera>();
+			Vector3 small = new Vector3(0.01f, 0.01f, 0.002f);
+			ar.actionButton = Part("ActionButton", ui.transform, new Vector3(0, -0.12f, 0.3f), small);
+			ar.gyroButton = Part("GyroButton", ui.transform, new Vector3(0.1f, -0.12f, 0.3f), small);
+			ar.switchCameraButton = Part("SwitchCamera", ui.transform, new Vector3(-0.1f, -0.12f, 0.3f), small);
+			ar.toggleInteractionsButton = Part("ToggleInteractions", ui.transform, new Vector3(0.1f, 0.14f, 0.3f), small);
+			ar.backButton = Part("BackButton", ui.transform, new Vector3(-0.1f, 0.14f, 0.3f), small);
+			ar.menuExitButtonContainer = Part("menuExitButtonContainer", ui.transform, new Vector3(0.1f, -0.08f, 0.3f), new Vector3(0.004f, 0.004f, 0.004f));
+			ar.menuExitButton = Make("MenuExitButton", ar.menuExitButtonContainer.transform);
+			GameObject shareTab = Plain("shareTab", ui.transform);
+			shareTab.transform.localPosition = new Vector3(0, -0.2f, 0.3f);
+			Set(ar, "shareTab", shareTab);
+			ar.processingText = Hidden(Add<TextMesh>("processingText", ui.transform));
+			ar.shareMenu = Menu("ShareMenu", shareTab.transform, new[] { "PhotoRoll", "EmailInvite", "TextInvite", "FacebookShare", "TwitterShare", "IntentShare" }).GetComponent<MenuController>();
 			Plain("PopupManager", null, typeof(PopupManager));
 			Plain("TutorialManager", null, typeof(TutorialManager));
 		});

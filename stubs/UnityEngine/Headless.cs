@@ -290,7 +290,9 @@ namespace UnityEngine
 			{
 				foreach (Transform t in go.transform.children.ToArray()) DestroyNow(t.gameObject);
 				bool active = go.activeInHierarchy;
-				foreach (Component c in go.components.ToArray()) Remove(c, active);
+				// Every script hears OnDisable and OnDestroy while all of the object's components still exist.
+				foreach (Component c in go.components.ToArray()) Remove(c, active, false);
+				foreach (Component c in go.components.ToArray()) c.destroyed = true;
 				go.destroyed = true;
 				Transform p = go.transform.parentT;
 				if (p != null) p.children.Remove(go.transform);
@@ -307,7 +309,7 @@ namespace UnityEngine
 			o.destroyed = true;
 		}
 
-		static void Remove(Component c, bool active)
+		static void Remove(Component c, bool active, bool gone = true)
 		{
 			MonoBehaviour b = c as MonoBehaviour;
 			if (b != null && b.awoken)
@@ -316,7 +318,7 @@ namespace UnityEngine
 				Call(b, "OnDestroy");
 			}
 			if (b != null) foreach (Coroutine co in b.coroutines.ToArray()) StopCoroutine(co);
-			c.destroyed = true;
+			c.destroyed = gone;
 		}
 
 		internal static Type FindType(string name)
