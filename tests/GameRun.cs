@@ -15,6 +15,8 @@ public sealed class GameRun : IDisposable
 	public GameRun() { Directory.CreateDirectory(Data); }
 
 	// Starts the game, types the commands, and returns everything it printed.
+	public string Play(string[] first, string[] then) { return Play(first.Concat(then).ToArray()); }
+
 	public string Play(params string[] commands)
 	{
 		using (Session game = Start())
@@ -80,6 +82,18 @@ public sealed class GameRun : IDisposable
 	public static string[] Looks(string output)
 	{
 		return output.Split('\n').Where(l => l.StartsWith("> scene ")).ToArray();
+	}
+
+	// The shop's stand-in on a free local port, with its codes file and storage folder ("shop") in the data folder.
+	public OrderServer Shop(params string[] codes)
+	{
+		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		System.IO.File.WriteAllLines(Path.Combine(Data, "codes.txt"), codes);
+		Server = "http://127.0.0.1:" + port;
+		return new OrderServer(port, Path.Combine(Data, "codes.txt"), Path.Combine(Data, "shop"));
 	}
 
 	public string File(string name) { return System.IO.File.ReadAllText(Path.Combine(Data, name)); }

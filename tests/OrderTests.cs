@@ -1,25 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using Xunit;
 
 public class OrderTests
 {
-	// The shop's stand-in on a free local port, with its codes file and storage folder inside the run's data.
-	static OrderServer Shop(GameRun run, params string[] codes)
-	{
-		var probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		File.WriteAllLines(Path.Combine(run.Data, "codes.txt"), codes);
-		run.Server = "http://127.0.0.1:" + port;
-		return new OrderServer(port, Path.Combine(run.Data, "codes.txt"), Path.Combine(run.Data, "shop"));
-	}
-
 	static readonly string[] ToOrderForm = { "wait 2", "tap SkipButton", "wait 1", "tap MakeButton", "wait 3", "tap Pose1", "wait 2", "tap PagesContinueButton", "wait 2" };
 
 	static readonly string[] Address =
@@ -36,7 +22,7 @@ public class OrderTests
 	public void FreeOrderIsUploadedToTheShop()
 	{
 		using (var run = new GameRun())
-		using (Shop(run, "TESTG002", "TESTE001"))
+		using (run.Shop("TESTG002", "TESTE001"))
 		{
 			string output;
 			using (GameRun.Session game = run.Start())
@@ -70,7 +56,7 @@ public class OrderTests
 	public void ShippingIsPricedFromItsTextAndKept()
 	{
 		using (var run = new GameRun())
-		using (Shop(run, "TESTE001"))
+		using (run.Shop("TESTE001"))
 		{
 			run.Play(ToOrderForm.Concat(Address).Concat(new[] { "tap ZipcodeBox", "type 12345", "tap CountryBox", "wait 1", "tap box0", "wait 1",
 				"tap StateBox", "wait 1", "tap box2", "wait 1", "tap shippingOkButton", "wait 1" }).ToArray());
