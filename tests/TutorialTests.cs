@@ -28,4 +28,19 @@ public class TutorialTests
 			Assert.DoesNotMatch("(?m)^Exception:", output);
 		}
 	}
+
+	// The photo scene's own tutorial: a touch, another, the gyro button, a move, a turn and a pinch complete it.
+	[Fact]
+	public void PhotoTutorialRunsThroughItsSteps()
+	{
+		using (var run = new GameRun())
+		{
+			string output = run.Play("wait 2", "tap SkipButton", "wait 1", "tap cameraButton", "wait 4", "tap _Back2_JNT", "wait 2", "tap _Back2_JNT", "wait 2",
+				"tap GyroButton", "wait 2", "look", "drag _Back3_JNT 0 50", "wait 2", "drag _Back2_JNT 100 0", "wait 2", "pinch 100", "wait 2", "look");
+			string[] looks = GameRun.Looks(output);
+			Assert.Contains("tutorial GYRO_MOVE", looks[0]);
+			Assert.Contains("Achievement unlocked: ACHIEVEMENT_ID_PHOTOGRAPHER", output);
+			Assert.DoesNotContain("tutorial", looks[1]);
+		}
+	}
 }
