@@ -171,10 +171,10 @@ public static class Program
 		}
 	}
 
-	// In front of the camera, inside the screen, and not shrunk to nothing.
-	static bool OnScreen(Transform t)
+	// In front of one of the cameras, inside the screen, and not shrunk to nothing.
+	static bool OnScreen(Transform t, Camera[] cameras)
 	{
-		return t.lossyScale.x != 0 && UnityEngine.Object.FindObjectsOfType<Camera>().Any(cam =>
+		return t.lossyScale.x != 0 && cameras.Any(cam =>
 		{
 			Vector3 p = cam.WorldToScreenPoint(t.position);
 			return cam.enabled && p.z > 0 && p.z < cam.farClipPlane && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
@@ -193,7 +193,8 @@ public static class Program
 		if (Feeding.inst != null) parts.Add("hunger " + Feeding.inst.hungerLevel.ToString("0"));
 		if (TempVariables.Instance != null && TempVariables.Instance.isTalking) parts.Add("talking, mouth " + TempVariables.Instance.talkOpenAmount.ToString("0.000"));
 		if (TempVariables.tutorialActive && TutorialManager.inst != null) parts.Add("tutorial " + TutorialManager.inst.currentState);
-		var texts = UnityEngine.Object.FindObjectsOfType<TextMesh>().Where(t => (t.GetComponent<Renderer>() == null || t.GetComponent<Renderer>().enabled) && t.color.a > 0 && OnScreen(t.transform))
+		Camera[] cameras = UnityEngine.Object.FindObjectsOfType<Camera>();
+		var texts = UnityEngine.Object.FindObjectsOfType<TextMesh>().Where(t => (t.GetComponent<Renderer>() == null || t.GetComponent<Renderer>().enabled) && t.color.a > 0 && OnScreen(t.transform, cameras))
 			.Select(t => t.text).Where(t => !string.IsNullOrEmpty(t)).Select(t => "\"" + t.Replace("\n", " ") + "\"");
 		parts.Add("texts " + string.Join(" ", texts));
 		return string.Join(", ", parts);

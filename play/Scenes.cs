@@ -227,17 +227,13 @@ public static class Scenes
 			Mesh("Monster_Body", all.transform);
 			foreach (var joint in Rig)
 			{
-				new GameObject(joint.Item1).transform.SetParent(all.transform, false);
-				all.transform.Find(joint.Item1).localPosition = new Vector3(joint.Item2, joint.Item3, joint.Item4);
+				Plain(joint.Item1, all.transform).transform.localPosition = new Vector3(joint.Item2, joint.Item3, joint.Item4);
 				if (joint.Item1.StartsWith("_L_") && joint.Item2 != 0)
-				{
-					new GameObject("_R_" + joint.Item1.Substring(3)).transform.SetParent(all.transform, false);
-					all.transform.Find("_R_" + joint.Item1.Substring(3)).localPosition = new Vector3(-joint.Item2, joint.Item3, joint.Item4);
-				}
+					Plain("_R_" + joint.Item1.Substring(3), all.transform).transform.localPosition = new Vector3(-joint.Item2, joint.Item3, joint.Item4);
 			}
 			// The clips that loop (the others play once): the code counts their loops.
 			foreach (string clip in new[] { "Sleeping", "ListenLoop", "TeethLoop", "DizzyLoop" }) all.GetComponent<Animation>()[clip].wrapMode = WrapMode.Loop;
-			new GameObject("_R_fingers_02").transform.SetParent(all.transform.Find("_R_fingers_01"), false);
+			Plain("_R_fingers_02", all.transform.Find("_R_fingers_01"));
 			// Pieces whose second material takes the body hue.
 			foreach (string piece in new[] { "Arm_Fluff", "RockHorns", "SciFi_Brain_Hat" })
 			{
@@ -266,11 +262,7 @@ public static class Scenes
 			Plain("TutorialManager", null, typeof(TutorialManager));
 			// The tutorial's picture and buttons in front of the camera, closed until a step opens them.
 			foreach (string part in new[] { "TutorialGraphic", "Glow", "TutorialHand", "SkipButton", "SkipButton2", "TutorialBeginButton" })
-			{
-				GameObject go = Make(part, cam.transform);
-				go.transform.localPosition = new Vector3(0, 0, 0.4f);
-				go.transform.localScale = Vector3.zero;
-			}
+				Part(part, cam.transform, new Vector3(0, 0, 0.4f), Vector3.zero);
 			// The menus sit in front of the camera, along the bottom of the view; lowered or closed they drop out of it.
 			GameObject gui = Plain("HomeGUI", cam.transform, typeof(MeshRenderer));
 			gui.transform.localPosition = new Vector3(0, -0.14f, 0.3f);

@@ -15,7 +15,8 @@ public sealed class GameRun : IDisposable
 	public GameRun() { Directory.CreateDirectory(Data); }
 
 	// Starts the game, types the commands, and returns everything it printed.
-	public string Play(string[] first, string[] then) { return Play(first.Concat(then).ToArray()); }
+	// The same, with the commands given in parts.
+	public string Play(params string[][] parts) { return Play(parts.SelectMany(p => p).ToArray()); }
 
 	public string Play(params string[] commands)
 	{

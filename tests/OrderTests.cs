@@ -14,8 +14,6 @@ public class OrderTests
 		"tap City", "type Springfield", "tap EmailBox", "type ann@example.com", "tap PhoneBox", "type 555-123-4567",
 	};
 
-	static string Run(GameRun run, params string[][] parts) { return run.Play(parts.SelectMany(p => p).ToArray()); }
-
 	// Job 20: the form flags an empty field; with the address complete, a refused code, then a free-everything code,
 	// the order goes through free: the shop stores the design with the address and the code is used up.
 	[Fact]
@@ -60,7 +58,7 @@ public class OrderTests
 		{
 			run.Play(ToOrderForm.Concat(Address).Concat(new[] { "tap ZipcodeBox", "type 12345", "tap CountryBox", "wait 1", "tap box0", "wait 1",
 				"tap StateBox", "wait 1", "tap box2", "wait 1", "tap shippingOkButton", "wait 1" }).ToArray());
-			string[] looks = GameRun.Looks(Run(run, ToOrderForm, new[]
+			string[] looks = GameRun.Looks(run.Play(ToOrderForm, new[]
 			{
 				"look", "tap RedemptionCodeBox", "type TESTE001", "tap redeemButton", "wait 1", "tap okButton", "wait 1", "look",
 				"tap ShippingMethodBox", "wait 1", "tap box1", "wait 1", "look", "tap OrderCancelButton", "wait 2", "tap Pose1", "wait 2",
@@ -83,7 +81,7 @@ public class OrderTests
 	{
 		using (var run = new GameRun())
 		{
-			string output = Run(run, ToOrderForm, Address, new[] { "tap CountryBox", "wait 1", "tap box5", "wait 1", "tap ZipcodeBox", "tap shippingOkButton", "wait 1" });
+			string output = run.Play(ToOrderForm, Address, new[] { "tap CountryBox", "wait 1", "tap box5", "wait 1", "tap ZipcodeBox", "tap shippingOkButton", "wait 1" });
 			Assert.Contains("no object named ZipcodeBox is showing", output);
 			string prefs = run.File("PlayerPrefs.txt");
 			Assert.Contains("s\tCountry\tAngola", prefs);
