@@ -5,8 +5,9 @@ using Xunit;
 
 public class ShareTests
 {
-	// Job 21: the photo taken in the photo scene is written and handed to the plugin's camera roll; a tweet is cut to
-	// 114 characters; without a connection a text message is refused.
+	// Job 21: the photo taken in the photo scene is written and saved to the camera roll by the plugin; a tweet is cut to
+	// 114 characters and, with no account on the phone, fails and gives the share menu back; without a connection a text
+	// message is refused.
 	[Fact]
 	public void PhotoIsSharedThroughThePlugin()
 	{
@@ -19,11 +20,16 @@ public class ShareTests
 				string output = run.Play(ARTests.ToPhoto.Concat(new[]
 				{
 					"tap ActionButton", "wait 1", "tap PhotoRoll", "wait 2", "tap TwitterShare", "wait 2", "type " + new string('x', 130), "wait 0.5", "enter", "wait 1",
+					"look", "tap okButton", "wait 1", "tap MenuExitButton", "wait 1", "tap BackButton", "wait 4", "look",
 				}).ToArray());
 				string photo = Path.Combine(run.Data, "MyLittleMonsterScreenshot.jpg");
 				Assert.Contains("Android.SaveImageToCameraRoll(" + photo + ")", output);
 				Assert.Equal(new byte[] { 0xFF, 0xD8 }, File.ReadAllBytes(photo).Take(2));
 				Assert.Matches("Android.ShareWithTwitter\\(" + Regex.Escape(photo) + ", x{114}\\)", output);
+				Assert.Equal(File.ReadAllBytes(photo), File.ReadAllBytes(Path.Combine(run.Data, "CameraRoll", "MyLittleMonsterScreenshot.jpg")));
+				string[] looks = GameRun.Looks(output);
+				Assert.Contains("\"Twitter post failed.\"", looks[1]);
+				Assert.Contains("scene HomeMenu, state HOME", looks[2]);
 			}
 		}
 	}
