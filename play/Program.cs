@@ -38,40 +38,86 @@ public static class Program
 		Headless.Run(1f);
 	}
 
-	static GameObject Touchable(string name)
+	// Where the player sees the object: it is active, not scaled or faded to nothing, and inside the screen of
+	// an enabled camera (the frontmost of those that show it, given back); null when it is not showing.
+	static Vector3? Showing(GameObject go, Camera[] cameras, out Camera seen)
 	{
-		return Headless.objects.Where(g => g && g.name == name && g.activeInHierarchy)
-			.OrderBy(g => Headless.IsPlaceholder(g)).ThenByDescending(g => g.GetComponent<Collider>() != null && g.GetComponent<Collider>().enabled).FirstOrDefault();
-	}
-
-	static Vector2 ScreenOf(GameObject go)
-	{
-		Camera cam = UnityEngine.Camera.main;
+		seen = null;
+		if (!go || !go.activeInHierarchy || go.transform.lossyScale.x == 0 || go.transform.lossyScale.y == 0) return null;
+		Renderer r = go.GetComponent<Renderer>();
+		TextMesh text = go.GetComponent<TextMesh>();
+		if (r != null && (!r.enabled || (text == null && r.sharedMaterial != null && r.sharedMaterial.color.a <= 0)) || text != null && text.color.a <= 0) return null;
 		Collider c = go.GetComponent<Collider>();
-		Vector3 p = cam == null ? Vector3.zero : cam.WorldToScreenPoint(c != null ? c.bounds.center : go.transform.position);
-		return new Vector2(p.x, p.y);
+		Vector3 at = c != null && c.enabled ? c.bounds.center : go.transform.position;
+		foreach (Camera cam in cameras.Where(k => k.enabled && k.gameObject.activeInHierarchy && !Headless.IsPlaceholder(k.gameObject)).OrderByDescending(k => k.depth))
+		{
+			Vector3 p = cam.WorldToScreenPoint(at);
+			if (OnScreen(cam, p)) { seen = cam; return p; }
+		}
+		return null;
 	}
 
-	static FrameInput Finger(TouchPhase phase, Vector2 at, GameObject target, Vector2 delta)
+	static bool OnScreen(Camera cam, Vector3 p)
 	{
-		var f = new FrameInput { target = target };
+		return p.z > cam.nearClipPlane && p.z < cam.farClipPlane && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
+	}
+
+	// The showing object of that name and where the finger goes on it: its middle, or where the object shows past
+	// whatever stands in front of its middle. Placeholders have no shape to touch.
+	static GameObject Touchable(string name, out Vector2 at)
+	{
+		Camera[] cameras = UnityEngine.Object.FindObjectsOfType<Camera>();
+		foreach (GameObject go in Headless.objects.Where(g => g && g.name == name && !Headless.IsPlaceholder(g)).ToArray())
+		{
+			Camera cam;
+			Vector3? p = Showing(go, cameras, out cam);
+			if (!p.HasValue) continue;
+			at = new Vector2(p.Value.x, p.Value.y);
+			Collider c = go.GetComponent<Collider>();
+			if (c != null && c.enabled && !Hits(cam, at, go))
+			{
+				Bounds b = c.bounds;
+				Vector3 low = cam.WorldToScreenPoint(b.min), high = cam.WorldToScreenPoint(b.max);
+				for (int i = 1; i < 8; i++)
+					for (int j = 1; j < 8; j++)
+					{
+						Vector3 q = new Vector3(Mathf.Lerp(low.x, high.x, i / 8f), Mathf.Lerp(low.y, high.y, j / 8f), p.Value.z);
+						if (OnScreen(cam, q) && Hits(cam, q, go)) { at = q; return go; }
+					}
+			}
+			return go;
+		}
+		at = Vector2.zero;
+		return null;
+	}
+
+	// Whether the nearest collider under that point of the camera's view is the object's.
+	static bool Hits(Camera cam, Vector2 at, GameObject go)
+	{
+		RaycastHit hit;
+		return Physics.Raycast(cam.ScreenPointToRay(at), out hit) && hit.collider.gameObject == go;
+	}
+
+	static FrameInput Finger(TouchPhase phase, Vector2 at, Vector2 delta)
+	{
+		var f = new FrameInput();
 		f.touches.Add(new Touch { fingerId = 0, phase = phase, position = at, deltaPosition = delta, deltaTime = Headless.FrameTime, tapCount = 1 });
 		return f;
 	}
 
 	// Puts a finger down at one point, moves it to another over the given frames, holds, and lifts it.
-	static void Gesture(GameObject target, Vector2 from, Vector2 to, int moveFrames, int holdFrames)
+	static void Gesture(Vector2 from, Vector2 to, int moveFrames, int holdFrames)
 	{
-		Input.Enqueue(Finger(TouchPhase.Began, from, target, Vector2.zero));
+		Input.Enqueue(Finger(TouchPhase.Began, from, Vector2.zero));
 		Vector2 last = from;
 		for (int i = 1; i <= moveFrames; i++)
 		{
 			Vector2 p = Vector2.Lerp(from, to, (float)i / moveFrames);
-			Input.Enqueue(Finger(TouchPhase.Moved, p, target, p - last));
+			Input.Enqueue(Finger(TouchPhase.Moved, p, p - last));
 			last = p;
 		}
-		for (int i = 0; i < holdFrames; i++) Input.Enqueue(Finger(TouchPhase.Stationary, last, target, Vector2.zero));
-		Input.Enqueue(Finger(TouchPhase.Ended, last, target, Vector2.zero));
+		for (int i = 0; i < holdFrames; i++) Input.Enqueue(Finger(TouchPhase.Stationary, last, Vector2.zero));
+		Input.Enqueue(Finger(TouchPhase.Ended, last, Vector2.zero));
 		while (Input.Queued > 0) Headless.Frame();
 		Headless.Run(0.2f);
 	}
@@ -99,19 +145,18 @@ public static class Program
 				case "hold":
 				case "drag":
 				{
-					GameObject target = Touchable(w[1]);
-					if (target == null) { Console.WriteLine("> no object named " + w[1] + " is showing"); return true; }
-					Vector2 at = ScreenOf(target);
-					if (w[0] == "tap") Gesture(target, at, at, 0, 2); // a finger rests a few frames, as on glass
-					else if (w[0] == "hold") Gesture(target, at, at, 0, Mathf.RoundToInt(Number(w[2]) / Headless.FrameTime));
-					else Gesture(target, at, at + new Vector2(Number(w[2]), Number(w[3])), 10, 0);
+					Vector2 at;
+					if (Touchable(w[1], out at) == null) { Console.WriteLine("> no object named " + w[1] + " is showing"); return true; }
+					if (w[0] == "tap") Gesture(at, at, 0, 2); // a finger rests a few frames, as on glass
+					else if (w[0] == "hold") Gesture(at, at, 0, Mathf.RoundToInt(Number(w[2]) / Headless.FrameTime));
+					else Gesture(at, at + new Vector2(Number(w[2]), Number(w[3])), 10, 0);
 					Console.WriteLine("> " + w[0] + " " + w[1] + " at " + at);
 					return true;
 				}
 				case "swipe":
 				{
 					Vector2 from = new Vector2(Number(w[1]), Number(w[2])), to = new Vector2(Number(w[3]), Number(w[4]));
-					Gesture(null, from, to, 10, 0);
+					Gesture(from, to, 10, 0);
 					Console.WriteLine("> swiped from " + from + " to " + to);
 					return true;
 				}
@@ -171,16 +216,6 @@ public static class Program
 		}
 	}
 
-	// In front of one of the cameras, inside the screen, and not shrunk to nothing.
-	static bool OnScreen(Transform t, Camera[] cameras)
-	{
-		return t.lossyScale.x != 0 && cameras.Any(cam =>
-		{
-			Vector3 p = cam.WorldToScreenPoint(t.position);
-			return cam.enabled && p.z > 0 && p.z < cam.farClipPlane && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
-		});
-	}
-
 	public static string Look()
 	{
 		var parts = new List<string> { "scene " + Application.loadedLevelName };
@@ -194,7 +229,7 @@ public static class Program
 		if (TempVariables.Instance != null && TempVariables.Instance.isTalking) parts.Add("talking, mouth " + TempVariables.Instance.talkOpenAmount.ToString("0.000"));
 		if (TempVariables.tutorialActive && TutorialManager.inst != null) parts.Add("tutorial " + TutorialManager.inst.currentState);
 		Camera[] cameras = UnityEngine.Object.FindObjectsOfType<Camera>();
-		var texts = UnityEngine.Object.FindObjectsOfType<TextMesh>().Where(t => (t.GetComponent<Renderer>() == null || t.GetComponent<Renderer>().enabled) && t.color.a > 0 && OnScreen(t.transform, cameras))
+		var texts = UnityEngine.Object.FindObjectsOfType<TextMesh>().Where(t => Showing(t.gameObject, cameras, out _).HasValue)
 			.Select(t => t.text).Where(t => !string.IsNullOrEmpty(t)).Select(t => "\"" + t.Replace("\n", " ") + "\"");
 		parts.Add("texts " + string.Join(" ", texts));
 		return string.Join(", ", parts);

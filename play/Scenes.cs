@@ -37,13 +37,38 @@ public static class Scenes
 		return text;
 	}
 
-	static T Add<T>(string name, Transform parent = null) where T : Component { return Make(name, parent, typeof(T)).GetComponent<T>(); }
+	// A frame in front of the camera, turned so that its local z points up the screen and y toward the camera, as
+	// the code lays its popups out in x and z; the code's own offsets fit inside the view at that scale and depth.
+	static Transform Flat(string name, Transform cam, Vector3 position, float scale)
+	{
+		Transform t = Plain(name, cam).transform;
+		t.localPosition = position;
+		t.localEulerAngles = new Vector3(-90, 0, 0);
+		t.localScale = Vector3.one * scale;
+		return t;
+	}
+
+	// A button that the code sizes as a ten-unit plane (ten times its scale wide), as the exit button that nudges
+	// aside every few seconds.
+	static GameObject Plane(string name, Transform parent)
+	{
+		GameObject go = Make(name, parent);
+		go.GetComponent<BoxCollider>().size = new Vector3(10, 10, 1);
+		return go;
+	}
+
+	// A text: seen, not touched.
+	static TextMesh Add<T>(string name, Transform parent = null) where T : TextMesh
+	{
+		GameObject go = Mesh(name, parent);
+		return go.AddComponent<TextMesh>();
+	}
 
 	static GameObject Camera(string name)
 	{
 		GameObject cam = new GameObject(name);
 		cam.tag = "MainCamera";
-		cam.AddComponent<Camera>();
+		cam.AddComponent<Camera>().nearClipPlane = 0.01f;
 		cam.transform.localPosition = new Vector3(0f, 0.1f, -1f);
 		return cam;
 	}
@@ -88,7 +113,8 @@ public static class Scenes
 		target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
 	}
 
-	// The order form's text boxes, each named after the PlayerPrefs key it keeps, with its own box to tap.
+	// The order form, laid out in the view's frame that OrderManager's own offsets fit (Flat): the popups sit at
+	// z 0.022 and slide away to z or x 1.5, out of view; each holds its boxes, buttons and texts, one row per 0.1.
 	static void OrderBoxes(OrderManager order)
 	{
 		var types = new Dictionary<string, OrderTextBox.OrderBoxType> { { "zipcode", OrderTextBox.OrderBoxType.ZIP_CODE }, { "country", OrderTextBox.OrderBoxType.COUNTRY },
@@ -98,24 +124,50 @@ public static class Scenes
 		var boxNames = new Dictionary<string, string> { { "address1", "Address1" }, { "address2", "Address2" }, { "city", "City" }, { "phoneNumber", "PhoneBox" } };
 		// The address is typed on the shipping popup; shipping and coupon sit on the order form.
 		Transform orderPopup = Plain("orderPopup", order.transform).transform, shippingPopup = Plain("shippingPopup", order.transform).transform;
-		Set(order, "checkBox", Make("Checkbox", orderPopup));
+		Vector3 button = new Vector3(0.1f, 0.01f, 0.05f);
+		Set(order, "checkBox", Part("Checkbox", orderPopup, new Vector3(-0.3f, 0, -0.2f), button));
 		order.processingText = Hidden(Add<TextMesh>("processingText", order.transform));
-		foreach (string button in new[] { "TermsCollisionBox", "PrivacyCollisionBox", "OrderCancelButton" }) Make(button, orderPopup);
-		Make("ShippingCancelButton", shippingPopup);
-		foreach (string field in new[] { "firstName", "lastName", "address1", "address2", "city", "zipcode", "country", "state", "email", "phoneNumber", "shippingMethod", "redemptionCode" })
+		Part("TermsCollisionBox", orderPopup, new Vector3(0, 0, -0.2f), button);
+		Part("PrivacyCollisionBox", orderPopup, new Vector3(0.3f, 0, -0.2f), button);
+		Part("OrderCancelButton", orderPopup, new Vector3(-0.4f, 0, 0.5f), button);
+		Set(order, "addressBox", Part("addressBox", orderPopup, new Vector3(0, 0, 0.3f), new Vector3(0.6f, 0.01f, 0.08f)));
+		Set(order, "redeemButton", Part("redeemButton", orderPopup, new Vector3(0.35f, 0, 0), button));
+		Set(order, "paypalButton", Part("paypalButton", orderPopup, new Vector3(0, 0, -0.4f), button));
+		Set(order, "applepayButton", Part("applepayButton", orderPopup, new Vector3(0, 0, -0.4f), button));
+		foreach (string text in new[] { "itemDescription", "itemDescription2", "shippingText", "estimatedDateText", "totalTitle", "totalPrice" })
+			Set(order, text, Add<TextMesh>(text, orderPopup));
+		Part("ShippingCancelButton", shippingPopup, new Vector3(-0.4f, 0, 0.55f), button);
+		Set(order, "shippingOkButton", Part("shippingOkButton", shippingPopup, new Vector3(0.4f, 0, 0.55f), button));
+		string[] fields = { "firstName", "lastName", "address1", "address2", "city", "zipcode", "country", "state", "email", "phoneNumber", "shippingMethod", "redemptionCode" };
+		for (int i = 0; i < fields.Length; i++)
 		{
-			string key = char.ToUpper(field[0]) + field.Substring(1);
-			OrderTextBox box = Mesh(key, field == "shippingMethod" || field == "redemptionCode" ? orderPopup : shippingPopup).AddComponent<OrderTextBox>();
+			string field = fields[i], key = char.ToUpper(field[0]) + field.Substring(1);
+			bool onOrder = field == "shippingMethod" || field == "redemptionCode";
+			OrderTextBox box = Mesh(key, onOrder ? orderPopup : shippingPopup).AddComponent<OrderTextBox>();
+			box.transform.localPosition = new Vector3(0, 0, onOrder ? 0.1f - (i - 10) * 0.1f : 0.45f - i * 0.1f);
 			if (field == "state") box.gameObject.AddComponent<TextMesh>(); // its label names the country's area type
-			if (field == "redemptionCode") box.gameObject.AddComponent<BoxCollider>(); // switched on for each new order
+			if (field == "redemptionCode") box.gameObject.AddComponent<BoxCollider>().size = Vector3.zero; // switched on for each new order
 			box.boxType = types.ContainsKey(field) ? types[field] : OrderTextBox.OrderBoxType.TEXT;
 			Set(box, "text", Add<TextMesh>(key + "Text", box.transform));
-			Set(box, "box", Make(boxNames.ContainsKey(field) ? boxNames[field] : key + "Box", box.transform));
+			Set(box, "box", Part(boxNames.ContainsKey(field) ? boxNames[field] : key + "Box", box.transform, Vector3.zero, new Vector3(0.5f, 0.01f, 0.07f)));
 			Set(order, field, box);
+		}
+		// The drop-downs open over their boxes, nearer the camera, their items going down the view.
+		foreach (string field in new[] { "country", "state", "shippingMethod" })
+		{
+			Transform box = ((OrderTextBox)order.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(order)).transform;
+			DropDownMenu menu = Plain(field + "DropDown", box.parent, typeof(DropDownMenu)).GetComponent<DropDownMenu>();
+			menu.transform.localPosition = box.localPosition + new Vector3(0, 0.05f, 0);
+			DropDownItem item = Plain("starterItem", menu.transform, typeof(DropDownItem)).GetComponent<DropDownItem>();
+			item.menu = menu;
+			item.box = Part("box", item.transform, Vector3.zero, new Vector3(0.5f, 0.01f, 0.015f));
+			item.text = Add<TextMesh>("text", item.transform);
+			Set(menu, "starterItem", item);
+			Set(order, field + "DropDown", menu);
 		}
 	}
 
-	// The rig's joints, in metres from the feet, the monster facing the camera (+z); "_L_" joints are mirrored
+	// The rig's joints, in metres from the feet, the monster facing its own +z; "_L_" joints are mirrored
 	// to "_R_". The code gives them their colliders (MonsterObject.SetBodyCollisions).
 	static readonly (string, float, float, float)[] Rig =
 	{
@@ -128,26 +180,27 @@ public static class Scenes
 		("_Mouth_Upper_R_JNT", -0.02f, 0.19f, 0.05f), ("CTL", 0, 0, 0), ("JNT", 0, 0, 0), ("Null_JNT", 0, 0, 0),
 	};
 
-	static GameObject Part(string name, Transform parent, Vector3 position, Vector3 scale, float turnZ = 0)
+	static GameObject Part(string name, Transform parent, Vector3 position, Vector3 scale, float turnZ = 0, bool touched = true)
 	{
-		GameObject go = Make(name, parent);
+		GameObject go = touched ? Make(name, parent) : Mesh(name, parent);
 		go.transform.localPosition = position;
 		go.transform.localScale = scale;
 		go.transform.localEulerAngles = new Vector3(0, 0, turnZ);
 		return go;
 	}
 
-	// The hue slider: a 20 cm bar along the strip, its knob, and its OK button.
+	// The hue slider: a 20 cm bar along the strip, its knob (seen, the bar takes the touch), and its OK button.
 	static GameObject TongueSlider(Transform menus)
 	{
 		TongueSlider slider = Plain("TongueSlider", menus, typeof(TongueSlider)).GetComponent<TongueSlider>();
 		slider.sliderBar = Part("TongueSliderBar", slider.transform, Vector3.zero, new Vector3(0.2f, 0.01f, 0.002f));
-		slider.knob = Part("TongueSliderKnob", slider.transform, Vector3.zero, new Vector3(0.01f, 0.01f, 0.002f));
+		slider.knob = Part("TongueSliderKnob", slider.transform, Vector3.zero, new Vector3(0.01f, 0.01f, 0.002f), 0, false);
 		Part("TongueSliderOk", slider.transform, new Vector3(0.12f, 0, 0), new Vector3(0.012f, 0.012f, 0.002f));
 		return slider.gameObject;
 	}
 
-	// Three eye sliders (a 6 cm bar standing up, its local x pointing down, and an eyeball) and the OK button;
+	// Three eye sliders (a 6 cm bar standing up, its local x pointing down, and an eyeball that the bar takes the
+	// touch for) and the OK button;
 	// their manager stays active, as the face menu asks it for the eye count before the sliders first open.
 	static GameObject EyeSliders(GameObject menu)
 	{
@@ -156,7 +209,7 @@ public static class Scenes
 		{
 			EyeSlider slider = Plain("EyeSlider" + i, menu.transform, typeof(EyeSlider)).GetComponent<EyeSlider>();
 			slider.sliderBar = Part("EyeSlider" + i + "Bar", slider.transform, Vector3.zero, new Vector3(0.06f, 0.008f, 0.002f), -90);
-			slider.eyeball = Part("EyeSlider" + i + "Ball", slider.transform, Vector3.zero, new Vector3(0.012f, 0.012f, 0.002f));
+			slider.eyeball = Part("EyeSlider" + i + "Ball", slider.transform, Vector3.zero, new Vector3(0.012f, 0.012f, 0.002f), 0, false);
 			Set(manager, "slider" + i, slider);
 		}
 		Part("EyeSliderOk", menu.transform, new Vector3(0.12f, 0, 0), new Vector3(0.012f, 0.012f, 0.002f));
@@ -170,7 +223,9 @@ public static class Scenes
 		mouth.okButton = Part("MouthJoysticksOk", menu.transform, new Vector3(0.12f, 0, 0), new Vector3(0.012f, 0.012f, 0.002f));
 		foreach (string side in new[] { "Left", "Right" })
 		{
-			GameObject pad = Part(side + "JoystickPad", menu.transform, new Vector3(side == "Left" ? -0.05f : 0.05f, 0, 0), new Vector3(0.03f, 0.03f, 0.03f));
+			GameObject pad = Mesh(side + "JoystickPad", menu.transform); // a picture under the stick, not touched
+			pad.transform.localPosition = new Vector3(side == "Left" ? -0.05f : 0.05f, 0, 0);
+			pad.transform.localScale = new Vector3(0.03f, 0.03f, 0.03f);
 			pad.transform.localEulerAngles = new Vector3(-90, 0, 0);
 			Joystick stick = Part(side + "Joystick", pad.transform, new Vector3(0, 0.03f, 0), new Vector3(0.3f, 0.3f, 0.3f)).AddComponent<Joystick>();
 			stick.movementLimit = 0.4f;
@@ -179,34 +234,68 @@ public static class Scenes
 		return menu;
 	}
 
-	// The two page panels, each with its arrows, and the buttons the monster rules page shows.
+	// The two page panels, each with its arrows and cancel button, and the buttons the monster rules page shows.
+	// SlidingPages slides them by 0.12 to either side and 0.18 down at depth 0.2827: the frame sits 0.15 behind the
+	// camera so that those offsets take a screen-wide page out of view.
 	static void SlidingPages(Transform cam)
 	{
 		SlidingPages pages = Plain("SlidingPages", cam, typeof(SlidingPages)).GetComponent<SlidingPages>();
+		pages.transform.localPosition = new Vector3(0, 0, -0.15f);
+		Vector3 button = new Vector3(0.15f, 0.08f, 1);
 		for (int i = 1; i <= 2; i++)
 		{
-			GameObject panel = Part("panel" + i, pages.transform, Vector3.zero, new Vector3(0.02f, 0.02f, 0.002f));
+			GameObject panel = Part("panel" + i, pages.transform, new Vector3(0, -0.2255f, 0.2827f), new Vector3(0.115f, 0.153f, 0.002f));
+			panel.AddComponent<TextureManager>();
 			Set(pages, "panel" + i, panel);
-			Set(pages, "panel" + i + "Back", Part("BackArrow", panel.transform, new Vector3(-0.4f, -0.4f, 0), new Vector3(0.1f, 0.1f, 1)));
-			Set(pages, "panel" + i + "Next", Part("NextArrow", panel.transform, new Vector3(0.4f, -0.4f, 0), new Vector3(0.1f, 0.1f, 1)));
+			Set(pages, "panel" + i + "Back", Part("BackArrow", panel.transform, new Vector3(-0.4f, -0.4f, -1), button));
+			Set(pages, "panel" + i + "Next", Part("NextArrow", panel.transform, new Vector3(0.4f, -0.4f, -1), button));
+			Part("PagesCancelButton", panel.transform, new Vector3(-0.4f, 0.4f, -1), button);
 		}
-		foreach (string button in new[] { "Continue", "Warning", "Disclaimer" })
-			Set(pages, button.ToLower() + "Button", Part("Pages" + button + "Button", pages.transform, new Vector3(0, -0.05f, 0.28f), new Vector3(0.01f, 0.01f, 0.002f)));
-		Part("PagesCancelButton", pages.transform, new Vector3(-0.1f, 0.14f, 0.28f), new Vector3(0.01f, 0.01f, 0.002f));
+		Transform first = pages.transform.Find("panel1");
+		foreach (string name in new[] { "Warning", "Continue", "Disclaimer" })
+			Set(pages, name.ToLower() + "Button", Part("Pages" + name + "Button", first, new Vector3(name == "Warning" ? -0.3f : name == "Continue" ? 0 : 0.3f, -0.2f, -1), button));
 	}
 
-	// The options popup: its first page of buttons and the inner page with the sound toggles.
+	// The options popup: its first page of buttons and the inner page with the sound toggles, each a column.
 	static void Options(Transform cam)
 	{
 		OptionsMenuManager options = Plain("OptionsMenuManager", cam, typeof(OptionsMenuManager)).GetComponent<OptionsMenuManager>();
 		options.transform.localPosition = new Vector3(0, 0, 0.3f);
 		options.transform.localScale = new Vector3(0.01f, 0.01f, 0.01f);
 		GameObject main = Plain("MainMenu", options.transform), inside = Plain("InsideOptionsMenu", options.transform);
-		foreach (string button in new[] { "OptionsButton", "CreditsButton", "DisclaimerButton", "WarningButton", "FAQButton", "RestoreButton", "OptionsCancelButton" })
-			Make(button, main.transform);
-		foreach (string button in new[] { "OptionsCancelButton2", "TutorialRestartButton" }) Make(button, inside.transform);
-		Set(options, "musicToggleButton", Make("MusicToggle", inside.transform));
-		Set(options, "soundfxToggleButton", Make("FXToggle", inside.transform));
+		string[] buttons = { "OptionsButton", "CreditsButton", "DisclaimerButton", "WarningButton", "FAQButton", "RestoreButton", "OptionsCancelButton" };
+		for (int i = 0; i < buttons.Length; i++) Part(buttons[i], main.transform, new Vector3(0, 6 - 2 * i, 0), new Vector3(4, 1.5f, 1));
+		Part("OptionsCancelButton2", inside.transform, new Vector3(0, 6, 0), new Vector3(4, 1.5f, 1));
+		Part("TutorialRestartButton", inside.transform, new Vector3(0, -4, 0), new Vector3(4, 1.5f, 1));
+		Set(options, "musicToggleButton", Part("MusicToggle", inside.transform, new Vector3(0, 2, 0), new Vector3(4, 1.5f, 1)));
+		Set(options, "soundfxToggleButton", Part("FXToggle", inside.transform, new Vector3(0, 0, 0), new Vector3(4, 1.5f, 1)));
+	}
+
+	// The tutorial's picture and buttons in front of the camera, closed until a step opens them; the glow and the
+	// hand that point at things are only seen.
+	static void TutorialParts(Transform cam)
+	{
+		foreach (string part in new[] { "TutorialGraphic", "SkipButton", "SkipButton2", "TutorialBeginButton" })
+			Part(part, cam, new Vector3(0, 0, 0.4f), Vector3.zero);
+		foreach (string part in new[] { "Glow", "TutorialHand" })
+		{
+			GameObject pointer = Mesh(part, cam);
+			pointer.transform.localPosition = new Vector3(0, 0, 0.4f);
+			pointer.transform.localScale = Vector3.zero;
+		}
+		cam.Find("TutorialGraphic").gameObject.AddComponent<TextureManager>();
+	}
+
+	// The popups in front of the camera, laid out in x and z; the code places and sizes each button per popup.
+	static void Popups(Transform cam)
+	{
+		PopupManager popup = Flat("PopupManager", cam, new Vector3(0, 0.0335f, 0.385f), 1).gameObject.AddComponent<PopupManager>();
+		foreach (string button in new[] { "background", "okButton", "cancelButton", "purchaseButton", "watchVideoButton", "orIcon", "noButton", "yesButton", "rateButton",
+			"shareButton", "SweepstakesShareButton", "WinnerEveryWeek", "achivementsButton", "leaderboardButton", "SweepstakesLinkButton" })
+			Set(popup, button, Part(button, popup.transform, Vector3.zero, new Vector3(0.02f, 0.002f, 0.015f)));
+		Set(popup, "unlockBackground", Make("unlockBackground", popup.transform, typeof(TextureManager)));
+		popup.text = Add<TextMesh>("text", popup.transform);
+		popup.unlockAllPriceText = Make("unlockAllPriceText", popup.transform, typeof(TextMesh)).GetComponent<TextMesh>();
 	}
 
 	public static void Register()
@@ -223,7 +312,10 @@ public static class Scenes
 				typeof(TouchManager), typeof(Keyboard), typeof(Sharing), typeof(AutoProgression), typeof(Feeding));
 			managers.GetComponent<MonsterManager>().skins = Enumerable.Range(0, 20).Select(i => new Texture2D(4, 4)).ToArray();
 			GameObject monster = Plain("monster", null);
+			// The monster stands turned to face -z, as the tutorial turns it back (180 degrees); the camera looks at it
+			// from -z, along +z, as the top bar's and the menus' placements at the screen's edges take it.
 			GameObject all = Plain("MonsterAll", monster.transform, typeof(Animation));
+			all.transform.localEulerAngles = new Vector3(0, 180, 0);
 			Mesh("Monster_Body", all.transform);
 			foreach (var joint in Rig)
 			{
@@ -246,23 +338,17 @@ public static class Scenes
 			monster.AddComponent<MonsterLateUpdate>();
 			monster.AddComponent<EyeBlinking>();
 			monster.AddComponent<MicrophoneInput>();
-			Plain("FocusPoint", null);
+			Plain("FocusPoint", null).transform.localEulerAngles = new Vector3(0, 180, 0);
 			Plain("StartMenu", null, typeof(StartMenu));
 		});
 
 		Headless.RegisterScene("HomeMenu", () =>
 		{
-			// The gyro rig turns; the camera under it is the one GameplayCamera moves.
 			GameObject cam = Camera("Main Camera");
 			cam.AddComponent<ScreenshotTaker>();
-			GameObject rig = new GameObject("CameraRig");
-			cam.transform.SetParent(rig.transform, false);
-			rig.AddComponent<GameplayCamera>().currentCamera = cam.GetComponent<Camera>();
 			Pieces pieces = MonsterObject.Instance.pieces;
 			Plain("TutorialManager", null, typeof(TutorialManager));
-			// The tutorial's picture and buttons in front of the camera, closed until a step opens them.
-			foreach (string part in new[] { "TutorialGraphic", "Glow", "TutorialHand", "SkipButton", "SkipButton2", "TutorialBeginButton" })
-				Part(part, cam.transform, new Vector3(0, 0, 0.4f), Vector3.zero);
+			TutorialParts(cam.transform);
 			// The menus sit in front of the camera, along the bottom of the view; lowered or closed they drop out of it.
 			GameObject gui = Plain("HomeGUI", cam.transform, typeof(MeshRenderer));
 			gui.transform.localPosition = new Vector3(0, -0.14f, 0.3f);
@@ -281,7 +367,7 @@ public static class Scenes
 			Transform menus = Plain("designMenu", panel).transform;
 			GameObject exit = Plain("menuExitButtonContainer", panel);
 			exit.transform.localScale = new Vector3(0.004f, 0.004f, 0.004f);
-			home.menuExitButton = Make("MenuExitButton", exit.transform);
+			home.menuExitButton = Plane("MenuExitButton", exit.transform);
 			var designMenus = new List<GameObject>
 			{
 				Menu("ArmPiecesMenu", menus, Listings("Arms", pieces.arms)),
@@ -311,36 +397,72 @@ public static class Scenes
 			home.currentMenuController = home.mainMenu.GetComponent<MenuController>();
 			List<MenuListing> starters = designMenus.Single(m => m.name == "StarterMenu").GetComponent<MenuController>().menuItems;
 			for (int i = 0; i < starters.Count; i++) starters[i].monsterSet = (MonsterSet)i;
-			Transform top = Plain("TopMenu", null).transform;
-			// The top-bar buttons whose textures the code swaps keep a TextureManager.
-			foreach (string button in new[] { "cameraButton", "randomButton" }) Make(button, top, typeof(TextureManager));
-			top.gameObject.AddComponent<TopMenu>().makeButton = Make("MakeButton", top, typeof(TextureManager));
-			Plain("PopupManager", null, typeof(PopupManager));
-			Plain("InternalAd", null, typeof(InternalAd));
+			// The top bar: PoseFX slides its container between y 0.313 and 0.5, TopMenu.Show and Hide slide the bar
+			// between y 0.25 and 0.4 in it, the top of the view and above it, in this frame; the arrows and title sit
+			// in the part the in-house ad slides up.
+			Transform frame = Plain("TopFrame", cam.transform).transform;
+			frame.localPosition = new Vector3(0, 0, 0.27f);
+			frame.localScale = Vector3.one * 0.3f;
+			home.topBarContainer = Plain("TopBar", frame).gameObject;
+			home.topBarContainer.transform.localPosition = new Vector3(0, 0.312923f, 0.2f);
+			Transform top = Plain("TopMenu", home.topBarContainer.transform).transform;
+			top.localPosition = new Vector3(0, 0.25f, 0);
+			Transform inside = Plain("internalContainer", top).transform;
+			Part("leftArrow", inside, new Vector3(-0.12f, -0.006f, 0), new Vector3(0.02f, 0.02f, 0.002f));
+			Part("rightArrow", inside, new Vector3(0.12f, -0.006f, 0), new Vector3(0.02f, 0.02f, 0.002f));
+			Add<TextMesh>("pageTitle", inside).transform.localScale = new Vector3(0.005f, 0.005f, 0.005f);
+			Add<TextMesh>("monsterName", top).transform.localPosition = new Vector3(0, -0.04f, 0);
+			home.homeDescription = Add<TextMesh>("homeDescription", top.Find("monsterName"));
+			Set(home, "homeName", top.Find("monsterName").GetComponent<TextMesh>());
+			// The top-bar buttons whose textures the code swaps keep a TextureManager; the code places the camera and
+			// make buttons at the screen's edges by their width (ten times their scale).
+			foreach (string button in new[] { "cameraButton", "MakeButton" })
+				Make(button, top, typeof(TextureManager)).transform.localScale = new Vector3(0.004f, 0.004f, 0.004f);
+			Make("randomButton", top, typeof(TextureManager)).transform.localPosition = new Vector3(0.13f, -0.07f, 0);
+			Make("playButton", top).transform.localPosition = new Vector3(0.12f, -0.33f, 0);
+			top.gameObject.AddComponent<TopMenu>().makeButton = top.Find("MakeButton").gameObject;
+			// The big lock over the view, faded out until a locked design shows it; it slides in from the side.
+			Set(home, "bigLock", Part("BigEditLock", cam.transform, new Vector3(0, 0.05f, 0.45f), new Vector3(0.02f, 0.02f, 0.002f)));
+			Popups(cam.transform);
+			// The in-house ad in front of the camera, laid out in x and z; its banner or the top bar's make button goes to Make.
+			InternalAd ad = Flat("InternalAd", cam.transform, Vector3.zero, 1).gameObject.AddComponent<InternalAd>();
+			foreach (string part in new[] { "Part1", "Part2", "Part3", "Part4", "Silhouette" }) Set(ad, part, Make(part, ad.transform));
+			Set(ad, "xButton", Part("xButton", ad.transform, new Vector3(0.06f, 0, 0.12f), new Vector3(0.02f, 0.002f, 0.02f)));
 			SlidingPages(cam.transform);
 			Options(cam.transform);
-			// The hint picture in front of the camera, closed until a hint pops it open; rate-me borrows the
-			// tutorial's two buttons.
+			// The hint picture in front of the camera, laid out in x and z, closed until a hint pops it open; rate-me
+			// shows its two buttons, named as the tutorial's.
 			HintsManager hints = Make("HintsManager", cam.transform, typeof(HintsManager), typeof(TextureManager)).GetComponent<HintsManager>();
 			hints.transform.localScale = Vector3.zero;
-			Set(hints, "skipButton", cam.transform.Find("SkipButton2").gameObject);
-			Set(hints, "beginButton", cam.transform.Find("TutorialBeginButton").gameObject);
+			hints.transform.localEulerAngles = new Vector3(-90, 0, 0);
+			Set(hints, "skipButton", Make("SkipButton2", hints.transform));
+			Set(hints, "beginButton", Make("TutorialBeginButton", hints.transform));
 			GameObject food = Make("Food", null, typeof(Food));
 			Make("Larva", food.transform);
 			Make("Mushroom", food.transform);
 			Plain("NameEntry", null, typeof(NameEntry));
-			OrderBoxes(Plain("OrderManager", null, typeof(OrderManager)).GetComponent<OrderManager>());
-			// The order form has its own view where OrderManager puts it (y 16.2); popups slid away (z 1.5) are beyond it.
-			GameObject orderView = new GameObject("OrderCamera");
-			orderView.AddComponent<Camera>().farClipPlane = 1f;
-			orderView.transform.position = new Vector3(0, 16.2f, -0.6f);
+			// OrderManager puts itself at (0, 16.2, -0.177) in its frame: the frame brings that point 0.25 in front of the
+			// camera, before the menus.
+			OrderBoxes(Plain("OrderManager", Flat("OrderView", cam.transform, new Vector3(0, 0.0354f, 3.49f), 0.2f), typeof(OrderManager)).GetComponent<OrderManager>());
 			Plain("OrderUploader", null, typeof(OrderUploader));
-			Set(Plain("PoseFX", null, typeof(PoseFX)).GetComponent<PoseFX>(), "backButton", Make("BackButton", null));
+			// The make screen in front of the camera, at the scale its offsets fit: its letters drop in from y 0.4 and its
+			// info slides in from x 0.4, out of view, to y 0.284 and x 0.16. The price's texts stand in the price.
+			PoseFX pose = Plain("PoseFX", cam.transform, typeof(PoseFX)).GetComponent<PoseFX>();
+			pose.transform.localPosition = new Vector3(0, 0, 0.3f);
+			pose.transform.localScale = Vector3.one * 0.54f;
+			Set(pose, "backButton", Part("BackButton", pose.transform, new Vector3(-0.2f, 0.25f, 0), Vector3.zero));
+			Transform price = Plain("price", pose.transform).transform;
+			Set(pose, "price", price.gameObject);
+			Set(pose, "priceDollars", Add<TextMesh>("priceDollars", price));
+			Set(pose, "priceCents", Add<TextMesh>("priceCents", price));
 			Plain("ComingSoonFX", null, typeof(ComingSoonFX));
 			Plain("PaintManager", null, typeof(PaintManager));
-			// The memory game's four buttons, named as its taps are matched.
-			FartGame fart = Plain("FartGame", null, typeof(FartGame)).GetComponent<FartGame>();
-			foreach (string button in new[] { "Green", "Red", "Blue", "Yellow" }) Set(fart, button.ToLower(), Make(button, fart.transform));
+			// The memory game's four buttons, named as its taps are matched, in a square laid out in x and z; the game
+			// opens at scale 0.057, half a metre in front of the camera.
+			FartGame fart = Plain("FartGame", Flat("FartView", cam.transform, new Vector3(0, 0, 0.5f), 1), typeof(FartGame)).GetComponent<FartGame>();
+			string[] colours = { "Green", "Red", "Blue", "Yellow" };
+			for (int i = 0; i < 4; i++)
+				Set(fart, colours[i].ToLower(), Part(colours[i], fart.transform, new Vector3(i % 2 == 0 ? -1.2f : 1.2f, 0, i < 2 ? 1.2f : -1.2f), new Vector3(1, 0.1f, 1)));
 			Plain("Sleeping", null, typeof(Sleeping));
 			// The splat cover over the whole view, untouchable until the puke needs wiping.
 			GameObject cover = Make("ScreenCover", cam.transform);
@@ -351,10 +473,18 @@ public static class Scenes
 			Set(Plain("paintBrush", null, typeof(PukeCleaning), typeof(TexturePaintInfluenceActor)).GetComponent<PukeCleaning>(), "screenCover", cover);
 			// The drag area behind the monster; HomeGUI sizes its collider (15 x 1 x 9.5 local units).
 			GameObject window = Make("MonsterWindow", null);
-			window.transform.localPosition = new Vector3(0, 0.1f, -0.15f);
+			window.transform.localPosition = new Vector3(0, 0.1f, 0.15f);
 			window.transform.localEulerAngles = new Vector3(90, 0, 0);
 			window.transform.localScale = new Vector3(0.05f, 0.05f, 0.05f);
 			home.MonsterWindowCollider = window.GetComponent<BoxCollider>();
+			// The gyro rig turns; the camera under it is the one GameplayCamera moves. The camera starts where it rests,
+			// in front of the monster, and the rig is built last, so that the screens placed from the camera's view
+			// at their start see it there before the rig first turns.
+			GameObject rig = new GameObject("CameraRig");
+			rig.transform.position = new Vector3(0, 0.08f, -0.75f);
+			cam.transform.SetParent(rig.transform, false);
+			cam.transform.localPosition = Vector3.zero;
+			rig.AddComponent<GameplayCamera>().currentCamera = cam.GetComponent<Camera>();
 		});
 
 		Headless.RegisterScene("LoadingScene", () =>
@@ -365,28 +495,51 @@ public static class Scenes
 
 		Headless.RegisterScene("ARScene", () =>
 		{
-			GameObject cam = Camera("Main Camera");
+			// The scene camera, which the gyro turns, sees the monster. The UI camera, the main one that the code places
+			// the buttons and tutorial with and takes taps through, is orthographic at the origin, looking along +z: its
+			// view is 1.6 high, from 0.2 behind it to 3 in front, where the photo tutorial puts its pictures and skip
+			// button; the monster stands behind it, out of its view.
+			GameObject cam = Camera("SceneCamera");
+			cam.tag = "Untagged";
 			cam.AddComponent<ScreenshotTaker>();
 			GameObject ui = Camera("UICamera");
-			ui.tag = "Untagged";
-			// The photo screen's buttons in front of the UI camera, named as ARGUI matches its taps.
+			ui.transform.localPosition = Vector3.zero;
+			Camera view = ui.GetComponent<Camera>();
+			view.orthographic = true;
+			view.orthographicSize = 0.8f;
+			view.nearClipPlane = -0.2f;
+			view.farClipPlane = 3f;
+			view.depth = 1;
+			// The photo screen's buttons in front of the UI camera, named as ARGUI matches its taps; the code moves them
+			// to the screen's edges by their width (ten times their scale). The share tab slides between y -0.1 (open)
+			// and -0.2 (closed) in a frame at the bottom of the view.
 			ARGUI ar = Plain("ARGUI", null, typeof(ARGUI)).GetComponent<ARGUI>();
+			ar.camera = cam;
 			ar.SceneCamera = cam.GetComponent<Camera>();
+			ar.UICamera = view;
 			Vector3 small = new Vector3(0.01f, 0.01f, 0.002f);
-			ar.actionButton = Part("ActionButton", ui.transform, new Vector3(0, -0.12f, 0.3f), small);
-			ar.gyroButton = Part("GyroButton", ui.transform, new Vector3(0.1f, -0.12f, 0.3f), small);
-			ar.switchCameraButton = Part("SwitchCamera", ui.transform, new Vector3(-0.1f, -0.12f, 0.3f), small);
-			ar.toggleInteractionsButton = Part("ToggleInteractions", ui.transform, new Vector3(0.1f, 0.14f, 0.3f), small);
-			ar.backButton = Part("BackButton", ui.transform, new Vector3(-0.1f, 0.14f, 0.3f), small);
-			ar.menuExitButtonContainer = Part("menuExitButtonContainer", ui.transform, new Vector3(0.1f, -0.08f, 0.3f), new Vector3(0.004f, 0.004f, 0.004f));
-			ar.menuExitButton = Make("MenuExitButton", ar.menuExitButtonContainer.transform);
-			GameObject shareTab = Plain("shareTab", ui.transform);
-			shareTab.transform.localPosition = new Vector3(0, -0.2f, 0.3f);
+			ar.actionButton = Part("ActionButton", ui.transform, new Vector3(0, -0.65f, 0.3f), small);
+			ar.gyroButton = Part("GyroButton", ui.transform, new Vector3(0.1f, -0.65f, 0.3f), small);
+			ar.switchCameraButton = Part("SwitchCamera", ui.transform, new Vector3(-0.1f, -0.65f, 0.3f), small);
+			ar.toggleInteractionsButton = Part("ToggleInteractions", ui.transform, new Vector3(0.3f, -0.65f, 0.3f), small);
+			ar.backButton = Part("BackButton", ui.transform, new Vector3(-0.4f, 0.7f, 0.3f), small);
+			ar.menuExitButtonContainer = Plain("menuExitButtonContainer", ui.transform);
+			ar.menuExitButtonContainer.transform.localPosition = new Vector3(0.4f, -0.45f, 0.3f);
+			ar.menuExitButtonContainer.transform.localScale = new Vector3(0.004f, 0.004f, 0.004f);
+			ar.menuExitButton = Plane("MenuExitButton", ar.menuExitButtonContainer.transform);
+			Transform tabFrame = Plain("shareTabFrame", ui.transform).transform;
+			tabFrame.localPosition = new Vector3(0, -0.2f, 0.3f);
+			tabFrame.localScale = Vector3.one * 4;
+			GameObject shareTab = Plain("shareTab", tabFrame);
+			shareTab.transform.localPosition = new Vector3(0, -0.2f, 0);
 			Set(ar, "shareTab", shareTab);
 			ar.processingText = Hidden(Add<TextMesh>("processingText", ui.transform));
 			ar.shareMenu = Menu("ShareMenu", shareTab.transform, new[] { "PhotoRoll", "EmailInvite", "TextInvite", "FacebookShare", "TwitterShare", "IntentShare" }).GetComponent<MenuController>();
-			Plain("PopupManager", null, typeof(PopupManager));
+			Set(ar, "cameraRollButton", shareTab.transform.Find("ShareMenu/PhotoRoll").gameObject);
+			Set(ar, "nativeShareButton", shareTab.transform.Find("ShareMenu/IntentShare").gameObject);
+			Popups(ui.transform);
 			Plain("TutorialManager", null, typeof(TutorialManager));
+			TutorialParts(ui.transform);
 		});
 	}
 }

@@ -4,7 +4,9 @@ using Xunit;
 
 public class FartGameTests
 {
-	static readonly string[] Buttons = { "", "Green", "Red", "Blue", "Yellow" };
+	// The four coloured quarters of the game's picture, where the player touches the screen: green, red, blue, yellow.
+	// Their lights (the objects Green, Red, Blue and Yellow) are clear until they flash, so they are touched by place.
+	static readonly string[] Buttons = { "", "swipe 263 633 263 633", "swipe 505 633 505 633", "swipe 263 391 263 391", "swipe 505 391 505 391" };
 
 	// Job 7: the monster plays three farts, the player repeats them and scores, the next round is longer; a wrong tap
 	// offers a retry, Green quits and the score goes to the leaderboard.
@@ -21,13 +23,13 @@ public class FartGameTests
 				return int.Parse(Regex.Match(game.Do("look"), @"anim Fart(\d)").Groups[1].Value);
 			}).ToList();
 			game.Do("wait 0.5");
-			foreach (int fart in heard) game.Do("tap " + Buttons[fart]);
+			foreach (int fart in heard) game.Do(Buttons[fart]);
 			Assert.Contains("\"Score: 3\"", game.Do("look"));
 
 			game.Do("wait 4.7");
-			game.Do("tap " + Buttons[heard[0] % 4 + 1]);
+			game.Do(Buttons[heard[0] % 4 + 1]);
 			game.Do("wait 1");
-			game.Do("tap Green");
+			game.Do(Buttons[1]);
 			game.Do("wait 1.5");
 			string end = game.Do("look");
 			string output = game.Quit();

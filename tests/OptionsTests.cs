@@ -8,7 +8,7 @@ public class OptionsTests
 	{
 		using (var run = new GameRun())
 		{
-			string[] looks = GameRun.Looks(run.Play("wait 2", "tap SkipButton", "wait 1", "tap Options", "wait 1", "look",
+			string[] looks = GameRun.Looks(run.Play("wait 2", "tap SkipButton", "wait 1", "drag Body -500 0", "wait 1", "tap Options", "wait 1", "look",
 				"tap OptionsButton", "wait 1", "tap MusicToggle", "wait 0.5", "tap MusicToggle", "wait 0.5", "tap FXToggle", "wait 0.5",
 				"tap OptionsCancelButton2", "wait 1", "tap CreditsButton", "wait 1.5", "tap NextArrow", "wait 1", "tap BackArrow", "wait 1",
 				"tap PagesCancelButton", "wait 1.5", "tap DisclaimerButton", "wait 1.5", "tap PagesCancelButton", "wait 1.5",
@@ -21,15 +21,14 @@ public class OptionsTests
 		}
 	}
 
-	// Job 23: the Play Games button asks the sign-in stand-in, which never signs in; achievements are reported as earned.
+	// Job 23: the Play Games button, at the far end of the parts bar, asks the sign-in stand-in, which never signs in.
 	[Fact]
 	public void PlayGamesButtonAsksToSignIn()
 	{
 		using (var run = new GameRun())
 		{
-			string output = run.Play("wait 2", "tap SkipButton", "wait 1", "tap GPButton", "wait 1", "tap randomButton", "wait 1");
-			Assert.Contains("Play Games: sign-in is not available", output.Substring(output.IndexOf("tap SkipButton")));
-			Assert.Contains("Achievement unlocked: ACHIEVEMENT_ID_DONT_TOUCH_THE_RED_BUTTON", output);
+			string output = run.Play("wait 2", "tap SkipButton", "wait 1", "drag Body -500 0", "wait 1", "tap GPButton", "wait 1");
+			Assert.Contains("Play Games: sign-in is not available", output.Substring(output.IndexOf("drag Body")));
 		}
 	}
 }

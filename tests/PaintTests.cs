@@ -7,7 +7,7 @@ public class PaintTests
 {
 	static readonly string[] GreenPaint =
 	{
-		"wait 2", "tap SkipButton", "wait 1", "tap Paint", "wait 1", "tap PaintShape", "wait 1", "tap Star", "wait 1",
+		"wait 2", "tap SkipButton", "wait 1", "drag Body -300 0", "wait 1", "tap Paint", "wait 1", "tap PaintShape", "wait 1", "tap Star", "wait 1",
 		"tap PaintColor", "wait 1", "tap Color6", "wait 1", "tap TongueSliderOk", "wait 1", "swipe 300 500 300 700", "wait 0.5",
 	};
 

@@ -2,7 +2,8 @@ using Xunit;
 
 public class PettingTests
 {
-	// Job 3: taps, a slap across the back, a sweep across the feet, a back rub, and five interruptions in a row.
+	// Job 3: taps, a slap across the back, a sweep across the feet, a back rub (up, down and up across it), and five
+	// interruptions in a row.
 	[Fact]
 	public void TouchesOnTheMonsterPlayTheirReactions()
 	{
@@ -10,7 +11,7 @@ public class PettingTests
 		{
 			string output = run.Play("wait 2", "tap SkipButton", "wait 3",
 				"tap _L_Elbow", "look", "wait 3", "swipe 600 559 150 559", "look", "wait 3", "swipe 480 410 290 410", "look", "wait 3",
-				"drag _Back2_JNT 0 300", "drag _Back2_JNT 0 -300", "wait 3",
+				"swipe 384 500 384 620", "swipe 384 620 384 500", "swipe 384 500 384 620", "wait 3",
 				"tap _L_Elbow", "tap _L_Elbow", "tap _L_Elbow", "tap _L_Elbow", "tap _L_Elbow", "tap _L_Elbow", "look");
 			string[] looks = GameRun.Looks(output);
 			Assert.Contains("anim LeftArm", looks[0]);

@@ -66,7 +66,7 @@ public class SaveTests
 			string[] looks = GameRun.Looks(run.Play("wait 2", "tap StarterButton", "wait 1.5", "look", "tap 1", "wait 1.5", "look"));
 			Assert.Contains("\"" + first + "\"", looks[0]);
 			Assert.Contains("\"" + second + "\"", looks[0]);
-			Assert.StartsWith("texts \"" + first + "\"", looks[1].Substring(looks[1].IndexOf("texts ")));
+			Assert.Contains("\"DRESS\" \"" + first + "\"", looks[1]);
 		}
 	}
 

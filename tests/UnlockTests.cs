@@ -16,15 +16,15 @@ public class UnlockTests
 		Environment.SetEnvironmentVariable("GAME_DATA", data);
 		CultureInfo.CurrentCulture = new CultureInfo("en-US");
 		Program.Start();
-		foreach (string c in new[] { "wait 2", "tap SkipButton", "wait 1", "tap Body", "wait 1", "tap scifiSkin", "wait 1.5" }) Program.Command(c);
+		foreach (string c in new[] { "wait 2", "tap SkipButton", "wait 1", "tap Body", "wait 1", "drag plainSkin -400 0", "wait 1.5", "tap scifiSkin", "wait 1.5" }) Program.Command(c);
 		Assert.Equal(CurrentState.POPUP, TempVariables.Instance.currentState);
 		foreach (string c in new[] { "tap unlockAllPriceText", "wait 1" }) Program.Command(c);
 		Assert.False(UnlockManager.Inst.IsUnlocked(MonsterSet.SCI_FI));
 		Assert.False(UnlockManager.hasUnlockedAll);
 
-		foreach (string c in new[] { "drag lavaSkin -700 0", "wait 2", "tap BigEditLock", "wait 1" }) Program.Command(c);
+		foreach (string c in new[] { "drag scifiSkin -300 0", "wait 2", "tap BigEditLock", "wait 1" }) Program.Command(c);
 		Assert.Contains(UnlockManager.Inst.setToUnlock, new[] { MonsterSet.SCI_FI, MonsterSet.PAINTBALL, MonsterSet.TIKI });
-		foreach (string c in new[] { "tap cancelButton", "wait 1" }) Program.Command(c);
+		foreach (string c in new[] { "back", "wait 1" }) Program.Command(c);
 
 		Unibiller.ReportPurchase("com.LittleMonster.UnlockAll");
 		Program.Command("wait 1");

@@ -260,7 +260,7 @@ namespace UnityEngine
 		}
 
 		// OnMouseDown, OnMouseDrag and OnMouseUp(AsButton) to the collider under the first finger.
-		internal static void MouseMessages(Touch t, GameObject target)
+		internal static void MouseMessages(Touch t)
 		{
 			if (t.phase == TouchPhase.Began)
 			{

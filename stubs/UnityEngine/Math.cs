@@ -313,9 +313,7 @@ namespace UnityEngine
 	{
 		public Vector3 origin;
 		Vector3 dir;
-		// The screen point the ray was cast through, so Physics can resolve a touch to the touched object.
-		internal Vector3? screenPoint;
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; dir = direction.normalized; screenPoint = null; }
+		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; dir = direction.normalized; }
 		public Vector3 direction { get { return dir; } set { dir = value.normalized; } }
 		public Vector3 GetPoint(float d) { return origin + dir * d; }
 	}

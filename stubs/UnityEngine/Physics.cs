@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's physics, headless: colliders are boxes and spheres for ray tests, a touch
-// resolves to the object the finger was put on, and rigidbodies move under gravity and impulses.
+// Stand-in for the Unity engine's physics, headless: colliders are boxes and spheres for ray tests, and
+// rigidbodies move under gravity and impulses.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -90,9 +90,7 @@ namespace UnityEngine
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		public const int DefaultRaycastLayers = -5;
 
-		// Hits in order of distance. A ray cast through the point the finger is on hits the object the finger
-		// was put on first, while it is active and its collider enabled. Placeholders have no shape: only a
-		// finger put on them by name hits them.
+		// Hits in order of distance. Placeholders have no shape.
 		public static RaycastHit[] RaycastAll(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
 			var hits = new List<RaycastHit>();
@@ -106,18 +104,6 @@ namespace UnityEngine
 				}
 			}
 			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
-			GameObject target = ray.screenPoint.HasValue ? Input.TargetAt(ray.screenPoint.Value) : null;
-			if (target != null)
-			{
-				Collider c = target.GetComponents<Collider>().FirstOrDefault(x => x.Hittable);
-				if (c != null)
-				{
-					float d;
-					Vector3 point = c.bounds.IntersectRay(ray, out d) ? ray.GetPoint(d) : c.bounds.center;
-					hits.RemoveAll(h => h.collider == c);
-					hits.Insert(0, new RaycastHit { collider = c, point = point, distance = 0f });
-				}
-			}
 			return hits.ToArray();
 		}
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)

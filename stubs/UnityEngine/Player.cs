@@ -251,14 +251,12 @@ namespace UnityEngine
 		public float updateInterval { get; set; }
 	}
 
-	// One frame of the start program's input: the fingers down, the keys pressed, the typed string, and
-	// the object the finger was put on.
+	// One frame of the start program's input: the fingers down, the keys pressed and the typed string.
 	public class FrameInput
 	{
 		public List<Touch> touches = new List<Touch>();
 		public List<KeyCode> keys = new List<KeyCode>();
 		public string text = "";
-		public GameObject target;
 	}
 
 	public static class Input
@@ -275,19 +273,12 @@ namespace UnityEngine
 		// The start program queues one FrameInput a frame; frames with nothing queued have no input.
 		public static void Enqueue(FrameInput f) { script.Enqueue(f); }
 		public static int Queued { get { return script.Count; } }
-		// The object under the finger, for a ray cast through where the finger is or just was.
-		internal static GameObject TargetAt(Vector3 screenPoint)
-		{
-			foreach (FrameInput f in new[] { now, before })
-				if (f.target != null && f.touches.Count > 0 && (screenPoint - (Vector3)f.touches[0].position).sqrMagnitude < 1f) return f.target;
-			return null;
-		}
 
 		internal static void BeginFrame()
 		{
 			before = now;
 			now = script.Count > 0 ? script.Dequeue() : new FrameInput();
-			if (now.touches.Count > 0) Headless.MouseMessages(now.touches[0], now.target);
+			if (now.touches.Count > 0) Headless.MouseMessages(now.touches[0]);
 		}
 
 		public static int touchCount { get { return now.touches.Count; } }

@@ -340,7 +340,6 @@ namespace UnityEngine
 			Vector3 far = ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane + 1f));
 			Ray r = new Ray(orthographic ? near : transform.position, far - near);
 			if (orthographic) r.origin = near;
-			r.screenPoint = new Vector3(p.x, p.y, 0);
 			return r;
 		}
 		public Ray ViewportPointToRay(Vector3 p) { return ScreenPointToRay(ViewportToScreenPoint(p)); }
