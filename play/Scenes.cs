@@ -333,7 +333,8 @@ public static class Scenes
 				r.sharedMaterials = new[] { r.sharedMaterial, new Material(r.sharedMaterial) };
 			}
 			monster.AddComponent<MonsterObject>();
-			monster.AddComponent<MonsterAnimator>();
+			// The burp cloud that the animator flips through pictures of, seen at the mouth.
+			Set(monster.AddComponent<MonsterAnimator>(), "burp", Mesh("burp", all.transform.Find("_Mouth_All_JNT")).AddComponent<TextureManager>().gameObject);
 			monster.AddComponent<MonsterInteraction>();
 			monster.AddComponent<MonsterLateUpdate>();
 			monster.AddComponent<EyeBlinking>();
@@ -463,6 +464,8 @@ public static class Scenes
 			string[] colours = { "Green", "Red", "Blue", "Yellow" };
 			for (int i = 0; i < 4; i++)
 				Set(fart, colours[i].ToLower(), Part(colours[i], fart.transform, new Vector3(i % 2 == 0 ? -1.2f : 1.2f, 0, i < 2 ? 1.2f : -1.2f), new Vector3(1, 0.1f, 1)));
+			// Its picture and the praise banner, whose textures the code swaps, are only seen.
+			foreach (string picture in new[] { "background", "compliment" }) Set(fart, picture, Mesh(picture, fart.transform).AddComponent<TextureManager>().gameObject);
 			Plain("Sleeping", null, typeof(Sleeping));
 			// The splat cover over the whole view, untouchable until the puke needs wiping.
 			GameObject cover = Make("ScreenCover", cam.transform);
@@ -540,6 +543,8 @@ public static class Scenes
 			Popups(ui.transform);
 			Plain("TutorialManager", null, typeof(TutorialManager));
 			TutorialParts(ui.transform);
+			// The back of the top door, above the view while the doors stand open; ARGUI gives it its grid picture.
+			Mesh("PlaneTop", ui.transform).AddComponent<TextureManager>().transform.localPosition = new Vector3(0, 1, 0.5f);
 		});
 	}
 }
