@@ -228,6 +228,7 @@ public static class Program
 		if (Feeding.inst != null) parts.Add("hunger " + Feeding.inst.hungerLevel.ToString("0"));
 		if (TempVariables.Instance != null && TempVariables.Instance.isTalking) parts.Add("talking, mouth " + TempVariables.Instance.talkOpenAmount.ToString("0.000"));
 		if (TempVariables.tutorialActive && TutorialManager.inst != null) parts.Add("tutorial " + TutorialManager.inst.currentState);
+		if (TouchScreenKeyboard.visible) parts.Add("keyboard \"" + TouchScreenKeyboard.Current.text + "\"");
 		Camera[] cameras = UnityEngine.Object.FindObjectsOfType<Camera>();
 		var texts = UnityEngine.Object.FindObjectsOfType<TextMesh>().Where(t => Showing(t.gameObject, cameras, out _).HasValue)
 			.Select(t => t.text).Where(t => !string.IsNullOrEmpty(t)).Select(t => "\"" + t.Replace("\n", " ") + "\"");

@@ -412,9 +412,18 @@ public static class Scenes
 			Part("leftArrow", inside, new Vector3(-0.12f, -0.006f, 0), new Vector3(0.02f, 0.02f, 0.002f));
 			Part("rightArrow", inside, new Vector3(0.12f, -0.006f, 0), new Vector3(0.02f, 0.02f, 0.002f));
 			Add<TextMesh>("pageTitle", inside).transform.localScale = new Vector3(0.005f, 0.005f, 0.005f);
-			Add<TextMesh>("monsterName", top).transform.localPosition = new Vector3(0, -0.04f, 0);
-			home.homeDescription = Add<TextMesh>("homeDescription", top.Find("monsterName"));
-			Set(home, "homeName", top.Find("monsterName").GetComponent<TextMesh>());
+			// The name plate: the name, the description under it, and the two boxes behind them that take their taps
+			// (the red button, which the code puts beside the name, stands in front); they pop open and closed with
+			// the name.
+			TextMesh name = Add<TextMesh>("monsterName", top);
+			name.transform.localPosition = new Vector3(0, -0.04f, 0);
+			home.homeDescription = Add<TextMesh>("homeDescription", name.transform);
+			Set(home, "homeName", name);
+			NameEntry entry = Plain("NameEntry", null, typeof(NameEntry)).GetComponent<NameEntry>();
+			entry.nameText = name;
+			entry.descriptionText = home.homeDescription;
+			Part("NameCollider", name.transform, new Vector3(0, 0, 1), new Vector3(25, 5, 1));
+			Part("DescriptionCollider", home.homeDescription.transform, new Vector3(0, -6, 1), new Vector3(40, 5, 1));
 			// The top-bar buttons whose textures the code swaps keep a TextureManager; the code places the camera and
 			// make buttons at the screen's edges by their width (ten times their scale).
 			foreach (string button in new[] { "cameraButton", "MakeButton" })
@@ -441,7 +450,6 @@ public static class Scenes
 			GameObject food = Make("Food", null, typeof(Food));
 			Make("Larva", food.transform);
 			Make("Mushroom", food.transform);
-			Plain("NameEntry", null, typeof(NameEntry));
 			// OrderManager puts itself at (0, 16.2, -0.177) in its frame: the frame brings that point 0.25 in front of the
 			// camera, before the menus.
 			OrderBoxes(Plain("OrderManager", Flat("OrderView", cam.transform, new Vector3(0, 0.0354f, 3.49f), 0.2f), typeof(OrderManager)).GetComponent<OrderManager>());

@@ -387,6 +387,7 @@ public class HomeGUI : MonoBehaviour
 			
 		}
 		
+		ManageNameColliders();
 		ManageAds();
 		
 		analyticsTimer += Time.deltaTime;
@@ -559,7 +560,7 @@ public class HomeGUI : MonoBehaviour
 									AutoProgression.Inst.AddCloseMenu();
 								}
 								
-								AutoProgression.Inst.AddMoveToMenuListing(GetMenuControllerByName("PartsMenu"), 10, false, true);
+								AutoProgression.Inst.AddMoveToMenuListing(GetMenuControllerByName("PartsMenu"), 10, false, false);
 								AutoProgression.Inst.AddSelectListing(designMenu.GetComponent<MenuController>(), 1);
 							}
 							else
