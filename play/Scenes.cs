@@ -30,7 +30,7 @@ public static class Scenes
 		return go;
 	}
 
-	// A "Please wait" text, clear until something is being processed.
+	// A "Please wait" text, clear until something is being processed (the code shows it white and clears it again).
 	static TextMesh Hidden(TextMesh text)
 	{
 		text.color = new Color(1, 1, 1, 0);

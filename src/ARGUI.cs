@@ -644,7 +644,7 @@ public class ARGUI : MonoBehaviour
 
 
         //Animating Processing Text. 
-        if (processingText.color.a == 1f)
+        if (processingText.renderer.material.color.a == 1f)
         {
             //Add To The Timer.
             dotTimer += Time.deltaTime;

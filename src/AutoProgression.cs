@@ -136,7 +136,7 @@ class ProgressionPiece {
     public Tweener Play() {
         switch (progressionType) {
             case "OpenMenu":
-                return HomeGUI.Instance.ActuallyOpenMenu(menuName, "");
+                return HomeGUI.Instance.ActuallyOpenMenu(menuName, string.Empty);
             case "CloseMenu":
                 return HomeGUI.Instance.CloseDesignMenu();
             case "MoveToListing":

@@ -16,7 +16,7 @@ public class Country {
 		this.name = name;
 		this.area_type = area_type;
 		this.currency = currency;
-		this.areas = areas ?? new List<string>();
+		this.areas = areas;
 		this.shipping = shipping;
 	}
 

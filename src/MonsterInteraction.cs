@@ -58,7 +58,7 @@ public class MonsterInteraction : MonoBehaviour
 	// Update is called once per frame
 	private void Update()
 	{
-		// Idle time only accumulates in the Global room with no touch, no tutorial and no popup;
+		// Idle time only accumulates in the Home room with no touch, no tutorial and no popup;
 		// any of those resets it to zero.
 		if(TopMenu.inst != null && TopMenu.inst.GetRoom() == Room.Home && !TouchManager.Inst.isTouching() && !TempVariables.tutorialActive && TempVariables.Instance.currentState != CurrentState.POPUP)
 			this.idleTime += Time.deltaTime;

@@ -1289,7 +1289,7 @@ public class OrderManager : MonoBehaviour
 				}
 			}
 		}
-		if (this.processingText.color.a == 1)
+		if (this.processingText.renderer.material.color.a == 1)
 		{
 			this.dotTimer += Time.deltaTime;
 			if (this.dotTimer > this.dotChangeTime)
@@ -1410,8 +1410,6 @@ public class OrderManager : MonoBehaviour
 
 		string tempCountryString = PlayerPrefs.GetString("Country", string.Empty);
 		SelectCountry(tempCountryString);
-		// The saved country is the one the order ships to, so it sets the price.
-		if (this.tempCountry != null && this.tempCountry.name == tempCountryString) this.selectedCountry = this.tempCountry;
 
 		this.currentItem = this.orderItems[(int) orderType];
 		if (selectedCountry != null)

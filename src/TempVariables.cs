@@ -266,12 +266,14 @@ public class TempVariables : UnityEngine.MonoBehaviour
 		if (isPausing)
 		{
 			SaveAnySaveImages(onlySaveOne: false);
+			SavePrefs();
 		}
 	}
 
 	private void OnApplicationQuit()
 	{
 		SaveAnySaveImages(onlySaveOne: false);
+		SavePrefs();
 		UnityEngine.PlayerPrefs.Save();
 	}
 

@@ -4,7 +4,7 @@ public class ARTests
 {
 	internal static readonly string[] ToPhoto = { "wait 2", "tap SkipButton", "wait 1", "tap cameraButton", "wait 4", "look", "tap SkipButton", "wait 1" };
 
-	// Job 22: the camera button leads to the photo scene; the monster is turned, moved and scaled; a photo opens the
+	// The camera button leads to the photo scene; the monster is turned, moved and scaled; a photo opens the
 	// share menu; the menu closes; back returns home.
 	[Fact]
 	public void PhotoSceneShootsAndReturnsHome()

@@ -2,7 +2,7 @@ using Xunit;
 
 public class AdTests
 {
-	// Job 15: after five minutes the in-house ad opens (over a sleeping monster, once it wakes); its make button goes to Make.
+	// After five minutes the in-house ad opens (over a sleeping monster, once it wakes); its make button goes to Make.
 	[Fact]
 	public void InHouseAdOpensAndLeadsToMake()
 	{

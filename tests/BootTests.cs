@@ -4,7 +4,7 @@ using Xunit;
 
 public class BootTests
 {
-	// Job 1: a first start begins the tutorial and saves the monster; a second start loads it and counts the use.
+	// A first start begins the tutorial and saves the monster; a second start loads it and counts the use.
 	[Fact]
 	public void FirstStartSavesTheMonsterAndASecondStartLoadsIt()
 	{
@@ -15,7 +15,7 @@ public class BootTests
 			Assert.Contains("scene HomeMenu", first);
 			Assert.Contains("tutorial HEY_YOU", first);
 			Assert.DoesNotMatch("(?m)^Exception:", first);
-			string name = Regex.Match(run.File("tempMonster.txt"), @"^name,(.*)$", RegexOptions.Multiline).Groups[1].Value.Trim();
+			string name = Regex.Match(run.File("tempMonster.txt"), @"^string;name;(.*)$", RegexOptions.Multiline).Groups[1].Value.Trim();
 
 			string second = run.Play("wait 2", "look");
 			Assert.DoesNotContain("Missing", second);

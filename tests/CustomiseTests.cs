@@ -13,7 +13,7 @@ public class CustomiseTests
 		return line.Trim().Split(';').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
 	}
 
-	// Job 9: a skin and its hue, the right eye's size and the mouth's shape, changed through the menus, are saved on leaving.
+	// A skin and its hue, the right eye's size and the mouth's shape, changed through the menus, are saved on leaving.
 	[Fact]
 	public void ChangedPartsAreSavedOnLeaving()
 	{

@@ -8,7 +8,7 @@ public class FartGameTests
 	// Their lights (the objects Green, Red, Blue and Yellow) are clear until they flash, so they are touched by place.
 	static readonly string[] Buttons = { "", "swipe 263 633 263 633", "swipe 505 633 505 633", "swipe 263 391 263 391", "swipe 505 391 505 391" };
 
-	// Job 7: the monster plays three farts, the player repeats them and scores, the next round is longer; a wrong tap
+	// The monster plays three farts, the player repeats them and scores, the next round is longer; a wrong tap
 	// offers a retry, Green quits and the score goes to the leaderboard.
 	[Fact]
 	public void PlayerRepeatsTheSequenceThenMissesAndQuits()

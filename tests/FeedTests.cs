@@ -9,7 +9,7 @@ public class FeedTests
 
 	static readonly string[] ToFeed = { "wait 2", "tap SkipButton", "wait 1", "tap leftArrow", "wait 1", "look" };
 
-	// Job 5: in Feed, food dragged onto the monster is eaten, hunger rises by one food, new food appears, and it is saved.
+	// In Feed, food dragged onto the monster is eaten, hunger rises by one food, new food appears, and it is saved.
 	[Fact]
 	public void DraggedFoodIsEaten()
 	{
@@ -26,7 +26,7 @@ public class FeedTests
 		}
 	}
 
-	// Job 6: overfeeding makes it puke over the screen; one wipe is not enough, a few clear it and Home returns.
+	// Overfeeding makes it puke over the screen; one wipe is not enough, a few clear it and Home returns.
 	[Fact]
 	public void OverfedMonsterPukesAndWipingCleansTheScreen()
 	{

@@ -2,7 +2,7 @@ using Xunit;
 
 public class HintTests
 {
-	// Job 18: on the third start, three minutes awake at home bring the rate-me prompt (its Yes goes to the plugin);
+	// On the third start, three minutes awake at home bring the rate-me prompt (its Yes goes to the plugin);
 	// five minutes bring a hint.
 	[Fact]
 	public void RateMeAndHintShowWhileAtHome()

@@ -18,7 +18,7 @@ public class MakeTests
 		}
 	}
 
-	// Job 19: the make button shows the figurine's price in the saved country's currency; a swipe picks a pose; back goes home.
+	// The make button shows the figurine's price in the saved country's currency; a swipe picks a pose; back goes home.
 	[Fact]
 	public void MakeShowsThePriceInTheSavedCountrysCurrency()
 	{

@@ -4,7 +4,7 @@ using Xunit;
 
 public class NameTests
 {
-	// Job 13: a tap on the description under the name opens the keyboard on it, and 100 typed letters keep 80 while the
+	// A tap on the description under the name opens the keyboard on it, and 100 typed letters keep 80 while the
 	// name stays; the name listing opens the keyboard on the name, and a long name is cut to 14 letters; both are saved,
 	// and an empty name or description is taken as typed.
 	[Fact]

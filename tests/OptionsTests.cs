@@ -2,7 +2,7 @@ using Xunit;
 
 public class OptionsTests
 {
-	// Job 16: the options popup: sound toggles saved, credits paged, and the disclaimer closes back into the options.
+	// The options popup: sound toggles saved, credits paged, and the disclaimer closes back into the options.
 	[Fact]
 	public void OptionsToggleSoundAndShowPages()
 	{
@@ -21,7 +21,7 @@ public class OptionsTests
 		}
 	}
 
-	// Job 23: the Play Games button, at the far end of the parts bar, asks the sign-in stand-in, which never signs in.
+	// The Play Games button, at the far end of the parts bar, asks the sign-in stand-in, which never signs in.
 	[Fact]
 	public void PlayGamesButtonAsksToSignIn()
 	{

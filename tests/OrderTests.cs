@@ -14,7 +14,7 @@ public class OrderTests
 		"tap City", "type Springfield", "tap EmailBox", "type ann@example.com", "tap PhoneBox", "type 555-123-4567",
 	};
 
-	// Job 20: the form flags an empty field; with the address complete, a refused code, then a free-everything code,
+	// The form flags an empty field; with the address complete, a refused code, then a free-everything code,
 	// the order goes through free: the shop stores the design with the address and the code is used up.
 	[Fact]
 	public void FreeOrderIsUploadedToTheShop()

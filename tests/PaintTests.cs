@@ -12,14 +12,14 @@ public class PaintTests
 	};
 
 	// The texels of CustomTexture0.png that hold paint.
-	static int Painted(GameRun run)
+	static Color32[] Painted(GameRun run)
 	{
 		var texture = new Texture2D(2, 2);
 		texture.LoadImage(File.ReadAllBytes(Path.Combine(run.Data, "CustomTexture0.png")));
-		return texture.GetPixels32().Count(p => p.a > 0);
+		return texture.GetPixels32().Where(p => p.a > 0).ToArray();
 	}
 
-	// Job 10: a green stroke across the monster is saved in CustomTexture0.png when painting ends.
+	// A green stroke across the monster is saved in CustomTexture0.png when painting ends.
 	[Fact]
 	public void StrokeIsPaintedAndSaved()
 	{
@@ -28,9 +28,7 @@ public class PaintTests
 			string output = run.Play(GreenPaint.Concat(new[] { "look", "tap MenuExitButton", "wait 2", "look" }).ToArray());
 			Assert.Contains("state PAINTING", GameRun.Looks(output)[0]);
 			Assert.Contains("state HOME, room Home", GameRun.Looks(output)[1]);
-			var texture = new Texture2D(2, 2);
-			texture.LoadImage(File.ReadAllBytes(Path.Combine(run.Data, "CustomTexture0.png")));
-			Assert.Contains(texture.GetPixels32(), p => p.a == 255 && p.r == 16 && p.g == 235 && p.b == 16);
+			Assert.Contains(Painted(run), p => p.a == 255 && p.r == 16 && p.g == 235 && p.b == 16);
 		}
 	}
 
@@ -41,7 +39,7 @@ public class PaintTests
 		using (var run = new GameRun())
 		{
 			run.Play(GreenPaint.Concat(new[] { "tap PaintColor", "wait 1", "tap Color0", "wait 1", "swipe 300 500 300 700", "wait 0.5", "tap MenuExitButton", "wait 2" }).ToArray());
-			Assert.Equal(0, Painted(run));
+			Assert.Empty(Painted(run));
 		}
 	}
 
@@ -57,13 +55,13 @@ public class PaintTests
 			game.Do("wait 1");
 			Assert.Contains("state POPUP", game.Do("look"));
 			foreach (string c in new[] { "tap noButton", "wait 1", "tap MenuExitButton", "wait 2" }) game.Do(c);
-			Assert.True(Painted(run) > 1000);
+			Assert.True(Painted(run).Length > 1000);
 			foreach (string c in new[] { "tap Paint", "wait 1" }) game.Do(c);
 			game.Do("tap PaintClearAll");
 			game.Do("wait 1");
 			game.Do("tap yesButton");
 			game.Do("wait 1");
-			Assert.Equal(0, Painted(run));
+			Assert.Empty(Painted(run));
 			Assert.Contains("Are you sure you want to erase all of your paint?", game.Quit());
 		}
 	}

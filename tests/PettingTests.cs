@@ -2,7 +2,7 @@ using Xunit;
 
 public class PettingTests
 {
-	// Job 3: taps, a slap across the back, a sweep across the feet, a back rub (up, down and up across it), and five
+	// Taps, a slap across the back, a sweep across the feet, a back rub (up, down and up across it), and five
 	// interruptions in a row.
 	[Fact]
 	public void TouchesOnTheMonsterPlayTheirReactions()

@@ -2,7 +2,7 @@ using Xunit;
 
 public class RoomTests
 {
-	// Job 2: the arrows move Home -> Play -> Home -> Feed; the title follows.
+	// The arrows move Home -> Play -> Home -> Feed; the title follows.
 	[Fact]
 	public void ArrowsSwitchRooms()
 	{

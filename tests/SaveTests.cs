@@ -20,7 +20,7 @@ public class SaveTests
 		throw new Xunit.Sdk.XunitException("the red button never gave that");
 	}
 
-	// Job 11: an unlocked random monster is kept in the temp file; a locked one shows the lock and is not kept.
+	// An unlocked random monster is kept in the temp file; a locked one shows the lock and is not kept.
 	[Fact]
 	public void RandomMonsterIsKeptOnlyWhenUnlocked()
 	{
@@ -44,7 +44,7 @@ public class SaveTests
 		}
 	}
 
-	// Job 12: two saves take slots 1 and 2; after a restart the starter menu lists them and picking slot 1 loads it.
+	// Two saves take slots 1 and 2; after a restart the starter menu lists them and picking slot 1 loads it.
 	[Fact]
 	public void SavedMonstersAreListedAndLoaded()
 	{

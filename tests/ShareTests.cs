@@ -5,7 +5,7 @@ using Xunit;
 
 public class ShareTests
 {
-	// Job 21: the photo taken in the photo scene is written and saved to the camera roll by the plugin; a tweet is cut to
+	// The photo taken in the photo scene is written and saved to the camera roll by the plugin; a tweet is cut to
 	// 114 characters and, with no account on the phone, fails and gives the share menu back; without a connection a text
 	// message is refused.
 	[Fact]

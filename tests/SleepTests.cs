@@ -2,7 +2,7 @@ using Xunit;
 
 public class SleepTests
 {
-	// Job 8: left alone in Home the monster falls asleep; a touch on the screen beside it wakes it back into Home.
+	// Left alone in Home the monster falls asleep; a touch on the screen beside it wakes it back into Home.
 	[Fact]
 	public void IdleMonsterFallsAsleepAndATouchWakesIt()
 	{

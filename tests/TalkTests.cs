@@ -12,7 +12,7 @@ public class TalkTests
 		return "say " + Path.Combine(AppContext.BaseDirectory, "data", wav);
 	}
 
-	// Job 4: a spoken word starts a recording; the monster plays back what it heard, mouth moving, until it ends.
+	// A spoken word starts a recording; the monster plays back what it heard, mouth moving, until it ends.
 	[Fact]
 	public void TheMonsterRepeatsWhatItHeard()
 	{

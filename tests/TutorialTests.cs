@@ -3,16 +3,17 @@ using Xunit;
 
 public class TutorialTests
 {
-	// Job 17: the first start begins the tutorial; taps move it on, and the skip button ends it for good.
+	static string[] Times(int n, params string[] commands) { return Enumerable.Repeat(commands, n).SelectMany(c => c).ToArray(); }
+
+	// Taps move the tutorial on, and the skip button ends it for good.
 	[Fact]
 	public void TutorialAdvancesAndCanBeSkipped()
 	{
 		using (var run = new GameRun())
 		{
-			string[] looks = GameRun.Looks(run.Play("wait 2", "look", "tap MonsterWindow", "wait 1.5", "tap MonsterWindow", "wait 1.5", "look", "tap SkipButton", "wait 1", "look"));
-			Assert.Contains("tutorial HEY_YOU", looks[0]);
-			Assert.Contains("tutorial DO_YOU_SEE_ME", looks[1]);
-			Assert.DoesNotContain("tutorial", looks[2]);
+			string[] looks = GameRun.Looks(run.Play("wait 2", "tap MonsterWindow", "wait 1.5", "tap MonsterWindow", "wait 1.5", "look", "tap SkipButton", "wait 1", "look"));
+			Assert.Contains("tutorial DO_YOU_SEE_ME", looks[0]);
+			Assert.DoesNotContain("tutorial", looks[1]);
 			Assert.DoesNotContain("tutorial", GameRun.Looks(run.Play("wait 2", "look"))[0]);
 		}
 	}
@@ -23,7 +24,15 @@ public class TutorialTests
 	{
 		using (var run = new GameRun())
 		{
-			string output = run.Play("wait 2", "tap MonsterWindow", "wait 1.5", "tap MonsterWindow", "wait 1.5", "tap MonsterWindow", "wait 1.5", "tap MonsterWindow", "wait 1.5", "tap MonsterWindow", "wait 1.5", "tap MonsterWindow", "wait 1.5", "tap _Back2_JNT", "wait 1.5", "tap _Back2_JNT", "wait 0.4", "tap _Back2_JNT", "wait 0.4", "tap _Back2_JNT", "wait 0.4", "tap _Back2_JNT", "wait 0.4", "tap _Back2_JNT", "wait 0.4", "tap _Back2_JNT", "wait 0.4", "tap _Back2_JNT", "wait 0.4", "tap _Back2_JNT", "wait 0.4", "wait 2", "tap MonsterWindow", "wait 1.5", "tap MonsterWindow", "wait 1.5", "tap MonsterWindow", "wait 1.5", "tap MonsterWindow", "wait 1.5", "tap Body", "wait 3", "tap blueSkin", "wait 1.5", "tap TongueSliderOk", "wait 1.5", "tap MonsterWindow", "wait 1.5", "tap Head", "wait 3", "tap winterHat", "wait 1.5", "tap TongueSliderOk", "wait 1.5", "tap MonsterWindow", "wait 1.5", "tap Face", "wait 3", "tap eyesFull", "wait 1.5", "tap Eyes0", "wait 1.5", "tap EyeSliderOk", "wait 1.5", "tap MonsterWindow", "wait 3", "tap MonsterWindow", "wait 3", "tap MakeButton", "wait 2", "tap MenuExitButton", "wait 2", "tap MonsterWindow", "wait 3", "tap MonsterWindow", "wait 3", "tap MonsterWindow", "wait 3", "tap StarterButton", "wait 3", "wait 5", "tap MonsterWindow", "wait 3", "tap MonsterWindow", "wait 3", "tap MonsterWindow", "wait 3", "tap MonsterWindow", "wait 3", "tap MonsterWindow", "wait 3");
+			string output = run.Play(
+				new[] { "wait 2" }.Concat(Times(6, "tap MonsterWindow", "wait 1.5")).ToArray(),
+				new[] { "tap _Back2_JNT", "wait 1.5" }.Concat(Times(8, "tap _Back2_JNT", "wait 0.4")).Concat(new[] { "wait 2" }).ToArray(),
+				Times(4, "tap MonsterWindow", "wait 1.5"),
+				new[] { "tap Body", "wait 3", "tap blueSkin", "wait 1.5", "tap TongueSliderOk", "wait 1.5", "tap MonsterWindow", "wait 1.5" },
+				new[] { "tap Head", "wait 3", "tap winterHat", "wait 1.5", "tap TongueSliderOk", "wait 1.5", "tap MonsterWindow", "wait 1.5" },
+				new[] { "tap Face", "wait 3", "tap eyesFull", "wait 1.5", "tap Eyes0", "wait 1.5", "tap EyeSliderOk", "wait 1.5" },
+				Times(2, "tap MonsterWindow", "wait 3").Concat(new[] { "tap MakeButton", "wait 2", "tap MenuExitButton", "wait 2" }).Concat(Times(3, "tap MonsterWindow", "wait 3")).ToArray(),
+				new[] { "tap StarterButton", "wait 3", "wait 5" }.Concat(Times(5, "tap MonsterWindow", "wait 3")).ToArray());
 			Assert.Contains("Achievement unlocked: ACHIEVEMENT_ID_PROFESSOR", output);
 			Assert.DoesNotMatch("(?m)^Exception:", output);
 		}

@@ -6,7 +6,7 @@ using Xunit;
 
 public class UnlockTests
 {
-	// Job 14, with the game in this test's own process so that the test itself can report a purchase to the billing
+	// With the game in this test's own process so that the test itself can report a purchase to the billing
 	// stand-in: a locked skin offers unlocking; the price is not paid, so nothing unlocks; the big lock offers the set
 	// last previewed; the purchase the test reports unlocks every set.
 	[Fact]

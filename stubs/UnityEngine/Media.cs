@@ -12,7 +12,6 @@ namespace UnityEngine
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 	public enum AnimationBlendMode { Blend, Additive }
-	public enum QueueMode { CompleteOthers, PlayNow }
 
 	public class AnimationClip : Object
 	{
@@ -64,10 +63,6 @@ namespace UnityEngine
 			foreach (var kv in ((Animation)original).states)
 				states[kv.Key] = new AnimationState { owner = this, name = kv.Key, clip = kv.Value.clip, speed = kv.Value.speed, wrapMode = kv.Value.wrapMode, layer = kv.Value.layer };
 		}
-		public void AddClip(AnimationClip c, string name) { this[name].clip = c; }
-		public void RemoveClip(string name) { states.Remove(name); }
-		public int GetClipCount() { return states.Count; }
-		public AnimationClip GetClip(string name) { return this[name].clip; }
 		public IEnumerator GetEnumerator() { return states.Values.ToList().GetEnumerator(); }
 		public bool isPlaying { get { return states.Values.Any(s => s.enabled); } }
 		public bool IsPlaying(string name) { AnimationState s; return states.TryGetValue(name, out s) && s.enabled; }
@@ -87,8 +82,6 @@ namespace UnityEngine
 		public void CrossFade(string name, float fade) { Play(name); }
 		public void CrossFade(string name, float fade, PlayMode mode) { Play(name, mode); }
 		public void Blend(string name, float weight = 1f, float fade = 0.3f) { this[name].enabled = true; }
-		public AnimationState CrossFadeQueued(string name, float fade = 0.3f, QueueMode q = QueueMode.CompleteOthers) { Play(name); return this[name]; }
-		public AnimationState PlayQueued(string name, QueueMode q = QueueMode.CompleteOthers) { Play(name); return this[name]; }
 		public void Stop() { foreach (AnimationState s in states.Values) { s.enabled = false; s.time = 0; } }
 		public void Stop(string name) { AnimationState s = this[name]; s.enabled = false; s.time = 0; }
 		public void Rewind() { foreach (AnimationState s in states.Values) s.time = 0; }
@@ -161,7 +154,6 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip c, float scale) { if (clip == null) clip = c; Play(); }
 		public void Stop() { playing = false; position = 0; }
 		public void Pause() { playing = false; }
-		public void UnPause() { playing = clip != null; }
 		float Length { get { return clip == null ? 0 : clip.length; } }
 
 		// The samples around the play position, from the clip's data.
@@ -173,7 +165,6 @@ namespace UnityEngine
 			clip.GetData(buf, start);
 			for (int i = 0; i < samples.Length; i++) samples[i] = buf[i * clip.channels + Math.Min(channel, clip.channels - 1)] * volume;
 		}
-		public void GetSpectrumData(float[] samples, int channel, FFTWindow window) { GetOutputData(samples, channel); }
 
 		void ITicking.Tick(float dt)
 		{
@@ -187,7 +178,6 @@ namespace UnityEngine
 		}
 	}
 
-	public enum FFTWindow { Rectangular, BlackmanHarris }
 
 	public class AudioListener : Behaviour
 	{

@@ -149,7 +149,6 @@ namespace UnityEngine
 			else if (mode == ForceMode.Acceleration) velocity += f * Time.deltaTime;
 			else velocity += f / mass * Time.deltaTime;
 		}
-		public void AddTorque(Vector3 t) { angularVelocity += t / mass * Time.deltaTime; }
 		void ITicking.Tick(float dt)
 		{
 			if (isKinematic) return;

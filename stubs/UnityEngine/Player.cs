@@ -101,7 +101,6 @@ namespace UnityEngine
 	public static class SystemInfo
 	{
 		public static string deviceModel { get { return "Headless"; } }
-		public static string deviceUniqueIdentifier { get { return "headless"; } }
 		public static bool supportsGyroscope { get { return true; } }
 		public static bool supportsRenderTextures { get { return true; } }
 	}
@@ -168,8 +167,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float v) { Set(key, v); }
 		public static void SetString(string key, string v) { Set(key, v ?? ""); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void Save()
 		{
 			var lines = Values.Select(kv => (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t" + Uri.EscapeDataString(kv.Key) + "\t"
@@ -245,9 +242,7 @@ namespace UnityEngine
 		public bool enabled { get; set; }
 		public Quaternion attitude { get { return Quaternion.identity; } }
 		public Vector3 rotationRate { get { return Vector3.zero; } }
-		public Vector3 rotationRateUnbiased { get { return Vector3.zero; } }
 		public Vector3 gravity { get { return new Vector3(0, -1, 0); } }
-		public Vector3 userAcceleration { get { return Vector3.zero; } }
 		public float updateInterval { get; set; }
 	}
 
@@ -283,7 +278,6 @@ namespace UnityEngine
 
 		public static int touchCount { get { return now.touches.Count; } }
 		public static Touch[] touches { get { return now.touches.ToArray(); } }
-		public static Touch GetTouch(int i) { return now.touches[i]; }
 		public static string inputString { get { return now.text; } }
 		public static Vector3 mousePosition
 		{
@@ -291,11 +285,8 @@ namespace UnityEngine
 		}
 		static bool Down(FrameInput f) { return f.touches.Count > 0 && f.touches[0].phase != TouchPhase.Ended && f.touches[0].phase != TouchPhase.Canceled; }
 		public static bool GetMouseButton(int b) { return b == 0 && Down(now); }
-		public static bool GetMouseButtonDown(int b) { return b == 0 && Down(now) && !Down(before); }
-		public static bool GetMouseButtonUp(int b) { return b == 0 && !Down(now) && Down(before); }
 		public static bool GetKey(KeyCode k) { return now.keys.Contains(k); }
 		public static bool GetKeyDown(KeyCode k) { return now.keys.Contains(k) && !before.keys.Contains(k); }
-		public static bool GetKeyUp(KeyCode k) { return !now.keys.Contains(k) && before.keys.Contains(k); }
 		public static float GetAxis(string axis)
 		{
 			if (now.touches.Count == 0 || before.touches.Count == 0) return 0f;

@@ -46,8 +46,6 @@ namespace UnityEngine
 		public void SetTexture(string p, Texture t) { props[p] = t; }
 		public Texture GetTexture(string p) { return Get(p) as Texture; }
 		public void SetVector(string p, Vector4 v) { props[p] = v; }
-		public void SetTextureScale(string p, Vector2 s) { }
-		public void SetTextureOffset(string p, Vector2 o) { }
 	}
 
 	public class Mesh : Object
@@ -244,9 +242,6 @@ namespace UnityEngine
 		public bool Create() { return true; }
 		public bool IsCreated() { return true; }
 		public void Release() { }
-		public void DiscardContents() { }
-		public static RenderTexture GetTemporary(int w, int h, int depth = 0) { return new RenderTexture(w, h, depth); }
-		public static void ReleaseTemporary(RenderTexture t) { }
 		internal void Fill(Color32 c) { for (int i = 0; i < pixels.Length; i++) pixels[i] = c; }
 	}
 
@@ -263,7 +258,6 @@ namespace UnityEngine
 		public bool isPlaying { get; private set; }
 		public string deviceName;
 		public float requestedFPS;
-		public int videoRotationAngle { get { return 90; } }
 		public bool videoVerticallyMirrored { get { return false; } }
 		public bool didUpdateThisFrame { get { return isPlaying; } }
 		public WebCamTexture() : this("Back Camera", 640, 360, 30) { }
@@ -326,14 +320,6 @@ namespace UnityEngine
 			Vector3 local = new Vector3((p.x / pixelWidth - 0.5f) * 2f * hw, (p.y / pixelHeight - 0.5f) * 2f * hh, p.z);
 			return transform.position + transform.rotation * local;
 		}
-		public Vector3 WorldToViewportPoint(Vector3 p)
-		{
-			Vector3 s = WorldToScreenPoint(p);
-			return new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z);
-		}
-		public Vector3 ViewportToWorldPoint(Vector3 p) { return ScreenToWorldPoint(new Vector3(p.x * pixelWidth, p.y * pixelHeight, p.z)); }
-		public Vector3 ViewportToScreenPoint(Vector3 p) { return new Vector3(p.x * pixelWidth, p.y * pixelHeight, p.z); }
-		public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / pixelWidth, p.y / pixelHeight, p.z); }
 		public Ray ScreenPointToRay(Vector3 p)
 		{
 			Vector3 near = ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane));
@@ -342,7 +328,6 @@ namespace UnityEngine
 			if (orthographic) r.origin = near;
 			return r;
 		}
-		public Ray ViewportPointToRay(Vector3 p) { return ScreenPointToRay(ViewportToScreenPoint(p)); }
 	}
 
 	public enum LightType { Spot, Directional, Point }
@@ -442,7 +427,6 @@ namespace UnityEngine
 		}
 		public void Pause() { isPlaying = false; }
 		public void Clear() { }
-		public void Emit(int n) { }
 		public bool IsAlive() { return isPlaying; }
 		void ITicking.Tick(float dt)
 		{
