@@ -58,11 +58,7 @@ public static class Scenes
 	}
 
 	// A text: seen, not touched.
-	static TextMesh Add<T>(string name, Transform parent = null) where T : TextMesh
-	{
-		GameObject go = Mesh(name, parent);
-		return go.AddComponent<TextMesh>();
-	}
+	static TextMesh Text(string name, Transform parent) { return Mesh(name, parent).AddComponent<TextMesh>(); }
 
 	static GameObject Camera(string name)
 	{
@@ -126,7 +122,7 @@ public static class Scenes
 		Transform orderPopup = Plain("orderPopup", order.transform).transform, shippingPopup = Plain("shippingPopup", order.transform).transform;
 		Vector3 button = new Vector3(0.1f, 0.01f, 0.05f);
 		Set(order, "checkBox", Part("Checkbox", orderPopup, new Vector3(-0.3f, 0, -0.2f), button));
-		order.processingText = Hidden(Add<TextMesh>("processingText", order.transform));
+		order.processingText = Hidden(Text("processingText", order.transform));
 		Part("TermsCollisionBox", orderPopup, new Vector3(0, 0, -0.2f), button);
 		Part("PrivacyCollisionBox", orderPopup, new Vector3(0.3f, 0, -0.2f), button);
 		Part("OrderCancelButton", orderPopup, new Vector3(-0.4f, 0, 0.5f), button);
@@ -135,7 +131,7 @@ public static class Scenes
 		Set(order, "paypalButton", Part("paypalButton", orderPopup, new Vector3(0, 0, -0.4f), button));
 		Set(order, "applepayButton", Part("applepayButton", orderPopup, new Vector3(0, 0, -0.4f), button));
 		foreach (string text in new[] { "itemDescription", "itemDescription2", "shippingText", "estimatedDateText", "totalTitle", "totalPrice" })
-			Set(order, text, Add<TextMesh>(text, orderPopup));
+			Set(order, text, Text(text, orderPopup));
 		Part("ShippingCancelButton", shippingPopup, new Vector3(-0.4f, 0, 0.55f), button);
 		Set(order, "shippingOkButton", Part("shippingOkButton", shippingPopup, new Vector3(0.4f, 0, 0.55f), button));
 		string[] fields = { "firstName", "lastName", "address1", "address2", "city", "zipcode", "country", "state", "email", "phoneNumber", "shippingMethod", "redemptionCode" };
@@ -148,7 +144,7 @@ public static class Scenes
 			if (field == "state") box.gameObject.AddComponent<TextMesh>(); // its label names the country's area type
 			if (field == "redemptionCode") box.gameObject.AddComponent<BoxCollider>().size = Vector3.zero; // switched on for each new order
 			box.boxType = types.ContainsKey(field) ? types[field] : OrderTextBox.OrderBoxType.TEXT;
-			Set(box, "text", Add<TextMesh>(key + "Text", box.transform));
+			Set(box, "text", Text(key + "Text", box.transform));
 			Set(box, "box", Part(boxNames.ContainsKey(field) ? boxNames[field] : key + "Box", box.transform, Vector3.zero, new Vector3(0.5f, 0.01f, 0.07f)));
 			Set(order, field, box);
 		}
@@ -161,7 +157,7 @@ public static class Scenes
 			DropDownItem item = Plain("starterItem", menu.transform, typeof(DropDownItem)).GetComponent<DropDownItem>();
 			item.menu = menu;
 			item.box = Part("box", item.transform, Vector3.zero, new Vector3(0.5f, 0.01f, 0.015f));
-			item.text = Add<TextMesh>("text", item.transform);
+			item.text = Text("text", item.transform);
 			Set(menu, "starterItem", item);
 			Set(order, field + "DropDown", menu);
 		}
@@ -223,9 +219,8 @@ public static class Scenes
 		mouth.okButton = Part("MouthJoysticksOk", menu.transform, new Vector3(0.12f, 0, 0), new Vector3(0.012f, 0.012f, 0.002f));
 		foreach (string side in new[] { "Left", "Right" })
 		{
-			GameObject pad = Mesh(side + "JoystickPad", menu.transform); // a picture under the stick, not touched
-			pad.transform.localPosition = new Vector3(side == "Left" ? -0.05f : 0.05f, 0, 0);
-			pad.transform.localScale = new Vector3(0.03f, 0.03f, 0.03f);
+			// A picture under the stick, not touched.
+			GameObject pad = Part(side + "JoystickPad", menu.transform, new Vector3(side == "Left" ? -0.05f : 0.05f, 0, 0), new Vector3(0.03f, 0.03f, 0.03f), 0, false);
 			pad.transform.localEulerAngles = new Vector3(-90, 0, 0);
 			Joystick stick = Part(side + "Joystick", pad.transform, new Vector3(0, 0.03f, 0), new Vector3(0.3f, 0.3f, 0.3f)).AddComponent<Joystick>();
 			stick.movementLimit = 0.4f;
@@ -263,26 +258,21 @@ public static class Scenes
 		options.transform.localPosition = new Vector3(0, 0, 0.3f);
 		options.transform.localScale = new Vector3(0.01f, 0.01f, 0.01f);
 		GameObject main = Plain("MainMenu", options.transform), inside = Plain("InsideOptionsMenu", options.transform);
+		Vector3 button = new Vector3(4, 1.5f, 1);
 		string[] buttons = { "OptionsButton", "CreditsButton", "DisclaimerButton", "WarningButton", "FAQButton", "RestoreButton", "OptionsCancelButton" };
-		for (int i = 0; i < buttons.Length; i++) Part(buttons[i], main.transform, new Vector3(0, 6 - 2 * i, 0), new Vector3(4, 1.5f, 1));
-		Part("OptionsCancelButton2", inside.transform, new Vector3(0, 6, 0), new Vector3(4, 1.5f, 1));
-		Part("TutorialRestartButton", inside.transform, new Vector3(0, -4, 0), new Vector3(4, 1.5f, 1));
-		Set(options, "musicToggleButton", Part("MusicToggle", inside.transform, new Vector3(0, 2, 0), new Vector3(4, 1.5f, 1)));
-		Set(options, "soundfxToggleButton", Part("FXToggle", inside.transform, new Vector3(0, 0, 0), new Vector3(4, 1.5f, 1)));
+		for (int i = 0; i < buttons.Length; i++) Part(buttons[i], main.transform, new Vector3(0, 6 - 2 * i, 0), button);
+		Part("OptionsCancelButton2", inside.transform, new Vector3(0, 6, 0), button);
+		Part("TutorialRestartButton", inside.transform, new Vector3(0, -4, 0), button);
+		Set(options, "musicToggleButton", Part("MusicToggle", inside.transform, new Vector3(0, 2, 0), button));
+		Set(options, "soundfxToggleButton", Part("FXToggle", inside.transform, new Vector3(0, 0, 0), button));
 	}
 
 	// The tutorial's picture and buttons in front of the camera, closed until a step opens them; the glow and the
 	// hand that point at things are only seen.
 	static void TutorialParts(Transform cam)
 	{
-		foreach (string part in new[] { "TutorialGraphic", "SkipButton", "SkipButton2", "TutorialBeginButton" })
-			Part(part, cam, new Vector3(0, 0, 0.4f), Vector3.zero);
-		foreach (string part in new[] { "Glow", "TutorialHand" })
-		{
-			GameObject pointer = Mesh(part, cam);
-			pointer.transform.localPosition = new Vector3(0, 0, 0.4f);
-			pointer.transform.localScale = Vector3.zero;
-		}
+		foreach (string part in new[] { "TutorialGraphic", "Glow", "TutorialHand", "SkipButton", "SkipButton2", "TutorialBeginButton" })
+			Part(part, cam, new Vector3(0, 0, 0.4f), Vector3.zero, 0, part != "Glow" && part != "TutorialHand");
 		cam.Find("TutorialGraphic").gameObject.AddComponent<TextureManager>();
 	}
 
@@ -294,7 +284,7 @@ public static class Scenes
 			"shareButton", "SweepstakesShareButton", "WinnerEveryWeek", "achivementsButton", "leaderboardButton", "SweepstakesLinkButton" })
 			Set(popup, button, Part(button, popup.transform, Vector3.zero, new Vector3(0.02f, 0.002f, 0.015f)));
 		Set(popup, "unlockBackground", Make("unlockBackground", popup.transform, typeof(TextureManager)));
-		popup.text = Add<TextMesh>("text", popup.transform);
+		popup.text = Text("text", popup.transform);
 		popup.unlockAllPriceText = Make("unlockAllPriceText", popup.transform, typeof(TextMesh)).GetComponent<TextMesh>();
 	}
 
@@ -411,13 +401,13 @@ public static class Scenes
 			Transform inside = Plain("internalContainer", top).transform;
 			Part("leftArrow", inside, new Vector3(-0.12f, -0.006f, 0), new Vector3(0.02f, 0.02f, 0.002f));
 			Part("rightArrow", inside, new Vector3(0.12f, -0.006f, 0), new Vector3(0.02f, 0.02f, 0.002f));
-			Add<TextMesh>("pageTitle", inside).transform.localScale = new Vector3(0.005f, 0.005f, 0.005f);
+			Text("pageTitle", inside).transform.localScale = new Vector3(0.005f, 0.005f, 0.005f);
 			// The name plate: the name, the description under it, and the two boxes behind them that take their taps
 			// (the red button, which the code puts beside the name, stands in front); they pop open and closed with
 			// the name.
-			TextMesh name = Add<TextMesh>("monsterName", top);
+			TextMesh name = Text("monsterName", top);
 			name.transform.localPosition = new Vector3(0, -0.04f, 0);
-			home.homeDescription = Add<TextMesh>("homeDescription", name.transform);
+			home.homeDescription = Text("homeDescription", name.transform);
 			Set(home, "homeName", name);
 			NameEntry entry = Plain("NameEntry", null, typeof(NameEntry)).GetComponent<NameEntry>();
 			entry.nameText = name;
@@ -462,8 +452,8 @@ public static class Scenes
 			Set(pose, "backButton", Part("BackButton", pose.transform, new Vector3(-0.2f, 0.25f, 0), Vector3.zero));
 			Transform price = Plain("price", pose.transform).transform;
 			Set(pose, "price", price.gameObject);
-			Set(pose, "priceDollars", Add<TextMesh>("priceDollars", price));
-			Set(pose, "priceCents", Add<TextMesh>("priceCents", price));
+			Set(pose, "priceDollars", Text("priceDollars", price));
+			Set(pose, "priceCents", Text("priceCents", price));
 			Plain("ComingSoonFX", null, typeof(ComingSoonFX));
 			Plain("PaintManager", null, typeof(PaintManager));
 			// The memory game's four buttons, named as its taps are matched, in a square laid out in x and z; the game
@@ -544,7 +534,7 @@ public static class Scenes
 			GameObject shareTab = Plain("shareTab", tabFrame);
 			shareTab.transform.localPosition = new Vector3(0, -0.2f, 0);
 			Set(ar, "shareTab", shareTab);
-			ar.processingText = Hidden(Add<TextMesh>("processingText", ui.transform));
+			ar.processingText = Hidden(Text("processingText", ui.transform));
 			ar.shareMenu = Menu("ShareMenu", shareTab.transform, new[] { "PhotoRoll", "EmailInvite", "TextInvite", "FacebookShare", "TwitterShare", "IntentShare" }).GetComponent<MenuController>();
 			Set(ar, "cameraRollButton", shareTab.transform.Find("ShareMenu/PhotoRoll").gameObject);
 			Set(ar, "nativeShareButton", shareTab.transform.Find("ShareMenu/IntentShare").gameObject);

@@ -178,7 +178,6 @@ namespace UnityEngine
 		}
 	}
 
-
 	public class AudioListener : Behaviour
 	{
 		public static float volume = 1f;

@@ -324,9 +324,7 @@ namespace UnityEngine
 		{
 			Vector3 near = ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane));
 			Vector3 far = ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane + 1f));
-			Ray r = new Ray(orthographic ? near : transform.position, far - near);
-			if (orthographic) r.origin = near;
-			return r;
+			return new Ray(orthographic ? near : transform.position, far - near);
 		}
 	}
 
