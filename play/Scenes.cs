@@ -454,6 +454,16 @@ public static class Scenes
 			Set(pose, "price", price.gameObject);
 			Set(pose, "priceDollars", Text("priceDollars", price));
 			Set(pose, "priceCents", Text("priceCents", price));
+			// The buy panel, below the view until the screen slides it from y -0.2 up to 0, where its button (placed by
+			// PoseFX, a ten-unit plane turned to face the camera) stands over the parts bar.
+			Transform buyFrame = Plain("buyFrame", pose.transform).transform;
+			buyFrame.localPosition = new Vector3(0, -0.185f, 0);
+			GameObject buyPanel = Mesh("buyPanel", buyFrame);
+			buyPanel.transform.localPosition = new Vector3(0, -0.2f, 0);
+			Set(pose, "buyPanel", buyPanel);
+			GameObject buy = Make("buyButton", buyPanel.transform);
+			buy.GetComponent<BoxCollider>().size = new Vector3(10, 0.1f, 10);
+			Set(pose, "buyButton", buy);
 			Plain("ComingSoonFX", null, typeof(ComingSoonFX));
 			Plain("PaintManager", null, typeof(PaintManager));
 			// The memory game's four buttons, named as its taps are matched, in a square laid out in x and z; the game

@@ -6,7 +6,7 @@ using Xunit;
 
 public class OrderTests
 {
-	static readonly string[] ToOrderForm = { "wait 2", "tap SkipButton", "wait 1", "tap MakeButton", "wait 3", "tap Pose1", "wait 2", "tap PagesContinueButton", "wait 2" };
+	static readonly string[] ToOrderForm = { "wait 2", "tap SkipButton", "wait 1", "tap MakeButton", "wait 3", "tap buyButton", "wait 2", "tap PagesContinueButton", "wait 2" };
 
 	static readonly string[] Address =
 	{
@@ -36,6 +36,7 @@ public class OrderTests
 				}) game.Do(c);
 				output = game.Quit();
 			}
+			Assert.Contains("LogEvent(BuyNow)", output);
 			Assert.Contains("Invalid redemption code.", output);
 			Assert.Contains("Your monster has been shipped to the Monster Factory!", output);
 			Assert.Contains("Achievement unlocked: ACHIEVEMENT_ID_ALL_MIGHTY", output);
@@ -61,7 +62,7 @@ public class OrderTests
 			string[] looks = GameRun.Looks(run.Play(ToOrderForm, new[]
 			{
 				"look", "tap RedemptionCodeBox", "type TESTE001", "tap redeemButton", "wait 1", "tap okButton", "wait 1", "look",
-				"tap ShippingMethodBox", "wait 1", "tap box1", "wait 1", "look", "tap OrderCancelButton", "wait 2", "tap Pose1", "wait 2",
+				"tap ShippingMethodBox", "wait 1", "tap box1", "wait 1", "look", "tap OrderCancelButton", "wait 2", "tap buyButton", "wait 2",
 				"tap PagesContinueButton", "wait 2", "look",
 			}));
 			Assert.Contains("\"25.49 USD\"", looks[0]);
@@ -75,13 +76,15 @@ public class OrderTests
 		}
 	}
 
-	// A country without postcodes hides the zip box, and the address is complete without one.
+	// A country without postcodes hides the zip box, and the address is complete without one; at home the buy
+	// panel is down, out of view.
 	[Fact]
 	public void ZiplessCountryNeedsNoZip()
 	{
 		using (var run = new GameRun())
 		{
-			string output = run.Play(ToOrderForm, Address, new[] { "tap CountryBox", "wait 1", "tap box5", "wait 1", "tap ZipcodeBox", "tap shippingOkButton", "wait 1" });
+			string output = run.Play(new[] { "tap buyButton" }, ToOrderForm, Address, new[] { "tap CountryBox", "wait 1", "tap box5", "wait 1", "tap ZipcodeBox", "tap shippingOkButton", "wait 1" });
+			Assert.Contains("no object named buyButton is showing", output);
 			Assert.Contains("no object named ZipcodeBox is showing", output);
 			string prefs = run.File("PlayerPrefs.txt");
 			Assert.Contains("s\tCountry\tAngola", prefs);
