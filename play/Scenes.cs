@@ -482,9 +482,10 @@ public static class Scenes
 			cover.GetComponent<Collider>().enabled = false;
 			Set(MonsterAnimator.Instance, "screenCover", cover);
 			Set(Plain("paintBrush", null, typeof(PukeCleaning), typeof(TexturePaintInfluenceActor)).GetComponent<PukeCleaning>(), "screenCover", cover);
-			// The drag area behind the monster; HomeGUI sizes its collider (15 x 1 x 9.5 local units).
-			GameObject window = Make("MonsterWindow", null);
-			window.transform.localPosition = new Vector3(0, 0.1f, 0.15f);
+			// The drag area behind the monster; HomeGUI sizes its collider (15 x 1 x 9.5 local units). It moves with the
+			// camera, past the monster at every turn and zoom (the camera circles 0.5 to 0.7 from it), facing the camera.
+			GameObject window = Make("MonsterWindow", cam.transform);
+			window.transform.localPosition = new Vector3(0, 0.02f, 0.85f);
 			window.transform.localEulerAngles = new Vector3(90, 0, 0);
 			window.transform.localScale = new Vector3(0.05f, 0.05f, 0.05f);
 			home.MonsterWindowCollider = window.GetComponent<BoxCollider>();
