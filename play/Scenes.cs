@@ -458,8 +458,7 @@ public static class Scenes
 			// PoseFX, a ten-unit plane turned to face the camera) stands over the parts bar.
 			Transform buyFrame = Plain("buyFrame", pose.transform).transform;
 			buyFrame.localPosition = new Vector3(0, -0.185f, 0);
-			GameObject buyPanel = Mesh("buyPanel", buyFrame);
-			buyPanel.transform.localPosition = new Vector3(0, -0.2f, 0);
+			GameObject buyPanel = Part("buyPanel", buyFrame, new Vector3(0, -0.2f, 0), Vector3.one, 0, false);
 			Set(pose, "buyPanel", buyPanel);
 			GameObject buy = Make("buyButton", buyPanel.transform);
 			buy.GetComponent<BoxCollider>().size = new Vector3(10, 0.1f, 10);
