@@ -22,8 +22,8 @@ public class EyeSlider : MonoBehaviour
 
 	public void ResetSlider()
 	{
-		sliderValue = 0.5f;
-		AdjustEyeballTexture();
+		SetSliderPosition(0.5f);
+		ScaleEyeMesh();
 	}
 
 	public void SetStartingPosition()

@@ -131,7 +131,6 @@ public class MonsterInteraction : MonoBehaviour
 								ResetWalkAwayTimer();
 								if(TempVariables.tutorialActive && (TutorialManager.inst.currentState == TutorialState.DEMO_TAP_MONSTER || TutorialManager.inst.currentState == TutorialState.DEMO_SOLICIT))
 								{
-									SoundManager.Instance.PlaySound("Pop" + UnityEngine.Random.Range(1,4));
 									// In the tutorial demo states every body part plays
 									// GeneralPush with the second argument true, instead of its
 									// normal reaction.
@@ -163,7 +162,6 @@ public class MonsterInteraction : MonoBehaviour
 								ResetWalkAwayTimer();
 								if(TempVariables.tutorialActive && (TutorialManager.inst.currentState == TutorialState.DEMO_TAP_MONSTER || TutorialManager.inst.currentState == TutorialState.DEMO_SOLICIT))
 								{
-									SoundManager.Instance.PlaySound("Pop" + UnityEngine.Random.Range(1,4));
 									if(!CheckIfInterupted())
 									{
 										MonsterAnimator.Instance.PlayAnim("GeneralPush",true);

@@ -249,6 +249,7 @@ public class MonsterLateUpdate : MonoBehaviour
         // RESET All values to None
         float hungerPercent = 1.0f;
         bool addDeformations = true;
+        bool fatApplied = false;
 
         // Only Addddddddddddd Additional Modifications When We Are Not Making the Monster Rn
         if (HomeGUI.Instance && HomeGUI.Instance.activeMenu && HomeGUI.Instance.activeMenu.name == "MakeMenu")
@@ -273,6 +274,7 @@ public class MonsterLateUpdate : MonoBehaviour
                     // We Do this by recalulcating the Hunger Value relative to the fatlevel threshold. Eg. FatThreshold of 0.95 then
                     // eating burgers will allow the monster to reach 100% so 0.95 - 0.97 hunger value will be batted into 0.00-1.00 value (0.95 + 0.02 / (1 - 0.95 = 0.05) = 40% fat level (Of course 2 burgers)
                     hungerPercent = ((hungerPercent - Feeding.inst.fatThreshold) / (1f - Feeding.inst.fatThreshold));
+                    fatApplied = true;
 
                 
 
@@ -311,10 +313,9 @@ public class MonsterLateUpdate : MonoBehaviour
             }
         }
 
-        // This repeats the hunger fat shape using the current hungerPercent. When the automatic
-        // fat branch also ran, the set scales match, but the += position offsets are applied
-        // twice.
-        if (makeFat)
+        // This repeats the hunger fat shape using the current hungerPercent, unless the automatic
+        // fat branch already applied it this frame.
+        if (makeFat && !fatApplied)
         {
             // 1. body's x scale gets bigger
             float fat = hungerPercent * 0.6f;
