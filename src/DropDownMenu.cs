@@ -82,6 +82,13 @@ public class DropDownMenu : MonoBehaviour
 			
 			transitioning = true;	
 
+			// Rows left from a longer list are dropped, so only this list's options show and scroll.
+			while (items.Count > listOfOptions.Count)
+			{
+				Destroy (items [items.Count - 1].gameObject);
+				items.RemoveAt (items.Count - 1);
+			}
+
 			// At most height + 1 rows are shown, fewer when the list is shorter.
 			for (int i = 0; i <= height; i++)
 			{
@@ -440,8 +447,9 @@ public class DropDownMenu : MonoBehaviour
 				textBox.SetText (selection);
 			}
 			
-			// The non-looping list reports the tapped index as the shipping method.
-			if (!looping)
+			// The non-looping list reports the tapped index as the shipping method; closing it
+			// without a choice keeps the method.
+			if (!looping && selection != string.Empty)
 				OrderManager.inst.SetShippingMethod (index, true);
 			
 			if (textBox != null)

@@ -96,7 +96,7 @@ public class Keyboard : MonoBehaviour
                         inputTime = 0.1f;
                     }
                     //else check for non backspace input
-                    else
+                    else if (!Input.GetKey(KeyCode.Backspace))
                     {
                         keyboardText = keyboardText + Input.inputString;
                     }

@@ -39,8 +39,8 @@ public class NameEntry : MonoBehaviour {
 			editingName = true;
 			Keyboard.inst.Open(TouchScreenKeyboardType.Default,false,MonsterObject.Instance.name,false);
 			inTextEntry = true;
-			// Name editing arms the close check at once, so any touch followed by release ends
-			// editing. Description editing leaves this flag as it was.
+			// The opening touch counts as held, so only a later touch followed by release ends
+			// editing.
 			prevTouch = true;
 			tappedToClose = false;
 			TempVariables.Instance.allowInteraction = false;
@@ -54,15 +54,17 @@ public class NameEntry : MonoBehaviour {
 			editingName = false;
 			Keyboard.inst.Open(TouchScreenKeyboardType.Default,false,MonsterObject.Instance.description,false);
 			inTextEntry = true;
+			prevTouch = true;
+			tappedToClose = false;
 			SoundManager.Instance.PlaySound("tabOpen");
 			HOTween.To(descriptionText.transform,0.35f,new TweenParms().Prop("localPosition",new Vector3(0,-0.024f,0)).Ease(EaseType.EaseInQuad));
 		}
 	}
 	
 	private void ManageNameEntry () {
-		// Any touch during editing is remembered; its release closes the keyboard on a later
+		// A touch begun during editing is remembered; its release closes the keyboard on a later
 		// frame.
-		if(Input.touchCount > 0 || Input.GetMouseButton(0)){
+		if((Input.touchCount > 0 || Input.GetMouseButton(0)) && !prevTouch){
 			tappedToClose = true;
 		}
 		

@@ -142,7 +142,7 @@ public class OrderManager : MonoBehaviour
 			Dictionary<string, string> conversionsDict = conversionRates.ToDictionary();
 			foreach (KeyValuePair<string, string> conversionJSON in conversionsDict)
 			{
-				exchangeRates.Add(conversionJSON.Key, float.Parse(conversionJSON.Value));
+				exchangeRates.Add(conversionJSON.Key, float.Parse(conversionJSON.Value, System.Globalization.CultureInfo.InvariantCulture));
 			}
 		}
 		else
@@ -840,7 +840,7 @@ public class OrderManager : MonoBehaviour
 			new Country("South Africa", "None", "ZAR", null, new List<ShippingInfo> { new ShippingInfo("South Africa", "Standard", "ZAR", 19.99f) }),
 			new Country("Spain", "None", "EUR", null, new List<ShippingInfo> { new ShippingInfo("Spain", "Standard", "EUR", 9.50f) }),
 			new Country("Sri Lanka", "None", "LKR", null, new List<ShippingInfo> { new ShippingInfo("Sri Lanka", "Standard", "LKR", 19.99f) }),
-			new Country("Sudan", "State", "SGD", new List<string>
+			new Country("Sudan", "State", "SDG", new List<string>
 			{
 				"Al Jazirah",
 				"Al Qadarif",
@@ -860,7 +860,7 @@ public class OrderManager : MonoBehaviour
 				"West Darfur",
 				"West Kurdufan",
 				"White Nile"
-			}, new List<ShippingInfo> { new ShippingInfo("Sudan", "Standard", "SGD", 19.99f) }),
+			}, new List<ShippingInfo> { new ShippingInfo("Sudan", "Standard", "SDG", 19.99f) }),
 			new Country("Suriname", "None", "SRD", null, new List<ShippingInfo> { new ShippingInfo("Suriname", "Standard", "SRD", 19.99f) }),
 			new Country("Swaziland", "None", "SZL", null, new List<ShippingInfo> { new ShippingInfo("Swaziland", "Standard", "SZL", 19.99f) }),
 			new Country("Sweden", "None", "SEK", null, new List<ShippingInfo> { new ShippingInfo("Sweden", "Standard", "EUR", 9.50f) }),
@@ -1322,7 +1322,7 @@ public class OrderManager : MonoBehaviour
         }
 		else
         {
-			Android.android.Call("RunPaypalPlugin", new object[]{this.GetOrderDescription(), this.GetAdjustedPrice("all", true).ToString("F2"), this.selectedCountry.currency});
+			Android.android.Call("RunPaypalPlugin", new object[]{this.GetOrderDescription(), this.GetAdjustedPrice("all", true).ToString("F2", System.Globalization.CultureInfo.InvariantCulture), this.selectedCountry.currency});
 		}
 		this.MetricPurchasedItem = this.GetOrderDescription();
 	}
@@ -1432,7 +1432,7 @@ public class OrderManager : MonoBehaviour
 			}
 		}
 		this.shippingCost = 0f;
-		if (TempVariables.Instance.shippingMethod > this.selectedCountry.GetShippingOptions(this.currentCoupon).Count)
+		if (TempVariables.Instance.shippingMethod < 1 || TempVariables.Instance.shippingMethod > this.selectedCountry.GetShippingOptions(this.currentCoupon).Count)
 		{
 			this.shippingMethod.ForceSetText(this.selectedCountry.GetShippingOptions(this.currentCoupon)[0]);
 			this.SetShippingMethod(0, false);
@@ -1598,7 +1598,7 @@ public class OrderManager : MonoBehaviour
 	}
 	private void SetEstimatedDate()
 	{
-		string[] rawDate = DateTime.Now.ToString("MM/dd/yyyy").Split(new char[]
+		string[] rawDate = DateTime.Now.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture).Split(new char[]
 		{
 			'/'
 		});
@@ -2010,7 +2010,7 @@ public class OrderManager : MonoBehaviour
 	}
 	public void SetShippingMethod(int shippingIndex, bool toCheckIfQualify)
 	{
-		shippingCost = float.Parse(System.Text.RegularExpressions.Regex.Replace(shippingMethod.GetText(), "[^0-9.]", ""));
+		shippingCost = float.Parse(System.Text.RegularExpressions.Regex.Replace(shippingMethod.GetText(), "[^0-9.]", ""), System.Globalization.CultureInfo.InvariantCulture);
 		TempVariables.Instance.shippingMethod = shippingIndex + 1;
 		this.SetEstimatedDate();
 		this.SetTotalPrice();
@@ -2134,7 +2134,7 @@ public class OrderManager : MonoBehaviour
 		Debug.Log(text);
 		string[] splitText = text.Split('(', ')');
 		splitText = splitText[splitText.Length-2].Split(' ');
-		return float.Parse(splitText[0].Substring(0, splitText[0].Length - 1));
+		return float.Parse(splitText[0].Substring(0, splitText[0].Length - 1), System.Globalization.CultureInfo.InvariantCulture);
 	}
 	private IEnumerator DeleteRedemptionCode()
 	{

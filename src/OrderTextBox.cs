@@ -118,6 +118,7 @@ public class OrderTextBox : MonoBehaviour
 			else if (boxType == OrderBoxType.REDEMPTION_CODE)
 			{
 				LimitStringLength(8);
+				displayText = fullText;
 			}
 			
 			// if its too long, dont display first charcter

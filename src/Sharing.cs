@@ -66,10 +66,10 @@ public class Sharing : MonoBehaviour {
 
           UnlockManager.DisableApp();
           string photoPath = GetFullPhotoPath();
-          // If the screenshot is missing, this returns with interaction still disabled and no
-          // popup shown.
+          // If the screenshot is missing, the post fails at once, which gives the app back.
           if(!System.IO.File.Exists(photoPath)) {
             Debug.LogError("there is no screenshot avaialable at path: " + photoPath);
+            FacebookPostFailed();
             return;
           }
 
@@ -84,11 +84,11 @@ public class Sharing : MonoBehaviour {
       }
       if(!Keyboard.inst.isInUse()) {
         typingTwitter = false;
-        // Unlike the Facebook branch, this blocks the app even when the keyboard was dismissed
-        // without Done, and no share call follows.
-        TempVariables.Instance.allowInteraction = false;
-        UnlockManager.DisableApp();
         if(Keyboard.inst.isDone()) {
+          // Input and the app stay blocked until a post success or failure callback re-enables
+          // them.
+          TempVariables.Instance.allowInteraction = false;
+          UnlockManager.DisableApp();
           string photoPath = GetFullPhotoPath();
           Android.android.Call("ShareWithTwitter", (object)GetFullPhotoPath(), (object)Keyboard.inst.getText());
         }

@@ -18,12 +18,14 @@ public class MakeTests
 		}
 	}
 
-	// The make button shows the figurine's price in the saved country's currency; a swipe picks a pose; back goes home.
+	// The make button shows the figurine's price in the saved country's currency, cents in two digits; a swipe picks a
+	// pose; back goes home.
 	[Fact]
 	public void MakeShowsThePriceInTheSavedCountrysCurrency()
 	{
 		Assert.Contains("\"$19\" \".99\"", Prices("United States"));
 		Assert.Contains("\"EUR15\" \".39\"", Prices("France"));
+		Assert.Contains("\"SDG113\" \".54\"", Prices("Sudan"));
 	}
 
 	// A currency the stored rates lack keeps the dollar amount; the figurine is never free.

@@ -50,7 +50,8 @@ public class OrderTests
 
 	static string Date(string look) { return Regex.Match(look, "\"(\\w{3}\\. \\d+, \\d{4})\"").Groups[1].Value; }
 
-	// Free shipping zeroes only the standard method; another method is priced from its text and kept when the form reopens.
+	// Free shipping zeroes only the standard method; another method is priced from its text and kept when its list is
+	// closed without a choice and when the form reopens.
 	[Fact]
 	public void ShippingIsPricedFromItsTextAndKept()
 	{
@@ -62,7 +63,7 @@ public class OrderTests
 			string[] looks = GameRun.Looks(run.Play(ToOrderForm, new[]
 			{
 				"look", "tap RedemptionCodeBox", "type TESTE001", "tap redeemButton", "wait 1", "tap okButton", "wait 1", "look",
-				"tap ShippingMethodBox", "wait 1", "tap box1", "wait 1", "look", "tap OrderCancelButton", "wait 2", "tap buyButton", "wait 2",
+				"tap ShippingMethodBox", "wait 1", "tap box1", "wait 1", "tap ShippingMethodBox", "wait 1", "tap ShippingMethodBox", "wait 1", "look", "tap OrderCancelButton", "wait 2", "tap buyButton", "wait 2",
 				"tap PagesContinueButton", "wait 2", "look",
 			}));
 			Assert.Contains("\"25.49 USD\"", looks[0]);
@@ -76,16 +77,18 @@ public class OrderTests
 		}
 	}
 
-	// A country without postcodes hides the zip box, and the address is complete without one; at home the buy
-	// panel is down, out of view.
+	// A country without postcodes hides the zip box, and the address is complete without one; its shipping list holds
+	// only its own method; at home the buy panel is down, out of view.
 	[Fact]
 	public void ZiplessCountryNeedsNoZip()
 	{
 		using (var run = new GameRun())
 		{
-			string output = run.Play(new[] { "tap buyButton" }, ToOrderForm, Address, new[] { "tap CountryBox", "wait 1", "tap box5", "wait 1", "tap ZipcodeBox", "tap shippingOkButton", "wait 1" });
+			string output = run.Play(new[] { "tap buyButton" }, ToOrderForm, new[] { "tap ShippingMethodBox", "wait 1", "tap ShippingMethodBox", "wait 1" }, Address,
+				new[] { "tap CountryBox", "wait 1", "tap box5", "wait 1", "tap ZipcodeBox", "tap shippingOkButton", "wait 1", "tap ShippingMethodBox", "wait 1", "look" });
 			Assert.Contains("no object named buyButton is showing", output);
 			Assert.Contains("no object named ZipcodeBox is showing", output);
+			Assert.DoesNotContain("UPS", GameRun.Looks(output)[0]);
 			string prefs = run.File("PlayerPrefs.txt");
 			Assert.Contains("s\tCountry\tAngola", prefs);
 			Assert.Contains("s\tZipcode\t\n", prefs);

@@ -6,8 +6,8 @@ using Xunit;
 public class ShareTests
 {
 	// The photo taken in the photo scene is written and saved to the camera roll by the plugin; a tweet is cut to
-	// 114 characters and, with no account on the phone, fails and gives the share menu back; without a connection a text
-	// message is refused.
+	// 114 characters and, with no account on the phone, fails and gives the share menu back; a tweet left unsent gives the
+	// app back; without a connection a text message is refused.
 	[Fact]
 	public void PhotoIsSharedThroughThePlugin()
 	{
@@ -20,7 +20,8 @@ public class ShareTests
 				string output = run.Play(ARTests.ToPhoto.Concat(new[]
 				{
 					"tap ActionButton", "wait 1", "tap PhotoRoll", "wait 2", "tap TwitterShare", "wait 2", "type " + new string('x', 130), "wait 0.5", "enter", "wait 1",
-					"look", "tap okButton", "wait 1", "tap MenuExitButton", "wait 1", "tap BackButton", "wait 4", "look",
+					"look", "tap okButton", "wait 1", "tap TwitterShare", "wait 2", "type hi", "wait 0.5", "tap MenuExitButton", "wait 1",
+					"tap BackButton", "wait 4", "look",
 				}).ToArray());
 				string photo = Path.Combine(run.Data, "MyLittleMonsterScreenshot.jpg");
 				Assert.Contains("Android.SaveImageToCameraRoll(" + photo + ")", output);
