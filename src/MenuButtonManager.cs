@@ -75,9 +75,12 @@ public class MenuButtonManager : MonoBehaviour {
                 }
             }
             homeGUIFamily.Clear();
-            pbCollider = paintballMaskListing.GetComponent<BoxCollider>();
-            tmCollider = tikiMaskListing.GetComponent<BoxCollider>();
-            bCollider = beardListing.GetComponent<BoxCollider>();
+            if (paintballMaskListing != null && tikiMaskListing != null && beardListing != null)
+            {
+                pbCollider = paintballMaskListing.GetComponent<BoxCollider>();
+                tmCollider = tikiMaskListing.GetComponent<BoxCollider>();
+                bCollider = beardListing.GetComponent<BoxCollider>();
+            }
         }
 
         if (paintballMaskListing != null && tikiMaskListing != null && beardListing != null)
@@ -872,7 +875,8 @@ public class MenuButtonManager : MonoBehaviour {
                 }
 
                 MonsterAnimator.Instance.PlayAnim(listing.piece == MonsterObject.Instance.pieces.iceCreamHat ? "IceCream" : "TPose_Idle");
-                MonsterAnimator.Instance.PlayAnim(listing.piece == MonsterObject.Instance.pieces.xmasHat ? "SnowballThrow" : "TPose_Idle");
+                if (listing.piece == MonsterObject.Instance.pieces.xmasHat)
+                    MonsterAnimator.Instance.PlayAnim("SnowballThrow");
 
                 if (listing.IsUnlocked() || listing.menuIndex == 0)
                 {
@@ -1035,7 +1039,8 @@ public class MenuButtonManager : MonoBehaviour {
 
                 SetMenuListingEnables("LegsMenu");
                 MonsterObject.Instance.SetHue("legs", 0f);
-                MonsterAnimator.Instance.PlayAnim(listing.piece == MonsterObject.Instance.pieces.xmasShoes ? "SnowballThrow" : "TPose_Idle");
+                if (listing.piece != MonsterObject.Instance.pieces.scifiBoots)
+                    MonsterAnimator.Instance.PlayAnim(listing.piece == MonsterObject.Instance.pieces.xmasShoes ? "SnowballThrow" : "TPose_Idle");
                 break;
             case "OthersPiecesMenu":
                 HomeGUI.changedMonster = true;
@@ -1435,10 +1440,10 @@ public class MenuButtonManager : MonoBehaviour {
             if (piece == myPiece)
             {
 
-                // Deactivating a piece stores -1 rather than 0. Only the first list that contains
+                // Deactivating a piece stores 0, the empty slot. Only the first list that contains
                 // the piece is updated, checked in the order face, head, arms, legs, mouth,
                 // others.
-                monster.activeFaceIndex = isActive ? i : -1;
+                monster.activeFaceIndex = isActive ? i : 0;
                 return;
             }
             i++;
@@ -1448,7 +1453,7 @@ public class MenuButtonManager : MonoBehaviour {
         {
             if (piece == myPiece)
             {
-                monster.activeHeadIndex = isActive ? i : -1;
+                monster.activeHeadIndex = isActive ? i : 0;
                 return;
             }
             i++;
@@ -1459,7 +1464,7 @@ public class MenuButtonManager : MonoBehaviour {
             if (piece == myPiece)
             {
 
-                monster.activeArmsIndex = isActive ? i : -1;
+                monster.activeArmsIndex = isActive ? i : 0;
                 return;
             }
             i++;
@@ -1469,7 +1474,7 @@ public class MenuButtonManager : MonoBehaviour {
         {
             if (piece == myPiece)
             {
-                monster.activeLegsIndex = isActive ? i : -1;
+                monster.activeLegsIndex = isActive ? i : 0;
                 return;
             }
             i++;
@@ -1479,7 +1484,7 @@ public class MenuButtonManager : MonoBehaviour {
         {
             if (piece == myPiece)
             {
-                monster.activeMouthIndex = isActive ? i : -1;
+                monster.activeMouthIndex = isActive ? i : 0;
                 return;
             }
             i++;
@@ -1490,7 +1495,7 @@ public class MenuButtonManager : MonoBehaviour {
             if (piece == myPiece)
             {
 
-                monster.activeOthersIndex = isActive ? i : -1;
+                monster.activeOthersIndex = isActive ? i : 0;
                 return;
             }
             i++;
@@ -1626,6 +1631,10 @@ public class MenuButtonManager : MonoBehaviour {
     {
         if (editLock != null)
         {
+            if (editLockTween != null)
+            {
+                editLockTween.Kill();
+            }
             editLock.renderer.material.color = new Color(1, 1, 1, 0);
             isLockOn = false;
         }

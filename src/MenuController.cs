@@ -454,9 +454,8 @@ public class MenuController : MonoBehaviour
                         //get next panel that isn't a Seperator
                         currentIndex = 0;
 
-                        // Skips separators, and also skips the last index. With one item, or only
-                        // separators, this runs past the end of the list.
-                        while (menuItems[currentIndex].name.Contains("Seperator") || currentIndex == menuItems.Count - 1)
+                        // Skips separators, stopping at the last index.
+                        while (menuItems[currentIndex].name.Contains("Seperator") && currentIndex < menuItems.Count - 1)
                         {
                             currentIndex++;
                         }
@@ -504,9 +503,8 @@ public class MenuController : MonoBehaviour
                         //get LAST button
                         currentIndex = menuItems.Count - 1;
 
-                        // Skips separators and index 0 while walking back from the last item. With
-                        // one item this goes below zero.
-                        while (menuItems[currentIndex].name.Contains("Seperator") || currentIndex == 0)
+                        // Skips separators while walking back from the last item, stopping at index 0.
+                        while (menuItems[currentIndex].name.Contains("Seperator") && currentIndex > 0)
                         {
                             currentIndex--;
                         }
@@ -836,9 +834,7 @@ public class MenuController : MonoBehaviour
 
         if (this.name == "StarterMenu")
         {
-            // Indexes by the raw stored value, not by currentIndex, so an out-of-range value
-            // throws here.
-            MenuButtonManager.Instance.HighlightButton(menuItems[indexPosition]);
+            MenuButtonManager.Instance.HighlightButton(menuItems[currentIndex]);
         }
 
         transform.localPosition = new Vector3(-calculatedDistanceBetweenButtons * currentIndex, transform.localPosition.y, transform.localPosition.z);
@@ -848,7 +844,7 @@ public class MenuController : MonoBehaviour
         this.gameObject.SetActive(startState);
 
         // Sets the tick baseline so that starting up plays no tick sound.
-        prevTickIndex = Mathf.Clamp(Mathf.RoundToInt((gameObject.transform.localPosition.x) / distanceBetweenButtons), -menuItems.Count + 1, 0);
+        prevTickIndex = Mathf.Clamp(Mathf.RoundToInt((gameObject.transform.localPosition.x / transform.localScale.x) / distanceBetweenButtons), -menuItems.Count + 1, 0);
     }
 
     private void KillTween()

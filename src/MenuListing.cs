@@ -164,7 +164,7 @@ public class MenuListing : MonoBehaviour
 
     public void ForceSetCover()
     {
-        if (piece.gameObject != null)
+        if (piece != null)
         {
             monsterSet = piece.monsterSet;
         }

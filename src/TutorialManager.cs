@@ -764,7 +764,7 @@ public class TutorialManager : MonoBehaviour {
 			Metrics.Inst.StartMetric("Tutorial Step" + (int) newState, new Dictionary<string, string>() { {"Start","1"} } );
 		} else {
 			if(newState != TutorialState.WELCOME_TO_AR)
-				Metrics.Inst.StartMetric("Photo Tutorial Step" + (int) currentState, new Dictionary<string, string>() { {"Complete","1"} } );
+				Metrics.Inst.StartMetric("PhotoTutorial Step" + (int) currentState, new Dictionary<string, string>() { {"Complete","1"} } );
 
 			Metrics.Inst.StartMetric("PhotoTutorial Step" + (int) newState, new Dictionary<string, string>() { {"Start","1"} } );
 		}
