@@ -473,7 +473,7 @@ public class FartGame : MonoBehaviour {
             UsefulFunctions.SetNewTexture(compliment, "_Project/Textures/Games/FartSimon/OFFTHECHART");
         }
         #endregion
-        float heightRatio = compliment.renderer.material.mainTexture.width / compliment.renderer.material.mainTexture.height;
+        float heightRatio = (float)compliment.renderer.material.mainTexture.width / compliment.renderer.material.mainTexture.height;
         compliment.transform.localScale = new Vector3(compliment.transform.localScale.z * heightRatio, compliment.transform.localScale.y, compliment.transform.localScale.z);
 
         float maxSide = 5.5f;
@@ -537,9 +537,9 @@ public class FartGame : MonoBehaviour {
             yield return null;
         } while (fade > 0f);
 
-        // QuitGame leaves the state unchanged, so this hides the game only if other code changed
-        // the state during the fade. HOME is set after this check.
-        if (TempVariables.Instance.currentState != CurrentState.FARTING_SIMON) {
+        // The game is hidden unless a new game started during the fade. HOME is set after this
+        // check.
+        if (!playingGame) {
             transform.localScale = Vector3.zero;
         }
         // The loop exits only with fade clamped to 0, so this runs after every completed fade.

@@ -192,9 +192,8 @@ public class Food : MonoBehaviour
 			}
 			else
 			{
-				// This sets hunger to 0.5 on the 0-100 scale, so the monster is left almost
-				// starving.
-				Feeding.inst.hungerLevel = 50f/100f;
+				// Hunger goes back to half, 50 on the 0-100 scale.
+				Feeding.inst.hungerLevel = 50f;
 			}
 			
 			

@@ -63,7 +63,8 @@ public class MicrophoneInput : MonoBehaviour
 	
 	void Start()
 	{
-		audioSource = gameObject.AddComponent<AudioSource>();
+		if (audioSource == null)
+			audioSource = gameObject.AddComponent<AudioSource>();
 		inst = this;
 		// The default sample rate is the midpoint of the device's min and max; 52000 is used when
 		// both report zero.
@@ -121,6 +122,7 @@ public class MicrophoneInput : MonoBehaviour
 						playbackTime = 0;
 						audioSource.Stop();
 						SoundManager.Instance.PlaySoundWithMouthFlap("RandomRepeat_"+Random.Range(1,4));
+						StartCoroutine(ResetToListen());
 						
 					}
 				}

@@ -163,14 +163,14 @@ public class PoseFX : BaseFX
 				case PoseFXSteps.PRICE_POP:
 					// Cents are truncated, not rounded: 12.345 shows "12" and ".34", and a whole
 					// price shows ".00".
-					string[] priceStrings = OrderManager.inst.GetPriceWithOutShipping().ToString().Split('.');
+					string[] priceStrings = OrderManager.inst.GetPriceWithOutShipping().ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
 					string dollars = priceStrings[0];
 					string cents = ".00";
 					if (priceStrings.Length > 1)
 					{
 						if (priceStrings[1].Length == 1)
 						{
-							cents = ".0" + priceStrings[1];
+							cents = "." + priceStrings[1] + "0";
 						}
 						else
 						{

@@ -341,7 +341,7 @@ public class SoundManager : MonoBehaviour
 		}
 		
 		// CHECK HOW MANY AUDIO CLIPS WE HAVE... IF TOO MUCH, FLUSH THEM
-		if(audioClipCount > maxAudioClips) {
+		if(audioClipCount > maxAudioClips && pausedClips == null) {
 			CleanSources();
 		}
 	}
@@ -378,7 +378,7 @@ public class SoundManager : MonoBehaviour
 		
 		for(int i=0; i<sources.Count; i++) {
 			// Sources added after the pause have no flag and are not resumed.
-			if(i<pausedClips.Count) {
+			if(pausedClips != null && i<pausedClips.Count) {
 				if(pausedClips[i]) {
 					sources[i].Play();
 				}

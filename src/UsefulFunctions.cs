@@ -61,7 +61,7 @@ public class UsefulFunctions : MonoBehaviour {
 				}
 				else {
 					for (int i=0; i<myObject.renderer.materials.Length; i++) {
-						if (myObject.renderer.materials[i] != null && myObject.renderer.material.HasProperty("_Color")) {
+						if (myObject.renderer.materials[i] != null && myObject.renderer.materials[i].HasProperty("_Color")) {
 							myObject.renderer.materials[i].color = new Color(myObject.renderer.materials[i].color.r, myObject.renderer.materials[i].color.g, myObject.renderer.materials[i].color.b, alphaValue);
 						}
 					}

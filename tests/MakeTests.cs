@@ -26,6 +26,7 @@ public class MakeTests
 		Assert.Contains("\"$19\" \".99\"", Prices("United States"));
 		Assert.Contains("\"EUR15\" \".39\"", Prices("France"));
 		Assert.Contains("\"SDG113\" \".54\"", Prices("Sudan"));
+		Assert.Contains("\"EUR199\" \".90\"", Prices("France", "{\"EUR\":\"10\"}"));
 	}
 
 	// A currency the stored rates lack keeps the dollar amount; the figurine is never free.
