@@ -1525,7 +1525,7 @@ public class HomeGUI : MonoBehaviour
 	public Tweener CloseDesignMenu()
 	{
 		//this is to save the custom monster if it taht monster needs to be saved
-		if(changedMonster && !TempVariables.tutorialActive && activeMenu.name != "StarterMenu")
+		if(changedMonster && !TempVariables.tutorialActive && (activeMenu == null || activeMenu.name != "StarterMenu"))
 		{
 			MonsterObject.Instance.TryToSaveMonster(false, true);
 		}

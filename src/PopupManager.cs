@@ -354,6 +354,7 @@ public class PopupManager : MonoBehaviour {
 			
 			okButton.SetActive(false);
 			cancelButton.SetActive(false);
+			cancelButton.renderer.enabled = true;
 			purchaseButton.SetActive(false);
 			orIcon.SetActive(false);
 			
@@ -553,7 +554,7 @@ public class PopupManager : MonoBehaviour {
 				noButton.transform.localScale = new Vector3(0.0048f, 0.0048f, 0.0048f);
 				
 				yesButton.SetActive(true);
-				yesButton.transform.localPosition = new Vector3(0.055f, 0, 0.305f);
+				yesButton.transform.localPosition = new Vector3(0.055f, 0, -0.0326465f);
 				yesButton.transform.localScale = new Vector3(0.0048f, 0.0048f, 0.0048f);
 				break;
 			case PopupType.CLEAR_ALL_PAINT:

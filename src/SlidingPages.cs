@@ -60,7 +60,7 @@ public class SlidingPages : MonoBehaviour {
 				
 				SoundManager.Instance.PlaySound("BackButton");
 				
-				if((pageType == SlidingPageType.MONSTER_RULES || pageType == SlidingPageType.WARNING || pageType == SlidingPageType.DISCLAIMER) && whenFinished != "BackToOptionsMenu")PoseFX.inst.StartOpenSequence();
+				if((pageType == SlidingPageType.MONSTER_RULES || pageType == SlidingPageType.WARNING || pageType == SlidingPageType.DISCLAIMER) && whenFinished != "BackToOptionsMenu" && whenFinished != "BackToMonsterRules")PoseFX.inst.StartOpenSequence();
 				
 				ClosePages();
 				
@@ -201,14 +201,15 @@ public class SlidingPages : MonoBehaviour {
 				case "GoToWarning":
 					TempVariables.Instance.allowInteraction = false;
 					LaunchPages(SlidingPageType.WARNING);
-					break;
+					return;
 				case "GoToDisclaimer":
 					TempVariables.Instance.allowInteraction = false;
 					LaunchPages(SlidingPageType.DISCLAIMER);
-					break;
+					return;
 			
 			}
-			// Cleared after the switch so a later close with no new choice launches nothing.
+			// Cleared after the switch so a later close with no new choice launches nothing; the
+			// pages launched above keep the choice LaunchPages gave them.
 			whenFinished = string.Empty;
 			
 		}));

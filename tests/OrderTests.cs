@@ -77,14 +77,16 @@ public class OrderTests
 		}
 	}
 
-	// A country without postcodes hides the zip box, and the address is complete without one; its shipping list holds
-	// only its own method; at home the buy panel is down, out of view.
+	// The warning opened from the monster rules closes back into them; a country without postcodes hides the zip box,
+	// and the address is complete without one; its shipping list holds only its own method; at home the buy panel is
+	// down, out of view.
 	[Fact]
 	public void ZiplessCountryNeedsNoZip()
 	{
 		using (var run = new GameRun())
 		{
-			string output = run.Play(new[] { "tap buyButton" }, ToOrderForm, new[] { "tap ShippingMethodBox", "wait 1", "tap ShippingMethodBox", "wait 1" }, Address,
+			string output = run.Play(new[] { "tap buyButton" }, ToOrderForm.Take(7).ToArray(), new[] { "tap PagesWarningButton", "wait 2", "tap PagesCancelButton", "wait 2" },
+				ToOrderForm.Skip(7).ToArray(), new[] { "tap ShippingMethodBox", "wait 1", "tap ShippingMethodBox", "wait 1" }, Address,
 				new[] { "tap CountryBox", "wait 1", "tap box5", "wait 1", "tap ZipcodeBox", "tap shippingOkButton", "wait 1", "tap ShippingMethodBox", "wait 1", "look" });
 			Assert.Contains("no object named buyButton is showing", output);
 			Assert.Contains("no object named ZipcodeBox is showing", output);

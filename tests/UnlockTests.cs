@@ -8,7 +8,7 @@ public class UnlockTests
 {
 	// With the game in this test's own process so that the test itself can report a purchase to the billing
 	// stand-in: a locked skin offers unlocking; the price is not paid, so nothing unlocks; the big lock offers the set
-	// last previewed; the purchase the test reports unlocks every set.
+	// last previewed, and a later popup shows its cancel button again; the purchase the test reports unlocks every set.
 	[Fact]
 	public void OnlyAReportedPurchaseUnlocks()
 	{
@@ -24,7 +24,8 @@ public class UnlockTests
 
 		foreach (string c in new[] { "drag scifiSkin -300 0", "wait 2", "tap BigEditLock", "wait 1" }) Program.Command(c);
 		Assert.Contains(UnlockManager.Inst.setToUnlock, new[] { MonsterSet.SCI_FI, MonsterSet.PAINTBALL, MonsterSet.TIKI });
-		foreach (string c in new[] { "back", "wait 1" }) Program.Command(c);
+		foreach (string c in new[] { "back", "wait 1", "tap MenuExitButton", "wait 2", "back", "wait 1", "tap cancelButton", "wait 1" }) Program.Command(c);
+		Assert.Equal(CurrentState.HOME, TempVariables.Instance.currentState);
 
 		Unibiller.ReportPurchase("com.LittleMonster.UnlockAll");
 		Program.Command("wait 1");
