@@ -7,7 +7,8 @@ public class TextureManager : UnityEngine.MonoBehaviour
 	private bool textureLoaded;
 
 	/// <summary>
-	/// This field hides Behaviour.enabled. ToggleEnabled changes only this flag.
+	/// This field hides Behaviour.enabled. ToggleEnabled changes only this flag, which stops loading;
+	/// a texture already loaded is still unloaded on disable.
 	/// </summary>
 	private bool enabled = true;
 
@@ -26,7 +27,7 @@ public class TextureManager : UnityEngine.MonoBehaviour
 
 	private void OnDisable()
 	{
-		if (enabled && textureLoaded)
+		if (textureLoaded)
 		{
 			textureLoaded = false;
 			if (renderer.sharedMaterial.GetTexture(texName) != null)
@@ -44,18 +45,18 @@ public class TextureManager : UnityEngine.MonoBehaviour
 
 	/// <summary>
 	/// The texture reloads only when the path changes or nothing is loaded, and the old one is
-	/// unloaded first. The property resets to _MainTex.
+	/// unloaded first, from the property it was loaded into. The property resets to _MainTex.
 	/// </summary>
 	public void SetNewTexture(string newPath)
 	{
 		if (!(texturePath == newPath) || !textureLoaded)
 		{
 			texturePath = newPath;
-			texName = "_MainTex";
 			if (textureLoaded)
 			{
 				OnDisable();
 			}
+			texName = "_MainTex";
 			OnEnable();
 		}
 	}
@@ -65,11 +66,11 @@ public class TextureManager : UnityEngine.MonoBehaviour
 		if (!(texturePath == newPath) || !textureLoaded)
 		{
 			texturePath = newPath;
-			this.texName = texName;
 			if (textureLoaded)
 			{
 				OnDisable();
 			}
+			this.texName = texName;
 			OnEnable();
 		}
 	}

@@ -173,7 +173,7 @@ public class MonsterObject : MonoBehaviour
 		}
 	}
 
-	void Start()
+	IEnumerator Start()
 	{
 		pieces.InitPieces();
 		joints.InitJoints();
@@ -183,7 +183,7 @@ public class MonsterObject : MonoBehaviour
 		while(MonsterAnimator.Instance == null)
 		{
 			Debug.Log("Waiting for animations to be set up");
-			continue;
+			yield return null;
 		}
 
 		MonsterAnimator.Instance.InitPersonalAnims();
@@ -283,10 +283,10 @@ public class MonsterObject : MonoBehaviour
 		bool pieceIsNotUnlocked = false;
 		
 		do{
-			// Range(int, int) excludes its upper bound, so the result is 1..Count-1 and index 0 is
-			// never rolled. Count must be at least 2, or Range returns 1 and the lookups below go
-			// out of range.
-			activeIndex = UnityEngine.Random.Range(1, list.Count);
+			// Range(int, int) excludes its upper bound. Lists indexed directly roll 1..Count-1, so
+			// index 0 is never rolled and Count must be at least 2; lists indexed from 1 roll
+			// 1..Count, so their last piece can be chosen.
+			activeIndex = UnityEngine.Random.Range(1, list == pieces.skinTextures || list == pieces.eyeTextures ? list.Count : list.Count + 1);
 			keepLooping = false;
 			// Skin and eye textures are indexed directly, with slot 0 as a real texture. Other lists
 			// are indexed from 1, where 0 means none, so the item is at activeIndex - 1.
@@ -458,6 +458,7 @@ public class MonsterObject : MonoBehaviour
 	/// </summary>
 	public bool LoadMonster()
 	{
+		StreamReader sr = null;
 		try{
 			//get the file location
 			string tempPath = path + "monsterDesign" + loadingIndex.ToString() + ".txt";
@@ -470,7 +471,7 @@ public class MonsterObject : MonoBehaviour
 			if(File.Exists(tempPath))
 			{
 				//open and read the file line by line
-				StreamReader sr = new StreamReader(tempPath);
+				sr = new StreamReader(tempPath);
 				bool EndOfFile = false;
 				do{
 					string line = sr.ReadLine();
@@ -585,6 +586,7 @@ public class MonsterObject : MonoBehaviour
 		}
 		catch
 		{
+			if(sr != null) sr.Close();
 			Debug.Log("Loading failed");
 			return false;
 		}
@@ -1862,11 +1864,11 @@ public class MonsterObject : MonoBehaviour
 	IEnumerator ConvertToJPGAndSave(){
 		if(toJPGTex != null){
 			JPGEncoder encoder = new JPGEncoder(toJPGTex, 75);
-			byte[] bytes = encoder.GetBytes();
 			
 			while(!encoder.isDone){
 				yield return null;
 			}
+			byte[] bytes = encoder.GetBytes();
 			//this technically saves it as a jpg
 			string savePath = Path.Combine(Application.persistentDataPath + "/MonsterExport/", toJPGTex.name + ".jpg");
 			File.WriteAllBytes(savePath, bytes);
