@@ -75,16 +75,13 @@ public class MenuButtonManager : MonoBehaviour {
                 }
             }
             homeGUIFamily.Clear();
-            if (paintballMaskListing != null && tikiMaskListing != null && beardListing != null)
-            {
-                pbCollider = paintballMaskListing.GetComponent<BoxCollider>();
-                tmCollider = tikiMaskListing.GetComponent<BoxCollider>();
-                bCollider = beardListing.GetComponent<BoxCollider>();
-            }
         }
 
         if (paintballMaskListing != null && tikiMaskListing != null && beardListing != null)
         {
+            pbCollider = paintballMaskListing.GetComponent<BoxCollider>();
+            tmCollider = tikiMaskListing.GetComponent<BoxCollider>();
+            bCollider = beardListing.GetComponent<BoxCollider>();
             // While mouth index 10 (the Xmas beard) is active, both mask listings fade to 40% alpha and their
             // colliders turn off, so they cannot be tapped. They return to full white and tappable
             // for any other mouth.

@@ -447,8 +447,6 @@ public class SoundManager : MonoBehaviour
 		
 		Resources.UnloadUnusedAssets();
 		
-		// Paused flags are dropped because the source list indices they matched no longer line up.
-		pausedClips = null;
 		audioClipCount = 0;
 	}
 	

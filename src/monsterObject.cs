@@ -281,16 +281,17 @@ public class MonsterObject : MonoBehaviour
 		MonsterSet monsterSet = MonsterSet.NONE;
 		bool keepLooping = false;
 		bool pieceIsNotUnlocked = false;
+		// Skin and eye textures are indexed directly, with slot 0 as a real texture. Other lists are
+		// indexed from 1, where 0 means none, so the item is at activeIndex - 1.
+		bool indexedDirectly = list == pieces.skinTextures || list == pieces.eyeTextures;
 		
 		do{
 			// Range(int, int) excludes its upper bound. Lists indexed directly roll 1..Count-1, so
 			// index 0 is never rolled and Count must be at least 2; lists indexed from 1 roll
 			// 1..Count, so their last piece can be chosen.
-			activeIndex = UnityEngine.Random.Range(1, list == pieces.skinTextures || list == pieces.eyeTextures ? list.Count : list.Count + 1);
+			activeIndex = UnityEngine.Random.Range(1, indexedDirectly ? list.Count : list.Count + 1);
 			keepLooping = false;
-			// Skin and eye textures are indexed directly, with slot 0 as a real texture. Other lists
-			// are indexed from 1, where 0 means none, so the item is at activeIndex - 1.
-			if(list == pieces.skinTextures || list == pieces.eyeTextures)
+			if(indexedDirectly)
 				monsterSet = list[activeIndex].monsterSet;
 			else
 				monsterSet = list[activeIndex - 1].monsterSet;
