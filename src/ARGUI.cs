@@ -551,15 +551,15 @@ public class ARGUI : MonoBehaviour
                     // two entries or indexing [1] would throw.
                     if (TouchManager.Inst.touchPos.Count >= 2 && TouchManager.Inst.touchedPos.Count >= 2)
                     {
-                        var prevB = Vector3.Distance(TouchManager.Inst.touchedPos[0], TouchManager.Inst.touchedPos[1]);
-                        var currB = Vector3.Distance(TouchManager.Inst.touchPos[0], TouchManager.Inst.touchPos[1]);
+                        var prevPinch = Vector3.Distance(TouchManager.Inst.touchedPos[0], TouchManager.Inst.touchedPos[1]);
+                        var currPinch = Vector3.Distance(TouchManager.Inst.touchPos[0], TouchManager.Inst.touchPos[1]);
 
                         Vector3 currentMonsterScale = monster.transform.localScale;
                         // The scale change is the change in pinch distance in pixels times
                         // scaleSpeed; a 100 pixel spread adds 0.5, and the result is clamped to
                         // 0.65..2. Only X is read, so the scale is kept uniform.
-                        float newSCale = Mathf.Clamp(currentMonsterScale.x + (currB - prevB) * scaleSpeed, minScale, maxScale);
-                        monster.transform.localScale = new Vector3(newSCale, newSCale, newSCale);
+                        float newScale = Mathf.Clamp(currentMonsterScale.x + (currPinch - prevPinch) * scaleSpeed, minScale, maxScale);
+                        monster.transform.localScale = new Vector3(newScale, newScale, newScale);
 
                     }
                     else if(TouchManager.Inst.touchPos.Count < 2)
@@ -721,11 +721,11 @@ public class ARGUI : MonoBehaviour
 
             //Resize the backgrounds scale to match the new update.
             backgroundPlane.transform.localScale = new Vector3(camTextureScaleX, 1f, camTextureScaleX * camHeight);
-            // With those numbers testVector is 1.78*0.12055 and the Z scale is 0.12055*0.5625,
+            // With those numbers screenFitWidth is 1.78*0.12055 and the Z scale is 0.12055*0.5625,
             // giving a factor near 3.2; the factor grows the plane until it covers the screen and
             // is clamped so it never shrinks it below the base size.
-            float testVector = screenWH * backgroundPlane.transform.localScale.x;
-            float texSizeFixer = Mathf.Clamp(testVector / backgroundPlane.transform.localScale.z, 1f, 100f);
+            float screenFitWidth = screenWH * backgroundPlane.transform.localScale.x;
+            float texSizeFixer = Mathf.Clamp(screenFitWidth / backgroundPlane.transform.localScale.z, 1f, 100f);
             backgroundPlane.transform.localScale *= texSizeFixer;
 
             Vector3 oldScale = backgroundPlane.transform.localScale;
@@ -1162,7 +1162,7 @@ public class ARGUI : MonoBehaviour
 
         screenshot.layer = LayerMask.NameToLayer("UI");
         screenshot.transform.parent = GameObject.Find("UI").transform;
-        screenshot.gameObject.renderer.material.mainTexture = tex;
+        screenshot.renderer.material.mainTexture = tex;
         screenshot.transform.localPosition = new Vector3(0, -0.15f, -1.7977f);
         screenshot.transform.rotation = Quaternion.Euler(new Vector3(90f, 180f, 0f));
         // Width follows the image aspect: a 1920x1080 shot is about 1.78 times as wide as high.
@@ -1202,7 +1202,7 @@ public class ARGUI : MonoBehaviour
 
     private void DismissScreenshot()
     {
-        HOTween.To(darkBackground.renderer.material, dotChangeTime, new TweenParms().Prop("color", new Color(1f, 1f, 1f, 0f)).Ease(EaseType.EaseOutQuad));
+        HOTween.To(darkBackground.renderer.material, 0.35f, new TweenParms().Prop("color", new Color(1f, 1f, 1f, 0f)).Ease(EaseType.EaseOutQuad));
         // Lookup is by name, so only the first object named "Screenshot" is removed.
         GameObject screenshot = GameObject.Find("Screenshot");
         if (screenshot != null)

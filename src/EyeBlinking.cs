@@ -7,9 +7,9 @@ public class EyeBlinking : MonoBehaviour {
 	
 	public bool activeBlinking = true;
 	
-	private List<Piece> singleEyeIndices;
-	private List<Piece> doubleEyeIndices;
-	private List<Piece> tripleEyeIndices;
+	private List<Piece> singleEyePieces;
+	private List<Piece> doubleEyePieces;
+	private List<Piece> tripleEyePieces;
 	
 	private List<Piece> eyePieces;
 	
@@ -34,11 +34,11 @@ public class EyeBlinking : MonoBehaviour {
 		
 		Pieces p = MonsterObject.Instance.pieces;
 		
-		singleEyeIndices = new List<Piece>() {p.cyclopsEye, p.xEye, p.iceCreamEye, p.emEyes, p.xmasEye};
+		singleEyePieces = new List<Piece>() {p.cyclopsEye, p.xEye, p.iceCreamEye, p.emEyes, p.xmasEye};
 		
-		doubleEyeIndices = new List<Piece>() {p.eyesFull, p.rockstarEyes, p.bwEyes, p.hawaiianEyes, p.lavaEyes, p.beastEyes};
+		doubleEyePieces = new List<Piece>() {p.eyesFull, p.rockstarEyes, p.bwEyes, p.hawaiianEyes, p.lavaEyes, p.beastEyes};
 		
-		tripleEyeIndices = new List<Piece>() {p.threeEyesFull};
+		tripleEyePieces = new List<Piece>() {p.threeEyesFull};
 	}
 	
 	// Update is called once per frame
@@ -71,7 +71,7 @@ public class EyeBlinking : MonoBehaviour {
 			
 			// The face is matched against the one-, two- and three-eye lists to choose which blink
 			// lids to show. A face in none of them sets blinking but hides nothing.
-			foreach(Piece i in singleEyeIndices) {
+			foreach(Piece i in singleEyePieces) {
 				if(eyePieces[MonsterObject.Instance.activeFaceIndex - 1] == i) {
 					SetEyePiecesActive(eyePieces[MonsterObject.Instance.activeFaceIndex - 1].gameObject, false);
 					cBlink.gameObject.SetActive(true);
@@ -79,7 +79,7 @@ public class EyeBlinking : MonoBehaviour {
 				}
 			}
 			
-			foreach(Piece i in doubleEyeIndices) {
+			foreach(Piece i in doubleEyePieces) {
 				if(eyePieces[MonsterObject.Instance.activeFaceIndex - 1] == i) {
 					SetEyePiecesActive(eyePieces[MonsterObject.Instance.activeFaceIndex - 1].gameObject, false);
 					lBlink.gameObject.SetActive(true);
@@ -88,7 +88,7 @@ public class EyeBlinking : MonoBehaviour {
 				}
 			}
 			
-			foreach(Piece i in tripleEyeIndices) {
+			foreach(Piece i in tripleEyePieces) {
 				if(eyePieces[MonsterObject.Instance.activeFaceIndex - 1] == i) {
 					SetEyePiecesActive(eyePieces[MonsterObject.Instance.activeFaceIndex - 1].gameObject, false);
 					lBlink.gameObject.SetActive(true);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Holoville.HOTween;
-using Holoville.HOTween.Core;
 
 /// <summary>
 /// Orbits the camera around the monster's focus point by drag, pinch, tilt and auto spin, and
@@ -241,8 +240,8 @@ public class GameplayCamera : MonoBehaviour
 			wasInGyro = true;
             // If the attitude barely changes for a full second, the neutral reference is re-taken,
             // so a phone held still at a new angle becomes the new centre.
-            float magnitude = Mathf.Abs(prevGyroRot.magnitude - gyroscope.attitude.eulerAngles.magnitude);
-            if (magnitude <= 0.5f)
+            float attitudeChange = Mathf.Abs(prevGyroRot.magnitude - gyroscope.attitude.eulerAngles.magnitude);
+            if (attitudeChange <= 0.5f)
             {
                 gyroTimeout -= Time.deltaTime;
                 if (gyroTimeout <= 0)
@@ -517,8 +516,6 @@ public class GameplayCamera : MonoBehaviour
         HOTween.To(this, 0.15f, new TweenParms().Prop("_currentRotationX", 180).Ease(EaseType.EaseOutQuad));
         HOTween.To(this, 0.15f, new TweenParms().Prop("_currentRotationY", 0).Ease(EaseType.EaseOutQuad).OnComplete(delegate(TweenEvent o) { }));
     }
-
-    private static TweenDelegate.TweenCallbackWParms ho;
 
     /// <summary>
     /// Snaps rotation and position instantly, then lets auto spin resume.

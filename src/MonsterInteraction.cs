@@ -12,7 +12,7 @@ public class MonsterInteraction : MonoBehaviour
 
 	// Monster colliders
 	private string touchedObject = string.Empty;
-	private Vector3 touchedHitInfo = Vector3.zero;
+	private Vector3 touchedHitPoint = Vector3.zero;
 
 	private int coinYieldFactor = 1;
 
@@ -41,8 +41,6 @@ public class MonsterInteraction : MonoBehaviour
 	[SerializeField] private GameObject tryFeedingPopup;
 	private bool tryFeedingOpen;
 	private float tryFeedingAnimTime;
-
-	private static Dictionary<string, int> gt;
 
 	private void Awake()
 	{
@@ -116,7 +114,7 @@ public class MonsterInteraction : MonoBehaviour
 					if(TouchManager.Inst.isTouching())
 					{
 						touchedObject = TouchManager.Inst.getObjectTouched(cam);
-						touchedHitInfo = TouchManager.Inst.touchedHitInfo.point;
+						touchedHitPoint = TouchManager.Inst.touchedHitInfo.point;
 					}
 
 					// Tap interaction
@@ -153,7 +151,7 @@ public class MonsterInteraction : MonoBehaviour
 									}
 								}
 								SoundManager.Instance.PlaySound("Pop" + UnityEngine.Random.Range(1,4));
-								ParticleManager.Inst.CreateInteractParticle(touchedHitInfo,ParticleManager.Inst.InteractPoof);
+								ParticleManager.Inst.CreateInteractParticle(touchedHitPoint,ParticleManager.Inst.InteractPoof);
 								adInteractCount++;
 								break;
 							case "_R_Elbow":
@@ -190,7 +188,7 @@ public class MonsterInteraction : MonoBehaviour
 									}
 								}
 								SoundManager.Instance.PlaySound("Pop" + UnityEngine.Random.Range(1,4));
-								ParticleManager.Inst.CreateInteractParticle(touchedHitInfo,ParticleManager.Inst.InteractPoof);
+								ParticleManager.Inst.CreateInteractParticle(touchedHitPoint,ParticleManager.Inst.InteractPoof);
 								adInteractCount++;
 								break;
 							case "_Back2_JNT":
@@ -219,7 +217,7 @@ public class MonsterInteraction : MonoBehaviour
 											MonsterAnimator.Instance.PlayAnim("GeneralPush");
 									}
 									SoundManager.Instance.PlaySound("Pop" + UnityEngine.Random.Range(1,4));
-									ParticleManager.Inst.CreateInteractParticle(touchedHitInfo,ParticleManager.Inst.InteractPoof);
+									ParticleManager.Inst.CreateInteractParticle(touchedHitPoint,ParticleManager.Inst.InteractPoof);
 									adInteractCount++;
 								}
 								break;
@@ -236,20 +234,20 @@ public class MonsterInteraction : MonoBehaviour
 								}
 								else
 								{
-									var RandomAnim = new List<string>() { "Spongebob", "RunningMan" , "RussianDanceFull" };
-									int AnimArray = 0;
+									var randomAnims = new List<string>() { "Spongebob", "RunningMan" , "RussianDanceFull" };
+									int animIndex = 0;
 									// Rerolls until the pick differs from the current animation.
 									// All three names are distinct, so this always ends.
 									do
-										AnimArray = UnityEngine.Random.Range(0,3);
-									while(RandomAnim[AnimArray] == MonsterAnimator.Instance.currentAnim);
+										animIndex = UnityEngine.Random.Range(0,3);
+									while(randomAnims[animIndex] == MonsterAnimator.Instance.currentAnim);
 
 									if(!CheckIfInterupted())
 									{
-										MonsterAnimator.Instance.PlayAnim(RandomAnim[AnimArray]);
+										MonsterAnimator.Instance.PlayAnim(randomAnims[animIndex]);
 									}
 									SoundManager.Instance.PlaySound("Pop" + UnityEngine.Random.Range(1,4));
-									ParticleManager.Inst.CreateInteractParticle(touchedHitInfo,ParticleManager.Inst.InteractPoof);
+									ParticleManager.Inst.CreateInteractParticle(touchedHitPoint,ParticleManager.Inst.InteractPoof);
 								}
 								adInteractCount++;
 								break;
@@ -265,11 +263,11 @@ public class MonsterInteraction : MonoBehaviour
 						{
 							touchedObject = TouchManager.Inst.getObjectTouched(cam);
 
-							float TouchDistance = Vector3.Distance(TouchManager.Inst.touchPos[0], TouchManager.Inst.touchedPos[0]);
+							float touchDistance = Vector3.Distance(TouchManager.Inst.touchPos[0], TouchManager.Inst.touchedPos[0]);
 							// Running average of per-frame drag distance; e.g. old 8 and a
 							// 14-pixel move give 11, which passes the swipe threshold of 10. It
 							// reaches zero again only on release.
-							velocity = (velocity + Mathf.Abs(TouchDistance))/2;
+							velocity = (velocity + Mathf.Abs(touchDistance))/2;
 
 							if(velocity <= 10)
 							{

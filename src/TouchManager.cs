@@ -143,10 +143,10 @@ public class TouchManager : UnityEngine.MonoBehaviour
 			// here.
 			if (!isTouching() && isTouched() && qualifyAsTap)
 			{
-				UnityEngine.RaycastHit raycastHit2 = default(UnityEngine.RaycastHit);
-				if (UnityEngine.Physics.Raycast(camera.ScreenPointToRay(_touchedPos[0]), out raycastHit2))
+				UnityEngine.RaycastHit raycastHit = default(UnityEngine.RaycastHit);
+				if (UnityEngine.Physics.Raycast(camera.ScreenPointToRay(_touchedPos[0]), out raycastHit))
 				{
-					tappedHitInfo = raycastHit2;
+					tappedHitInfo = raycastHit;
 					tapped = true;
 				}
 			}
@@ -168,11 +168,11 @@ public class TouchManager : UnityEngine.MonoBehaviour
 
 	public bool isTouching()
 	{
-		bool flag = !isObjectTouched("SkipButton") && !isObjectTouched("SkipButton2");
+		bool awayFromSkipButtons = !isObjectTouched("SkipButton") && !isObjectTouched("SkipButton2");
 		// While a tutorial is active, a touch whose last-frame hit is a skip button counts as no
 		// touch. In POPUP or AD_POPUP, isObjectTouched rejects those names, so such a touch still
 		// counts.
-		return (!TempVariables.tutorialActive || flag) && _touchPos.Count > 0;
+		return (!TempVariables.tutorialActive || awayFromSkipButtons) && _touchPos.Count > 0;
 	}
 
 	public bool isTouched()
