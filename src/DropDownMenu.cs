@@ -241,23 +241,23 @@ public class DropDownMenu : MonoBehaviour
 		{
 			string objTouched = TouchManager.Inst.getObjectTouched(Camera.main);
 			
-			DropDownItem touch = null;
+			DropDownItem touchedItem = null;
 			foreach (DropDownItem item in items) 
 			{
 				if (item.box.name == objTouched)
 				{
-					touch = item;
+					touchedItem = item;
 					break;
 				}
 			}
 			
-			if (touch != null)
+			if (touchedItem != null)
 			{
 				Vector3 touchVec = TouchManager.Inst.touchPos[0];
 				Vector3 touchPos = Camera.main.ScreenToWorldPoint(
-					new Vector3(touchVec.x, touchVec.y, UsefulFunctions.GetLocalPositionRelativeTo (touch.box, Camera.main.gameObject).z));
+					new Vector3(touchVec.x, touchVec.y, UsefulFunctions.GetLocalPositionRelativeTo (touchedItem.box, Camera.main.gameObject).z));
 				
-				float z = UsefulFunctions.GetLocalPositionRelativeTo (new Vector3 (0, touchPos.y, 0), touch.menu.gameObject).z;
+				float z = UsefulFunctions.GetLocalPositionRelativeTo (new Vector3 (0, touchPos.y, 0), touchedItem.menu.gameObject).z;
 
 				if (!wasTouchedLastFrame)
 				{
@@ -315,9 +315,9 @@ public class DropDownMenu : MonoBehaviour
 	
 	public void Scroll (float amount)
 	{
-		foreach (DropDownItem object_ in items)
+		foreach (DropDownItem item in items)
 		{
-			object_.transform.localPosition += new Vector3 (0, 0 , amount);
+			item.transform.localPosition += new Vector3 (0, 0 , amount);
 		}
 
 		// A row pushed past the top is moved below the lowest row, and one pushed past the bottom
@@ -388,9 +388,9 @@ public class DropDownMenu : MonoBehaviour
 
 			List<DropDownItem> ItemsByDist = new List<DropDownItem>();
 			
-			foreach (DropDownItem object_ in items)
+			foreach (DropDownItem item in items)
 			{				
-				HOTween.To (object_.transform, 0.25f, new TweenParms()
+				HOTween.To (item.transform, 0.25f, new TweenParms()
 						.Prop ("localPosition", new Vector3 (0, 0, distBetweenItem))
 						.OnComplete (delegate(TweenEvent o)
 				{
@@ -399,15 +399,15 @@ public class DropDownMenu : MonoBehaviour
 				
 				if (ItemsByDist.Count == 0)
 				{
-					ItemsByDist.Add (object_);
+					ItemsByDist.Add (item);
 				}
 				else 
 				{
 					for (int i = 0; i < ItemsByDist.Count; i++)
 					{
-						if (object_.transform.localPosition.z < ItemsByDist[i].transform.localPosition.z)
+						if (item.transform.localPosition.z < ItemsByDist[i].transform.localPosition.z)
 						{
-							ItemsByDist.Insert (i, object_);
+							ItemsByDist.Insert (i, item);
 							break;
 						}
 					}

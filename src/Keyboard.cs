@@ -45,17 +45,17 @@ public class Keyboard : MonoBehaviour
                 if (waitToClose <= 0f)
                 {
                     //if we were on one of the text boxes... keep all of the things!
-                    string tag = TouchManager.Inst.getObjectTouched(Camera.main);
+                    string touchedObject = TouchManager.Inst.getObjectTouched(Camera.main);
 
                     //if it's not on a keyboard item... we want to exit out!
-                    if (tag != "FirstNameBox"
-                        && tag != "LastNameBox"
-                        && tag != "Address1"
-                        && tag != "Address2"
-                        && tag != "City"
-                        && tag != "ZipcodeBox"
-                        && tag != "EmailBox"
-                        && tag != "PhoneBox")
+                    if (touchedObject != "FirstNameBox"
+                        && touchedObject != "LastNameBox"
+                        && touchedObject != "Address1"
+                        && touchedObject != "Address2"
+                        && touchedObject != "City"
+                        && touchedObject != "ZipcodeBox"
+                        && touchedObject != "EmailBox"
+                        && touchedObject != "PhoneBox")
                     {
                         //get out of the keyboard
                         this.Close();

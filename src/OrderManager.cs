@@ -112,7 +112,7 @@ public class OrderManager : MonoBehaviour
 
 		transform.localPosition = new Vector3(0, 16.2f, -0.177f);
 
-		currency = ((TextMesh) ((Component)totalPrice).GetComponent("TextMesh")).text;
+		currency = ((TextMesh) totalPrice.GetComponent("TextMesh")).text;
 		orderPopup.transform.localPosition = new Vector3(0f, 0f, 1.5f);
 		shippingPopup.transform.localPosition = new Vector3(0f, 0f, 1.5f);
 

@@ -24,8 +24,7 @@ public class OrderUploader : MonoBehaviour {
 		string chars = string.Empty;
 		
 		for (int i = 0; i < length; i++) {
-			int num = Random.Range(0, 2);
-			if (num == 1) {
+			if (Random.Range(0, 2) == 1) {
 				chars += Random.Range (0, 10);
 			}
 			else {

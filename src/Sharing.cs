@@ -73,7 +73,7 @@ public class Sharing : MonoBehaviour {
             return;
           }
 
-          Android.android.Call("ShareWithFacebook", (object)GetFullPhotoPath(), (object)Keyboard.inst.getText());
+          Android.android.Call("ShareWithFacebook", GetFullPhotoPath(), Keyboard.inst.getText());
         }
       }
     } else if(typingTwitter) {
@@ -89,8 +89,7 @@ public class Sharing : MonoBehaviour {
           // them.
           TempVariables.Instance.allowInteraction = false;
           UnlockManager.DisableApp();
-          string photoPath = GetFullPhotoPath();
-          Android.android.Call("ShareWithTwitter", (object)GetFullPhotoPath(), (object)Keyboard.inst.getText());
+          Android.android.Call("ShareWithTwitter", GetFullPhotoPath(), Keyboard.inst.getText());
         }
       }
     }
@@ -197,7 +196,7 @@ public class Sharing : MonoBehaviour {
   /// </summary>
   public void SaveImageToDevice() {
     if( !Application.isEditor ) {
-      Android.android.Call("SaveImageToCameraRoll", (object)GetFullPhotoPath());
+      Android.android.Call("SaveImageToCameraRoll", GetFullPhotoPath());
 	} else {
       StartCoroutine(SaveToCameraRollAnimation());
       Debug.Log( "Only saves to camera roll on device" );
@@ -208,7 +207,7 @@ public class Sharing : MonoBehaviour {
   public void SendMessage() {
     if( !Application.isEditor ) {
       string subject = "Meet my monster " + MonsterObject.Instance.name + "!";
-      Android.android.Call("SendTextMessage", (object)subject, (object)GetFullPhotoPath());
+      Android.android.Call("SendTextMessage", subject, GetFullPhotoPath());
     } else {
       Debug.Log( "Can only send text message from phone." );
     }
@@ -222,7 +221,7 @@ public class Sharing : MonoBehaviour {
       string subject = "Meet my monster " + MonsterObject.Instance.name + "!";
       string body = "Hey, \n Isn't " + MonsterObject.Instance.name + " totally awesome?  You can make your own 3D Printed monster by downloading the free My Little Monster app from the App Store! \n\n Download My Little Monster:\n" + GetAppLink();
       body = "Hey, \n Isn't " + MonsterObject.Instance.name + " totally awesome?  You can make your own 3D Printed monster by downloading the free My Little Monster app from the Google Play Store! \n\n Download My Little Monster:\n" + GetAppLink();
-      Android.android.Call("SendEmail", (object)subject, (object)body, (object)GetFullPhotoPath());
+      Android.android.Call("SendEmail", subject, body, GetFullPhotoPath());
     } else {
       Debug.Log( "Can only send email from device" );
     }
@@ -423,7 +422,7 @@ public class Sharing : MonoBehaviour {
           defaultMessage = ParseManager.GetVariable("SweepstakesMessage", "My Little Monster! www.tabtale.com @NorsaNoGames #NorsaNoGames @NorsaNo");
         }
     		// Arguments are the image path, the message text and the chooser title.
-    		Android.android.Call("ShareViaIntent", (object)imagePath, (object)defaultMessage, (object)"Check out my Monster!");
+    		Android.android.Call("ShareViaIntent", imagePath, defaultMessage, "Check out my Monster!");
     	} else {
 		    Debug.Log("Missing screenshot");
 	    }
