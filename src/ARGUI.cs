@@ -38,7 +38,7 @@ public class ARGUI : MonoBehaviour
     Vector3 prevTouch = Vector3.zero;
     Vector3 touchDifference = Vector3.zero;
     bool usingPhoto = true;
-    float planeAlphaTime = 1.0f;
+    float planeAlphaTime = maxPlaneAlphaTime;
     float planeAlpha = 1.0f;
     bool sceneStarting = true;
     string prevTouchedObj = string.Empty;
@@ -633,7 +633,7 @@ public class ARGUI : MonoBehaviour
                 // another second.
                 if (plTouch == "_Back2_JNT" || plTouch == "_Back3_JNT" || plTouch == "_Pelvis_JNT" || objectTouched == "_R_Foot_JNT" || objectTouched == "_L_Foot_JNT" || plTouch == "BackgroundPlane")
                 {
-                    planeAlphaTime = 1.0f;
+                    planeAlphaTime = maxPlaneAlphaTime;
                 }
 
                 // Stored every frame so the next frame can tell a new touch from a held one.
@@ -886,7 +886,7 @@ public class ARGUI : MonoBehaviour
 
             //also show plane
             planeAlpha = 1.0f;
-            planeAlphaTime = 1.0f;
+            planeAlphaTime = maxPlaneAlphaTime;
             UsefulFunctions.SetAlphaOnObjectMaterials(planeTop, planeAlpha * 0.7f, false);
             UsefulFunctions.SetAlphaOnObjectMaterials(planeBottom, planeAlpha * 0.7f, false);
         }
@@ -911,7 +911,7 @@ public class ARGUI : MonoBehaviour
             }
 
             //just in case
-            planeAlphaTime = 1.0f;
+            planeAlphaTime = maxPlaneAlphaTime;
         }
     }
 
@@ -1025,7 +1025,7 @@ public class ARGUI : MonoBehaviour
         MonsterObject.Instance.monsterAll.transform.localEulerAngles = Vector3.zero;
 
         //also show plane
-        planeAlphaTime = 1.0f;
+        planeAlphaTime = maxPlaneAlphaTime;
         planeAlpha = 1.0f;
         UsefulFunctions.SetAlphaOnObjectMaterials(planeTop, planeAlpha * 0.7f, false);
         UsefulFunctions.SetAlphaOnObjectMaterials(planeBottom, planeAlpha * 0.7f, false);
