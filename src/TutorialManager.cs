@@ -461,29 +461,29 @@ public class TutorialManager : MonoBehaviour {
 			
 			if (glowPulseTime >= maxGlowPulseTime)
 			{
-				glowPulseTime -= 1;
+				glowPulseTime -= maxGlowPulseTime;
 			}
-			float someTime = glowPulseTime/maxGlowPulseTime;
+			float pulseProgress = glowPulseTime/maxGlowPulseTime;
 			float glowSizeAmt = 1;
 			float alpha = 1;
 			
 			// First half: size eases from min to max by t², and alpha falls from 1 to 0.5; the
 			// second half reverses both. With GYRO_RESET's 0.0135 and 0.02, at 0.25 s t = 0.5
 			// gives size 0.0135 + 0.0065 × 0.25 = 0.015125 and alpha 0.5 + 0.5 × 0.75 = 0.875.
-			if (someTime < 0.5f)
+			if (pulseProgress < 0.5f)
 			{
-				someTime = someTime/(1f/2);
+				pulseProgress = pulseProgress/(1f/2);
 				
 				float dif = maxGlowSize - minGlowSize;
-				glowSizeAmt = minGlowSize+dif*someTime*someTime;
+				glowSizeAmt = minGlowSize+dif*pulseProgress*pulseProgress;
 				
-				alpha = (1f/2) + (1f/2)*(1 - (someTime*someTime));
+				alpha = (1f/2) + (1f/2)*(1 - (pulseProgress*pulseProgress));
 			} else {
-				someTime = (someTime-(1f/2))/(1f/2);
+				pulseProgress = (pulseProgress-(1f/2))/(1f/2);
 				
 				float dif = maxGlowSize - minGlowSize;
-				glowSizeAmt = minGlowSize+dif*(1 - (someTime*someTime));
-				alpha = (1f/2) + (1f/2)*(someTime*someTime);
+				glowSizeAmt = minGlowSize+dif*(1 - (pulseProgress*pulseProgress));
+				alpha = (1f/2) + (1f/2)*(pulseProgress*pulseProgress);
 			}
 			
 			
