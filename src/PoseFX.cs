@@ -469,7 +469,7 @@ public class PoseFX : BaseFX
 		buyPanelTween = HOTween.To(buyPanel.transform, .25f, new TweenParms().Prop("localPosition", new Vector3(0, 0, buyPanel.transform.localPosition.z)).Ease(EaseType.EaseOutQuad));
 	}
 	
-	public IEnumerator blah()
+	public IEnumerator LogPriceWidthWhileTooWide()
 	{
 		while (UsefulFunctions.GetTextMeshBounds(priceDollars).size.x > .0168f)
 		{

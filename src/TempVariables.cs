@@ -219,7 +219,7 @@ public class TempVariables : UnityEngine.MonoBehaviour
 		// SaveAnySaveImages indexes both lists up to maxSaveFiles.
 		for (int i = 0; i < maxSaveFiles; i++)
 		{
-			saveImagesChanged.Add(item: false);
+			saveImagesChanged.Add(false);
 			if (System.IO.File.Exists(System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "monsterDesign" + (i + 1) + ".txt")) && System.IO.File.Exists(System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "SavedMonster" + (i + 1) + ".png")))
 			{
 				byte[] data = System.IO.File.ReadAllBytes(System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "SavedMonster" + (i + 1) + ".png"));
@@ -243,8 +243,7 @@ public class TempVariables : UnityEngine.MonoBehaviour
 
 	public static void InitPSDK()
 	{
-		var intf = Metrics.Inst; //singleton variable
-		intf.SetPSDKListeners();
+		Metrics.Inst.SetPSDKListeners();
 
 		// Reward ad IDs are set up only when Setup succeeds.
 		if (TabTale.Plugins.PSDK.PSDKMgr.Instance.Setup(null, null))

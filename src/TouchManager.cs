@@ -95,7 +95,7 @@ public class TouchManager : UnityEngine.MonoBehaviour
 				}
 				if (UnityEngine.Input.GetKey(UnityEngine.KeyCode.R))
 				{
-					StartCoroutine(PoseFX.inst.blah());
+					StartCoroutine(PoseFX.inst.LogPriceWidthWhileTooWide());
 				}
 			}
 			hitBackButton = UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape);
