@@ -443,9 +443,9 @@ public class HomeGUI : MonoBehaviour
 	
 	private void ManageNameColliders()
 	{
-		var t = TempVariables.Instance.currentState;
-		if (t != CurrentState.SHIRT_CUSTOM_POSING && t != CurrentState.SHIRT_PREMADE_POSING && 
-            t != CurrentState.POSING && t != CurrentState.PHONE_CASE_POSING && t != CurrentState.POSTCARD_POSING) 
+		var state = TempVariables.Instance.currentState;
+		if (state != CurrentState.SHIRT_CUSTOM_POSING && state != CurrentState.SHIRT_PREMADE_POSING && 
+            state != CurrentState.POSING && state != CurrentState.PHONE_CASE_POSING && state != CurrentState.POSTCARD_POSING) 
 		{
 			if (TouchManager.Inst.isObjectTapped("NameCollider")) 
 			{
@@ -1673,12 +1673,12 @@ public class HomeGUI : MonoBehaviour
 		float height = 0.045f;
 		screenshotFrame.layer = LayerMask.NameToLayer("UI");
 		screenshotFrame.transform.parent = Camera.main.transform;
-		screenshotFrame.gameObject.renderer.material.mainTexture = tex;
+		screenshotFrame.renderer.material.mainTexture = tex;
 		screenshotFrame.transform.localPosition = new Vector3(0, -0.6f, 1.08f);
 		screenshotFrame.transform.localEulerAngles = new Vector3(90, 180, 0);
 		// Width follows the texture's aspect ratio at a fixed height. A 640x480 texture gives 0.06
 		// x 0.045.
-		screenshotFrame.transform.localScale = new Vector3(height * (float)tex.width / (float)tex.height, height, height);
+		screenshotFrame.transform.localScale = new Vector3(height * tex.width / tex.height, height, height);
 		screenshotFrame.renderer.material.shader = Shader.Find("Unlit/CustomTransparent");
 		screenshotFrame.renderer.material.color = Color.white;
 		screenshotFrame.renderer.material.renderQueue = 3008;
@@ -1691,7 +1691,7 @@ public class HomeGUI : MonoBehaviour
 		outline.transform.localRotation = Quaternion.Euler(Vector3.zero);
 		// Pads the outline by 17 texels on each axis relative to the photo. For a 340-wide texture
 		// that is a scale of 1.05 in x.
-		outline.transform.localScale = new Vector3(1 + (17f * (1f / (float)tex.width)), 1f, 1 + (17f * (1f / (float)tex.height)));		
+		outline.transform.localScale = new Vector3(1 + (17f * (1f / tex.width)), 1f, 1 + (17f * (1f / tex.height)));		
 		outline.renderer.material.shader = Shader.Find("Unlit/CustomTransparent");
 		UsefulFunctions.SetNewTexture(outline, "_Project/Textures/gui/HomeMenu/Backgrounds/SolidBlack");		
 		outline.renderer.material.color = Color.white;

@@ -49,9 +49,6 @@ public class PopupManager : MonoBehaviour {
 	bool popping;
 	float facebookButtonPopTimer;
 	
-	static Holoville.HOTween.Core.TweenDelegate.TweenCallbackWParms hs;
-	static System.Collections.Generic.Dictionary<string, int> ht;
-	
 	
 	// Use this for initialization
 	void Awake() {

@@ -14,8 +14,6 @@ public class SplashScreen : MonoBehaviour {
 		// Keeps the splash object alive across scene loads.
 		DontDestroyOnLoad (this);
 		
-		Vector3 v = transform.localScale;
-		
 	}
 
 }
