@@ -73,7 +73,7 @@ public class MonsterAnimator : MonoBehaviour
 	/// </summary>
 	private void CheckForAllOfThemAchievement(string animName)
 	{
-		bool flag = true;
+		bool allOthersPlayed = true;
 		foreach (string text in this.allPremadeAnimations)
 		{
 			if (text == animName)
@@ -82,10 +82,10 @@ public class MonsterAnimator : MonoBehaviour
 			}
 			else if (PlayerPrefs.GetString("Played" + text, "False") == "False")
 			{
-				flag = false;
+				allOthersPlayed = false;
 			}
 		}
-		if (flag)
+		if (allOthersPlayed)
 		{
 			Achievements.UnlockAchievement(AchievementList.AllOfThem);
 		}
@@ -171,10 +171,10 @@ public class MonsterAnimator : MonoBehaviour
 				}
 				else if (MonsterObject.Instance.activeFaceIndex > 0)
 				{
-					Piece piece2 = MonsterObject.Instance.pieces.face[MonsterObject.Instance.activeFaceIndex - 1];
-					if (piece2 == MonsterObject.Instance.pieces.tikiMask || piece2 == MonsterObject.Instance.pieces.paintballMask)
+					Piece piece = MonsterObject.Instance.pieces.face[MonsterObject.Instance.activeFaceIndex - 1];
+					if (piece == MonsterObject.Instance.pieces.tikiMask || piece == MonsterObject.Instance.pieces.paintballMask)
 					{
-						piece2.gameObject.SetActive(true);
+						piece.gameObject.SetActive(true);
 						MonsterObject.Instance.pieces.eyesFull.gameObject.SetActive(false);
 					}
 				}
@@ -336,7 +336,7 @@ public class MonsterAnimator : MonoBehaviour
 					HOTween.To(gameObject.transform, 0.15f, new TweenParms().Prop("localScale", new Vector3(0f, 0f, 0f)).OnComplete(delegate(TweenEvent o)
 					{
 						this.DestoryExtraRocks();
-					}, new object[0]));
+					}));
 				}
 			}
 			this.rocksActive = false;
@@ -533,8 +533,8 @@ public class MonsterAnimator : MonoBehaviour
 			// once its alpha reaches 0.
 			if (this.pukeGroundPlane.renderer.material.color.a > 0f)
 			{
-				float num2 = Mathf.Clamp(this.pukeGroundPlane.renderer.material.color.a - Time.deltaTime, 0f, 1f);
-				UsefulFunctions.SetAlphaOnObjectMaterials(this.pukeGroundPlane, num2, false);
+				float fadedAlpha = Mathf.Clamp(this.pukeGroundPlane.renderer.material.color.a - Time.deltaTime, 0f, 1f);
+				UsefulFunctions.SetAlphaOnObjectMaterials(this.pukeGroundPlane, fadedAlpha, false);
 				if (this.pukeGroundPlane.renderer.material.color.a == 0f)
 				{
 					this.pukeGroundPlane.SetActive(false);
@@ -636,9 +636,9 @@ public class MonsterAnimator : MonoBehaviour
 					// monster's signature animation play.
 					if (this.idleTime > 1f && !this.PlayPersonalAnim() && !TempVariables.tutorialActive)
 					{
-						MenuController menuControllerByName = HomeGUI.Instance.GetMenuControllerByName("StarterMenu");
-						string name = menuControllerByName.menuItems[menuControllerByName.currentIndex].name;
-						switch (name)
+						MenuController starterMenu = HomeGUI.Instance.GetMenuControllerByName("StarterMenu");
+						string starterName = starterMenu.menuItems[starterMenu.currentIndex].name;
+						switch (starterName)
 						{
 						case "BeastMonster":
 							this.PlayAnim("Beast");
@@ -773,9 +773,9 @@ public class MonsterAnimator : MonoBehaviour
 				this.idleTime += Time.deltaTime;
 				if (this.idleTime > 1f && !this.PlayPersonalAnim())
 				{
-					MenuController menuControllerByName2 = HomeGUI.Instance.GetMenuControllerByName("StarterMenu");
-					string name2 = menuControllerByName2.menuItems[menuControllerByName2.currentIndex].name;
-					switch (name2)
+					MenuController starterMenu = HomeGUI.Instance.GetMenuControllerByName("StarterMenu");
+					string starterName = starterMenu.menuItems[starterMenu.currentIndex].name;
+					switch (starterName)
 					{
 					case "BeastMonster":
 						this.PlayAnim("Beast");
@@ -829,27 +829,27 @@ public class MonsterAnimator : MonoBehaviour
 			{
 				if (TempVariables.Instance.currentState != CurrentState.FARTING_SIMON && !TempVariables.tutorialActive && !TempVariables.Instance.isTalking)
 				{
-					int num4;
+					int idleActionRoll;
 					// Hunger sets the lower bound of the roll. Below 0.2 the roll is 0 to 7, so 5
 					// in 8 rolls give Hungry. Above 0.6 it is 5 to 7 and never gives Hungry.
 					// Hungry plays only in the Feed room.
 					if (Feeding.inst.hungerPercent < 0.2f)
 					{
-						num4 = UnityEngine.Random.Range(0, 8);
+						idleActionRoll = UnityEngine.Random.Range(0, 8);
 					}
 					else if (Feeding.inst.hungerPercent <= 0.45f)
 					{
-						num4 = UnityEngine.Random.Range(2, 8);
+						idleActionRoll = UnityEngine.Random.Range(2, 8);
 					}
 					else if (Feeding.inst.hungerPercent <= 0.6f)
 					{
-						num4 = UnityEngine.Random.Range(4, 8);
+						idleActionRoll = UnityEngine.Random.Range(4, 8);
 					}
 					else
 					{
-						num4 = UnityEngine.Random.Range(5, 8);
+						idleActionRoll = UnityEngine.Random.Range(5, 8);
 					}
-					switch (num4)
+					switch (idleActionRoll)
 					{
 					case 5:
 						this.PlayAnim("ScratchBelly");
@@ -1026,9 +1026,9 @@ public class MonsterAnimator : MonoBehaviour
 				if (this.anim[this.currentAnim].normalizedTime >= 0.615f)
 				{
 					this.animStep = 1;
-					ParticleSystem particleSystem = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.GroundBash, 0.1f);
-					particleSystem.transform.localPosition = new Vector3(0.00075f, 0f, -0.2656778f);
-					particleSystem.Play();
+					ParticleSystem groundBash = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.GroundBash, 0.1f);
+					groundBash.transform.localPosition = new Vector3(0.00075f, 0f, -0.2656778f);
+					groundBash.Play();
 					GameplayCamera.Instance.ShakeCamera(0.002f, 0.1f);
 				}
 				break;
@@ -1036,9 +1036,9 @@ public class MonsterAnimator : MonoBehaviour
 				if (this.anim[this.currentAnim].normalizedTime >= 0.7f)
 				{
 					this.animStep = 2;
-					ParticleSystem particleSystem2 = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.GroundBash, 0.1f);
-					particleSystem2.transform.localPosition = new Vector3(0.0456f, 0f, -0.2755f);
-					particleSystem2.Play();
+					ParticleSystem groundBash = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.GroundBash, 0.1f);
+					groundBash.transform.localPosition = new Vector3(0.0456f, 0f, -0.2755f);
+					groundBash.Play();
 					GameplayCamera.Instance.ShakeCamera(0.002f, 0.1f);
 				}
 				break;
@@ -1046,9 +1046,9 @@ public class MonsterAnimator : MonoBehaviour
 				if (this.anim[this.currentAnim].normalizedTime >= 0.79f)
 				{
 					this.animStep = 3;
-					ParticleSystem particleSystem3 = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.GroundBash, 0.2f);
-					particleSystem3.transform.localPosition = new Vector3(0.0473f, 0f, -0.283f);
-					particleSystem3.Play();
+					ParticleSystem groundBash = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.GroundBash, 0.2f);
+					groundBash.transform.localPosition = new Vector3(0.0473f, 0f, -0.283f);
+					groundBash.Play();
 					GameplayCamera.Instance.ShakeCamera(0.005f, 0.1f);
 				}
 				break;
@@ -1089,30 +1089,30 @@ public class MonsterAnimator : MonoBehaviour
 				if (this.anim[this.currentAnim].normalizedTime >= 0.04f)
 				{
 					this.animStep = 2;
-					ParticleSystem particleSystem5 = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.BootSparks, 1f);
-					particleSystem5.transform.parent = MonsterObject.Instance.joints.rightFootJNT.joint.transform;
-					particleSystem5.transform.localPosition = new Vector3(-0.011f, 0.012f, 0.008f);
-					particleSystem5.transform.localEulerAngles = Vector3.zero;
+					ParticleSystem sparks = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.BootSparks, 1f);
+					sparks.transform.parent = MonsterObject.Instance.joints.rightFootJNT.joint.transform;
+					sparks.transform.localPosition = new Vector3(-0.011f, 0.012f, 0.008f);
+					sparks.transform.localEulerAngles = Vector3.zero;
 				}
 				break;
 			case 2:
 				if (this.anim[this.currentAnim].normalizedTime >= 0.36f)
 				{
 					this.animStep = 3;
-					ParticleSystem particleSystem6 = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.BootSparks, 1f);
-					particleSystem6.transform.parent = MonsterObject.Instance.joints.rightFootJNT.joint.transform;
-					particleSystem6.transform.localPosition = new Vector3(-0.011f, 0.012f, 0.008f);
-					particleSystem6.transform.localEulerAngles = Vector3.zero;
+					ParticleSystem sparks = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.BootSparks, 1f);
+					sparks.transform.parent = MonsterObject.Instance.joints.rightFootJNT.joint.transform;
+					sparks.transform.localPosition = new Vector3(-0.011f, 0.012f, 0.008f);
+					sparks.transform.localEulerAngles = Vector3.zero;
 				}
 				break;
 			case 3:
 				if (this.anim[this.currentAnim].normalizedTime >= 0.42f)
 				{
 					this.animStep = 4;
-					ParticleSystem particleSystem7 = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.Explosion, 1f);
-					particleSystem7.transform.parent = MonsterObject.Instance.joints.rightFootJNT.joint.transform;
-					particleSystem7.transform.localPosition = Vector3.zero;
-					particleSystem7.transform.localEulerAngles = Vector3.zero;
+					ParticleSystem explosion = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.Explosion, 1f);
+					explosion.transform.parent = MonsterObject.Instance.joints.rightFootJNT.joint.transform;
+					explosion.transform.localPosition = Vector3.zero;
+					explosion.transform.localEulerAngles = Vector3.zero;
 					GameplayCamera.Instance.ShakeCamera(0.01f, 0.35f);
 				}
 				break;
@@ -1175,10 +1175,10 @@ public class MonsterAnimator : MonoBehaviour
 					this.bootFlame2.Play();
 					if (this.anim[this.currentAnim].normalizedTime >= 0.25f && this.anim[this.currentAnim].normalizedTime <= 0.42f)
 					{
-						ParticleSystem particleSystem8 = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.BootSparks, 1f);
-						particleSystem8.transform.parent = MonsterObject.Instance.joints.rightFootJNT.joint.transform;
-						particleSystem8.transform.localPosition = new Vector3(-0.011f, 0.012f, 0.008f);
-						particleSystem8.transform.localEulerAngles = Vector3.zero;
+						ParticleSystem sparks = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.BootSparks, 1f);
+						sparks.transform.parent = MonsterObject.Instance.joints.rightFootJNT.joint.transform;
+						sparks.transform.localPosition = new Vector3(-0.011f, 0.012f, 0.008f);
+						sparks.transform.localEulerAngles = Vector3.zero;
 					}
 				}
 			}
@@ -1190,10 +1190,10 @@ public class MonsterAnimator : MonoBehaviour
 				if (this.anim[this.currentAnim].normalizedTime >= 0.05f)
 				{
 					this.animStep = 1;
-					ParticleSystem particleSystem9 = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.IceCreamPieces, 1f);
-					particleSystem9.transform.position = MonsterObject.Instance.joints.leftFingersJNT.joint.transform.position;
+					ParticleSystem iceCreamPieces = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.IceCreamPieces, 1f);
+					iceCreamPieces.transform.position = MonsterObject.Instance.joints.leftFingersJNT.joint.transform.position;
 					// Looping is turned off so the burst plays once and does not repeat.
-					particleSystem9.loop = false;
+					iceCreamPieces.loop = false;
 					UsefulFunctions.SetHueOnObjectMaterials(MonsterObject.Instance.iceCreamTaste, MonsterObject.Instance.headHue);
 					MonsterObject.Instance.iceCreamTaste.SetActive(true);
 				}
@@ -1238,25 +1238,25 @@ public class MonsterAnimator : MonoBehaviour
 				if (this.particleTimer <= 0f)
 				{
 					this.animStep++;
-					ParticleSystem particleSystem10 = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.Hearts, 1f);
+					ParticleSystem hearts = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.Hearts, 1f);
 					// Example: Range(2,7) gives 2 to 6, so the offset is 0.02 to 0.06. The
 					// vertical offset is ±0.01 to ±0.02 plus 0.04, from 0.02 to 0.06.
-					float num5 = UnityEngine.Random.Range(2, 7) / 100f;
+					float offsetX = UnityEngine.Random.Range(2, 7) / 100f;
 					if (this.animStep % 2 == 0)
 					{
-						num5 *= -1f;
+						offsetX *= -1f;
 					}
-					float num6 = (float)UnityEngine.Random.Range(1, 3) / 100f;
+					float offsetY = UnityEngine.Random.Range(1, 3) / 100f;
 					if (UnityEngine.Random.Range(0, 2) == 0)
 					{
-						num6 *= -1f;
+						offsetY *= -1f;
 					}
-					num6 += 0.04f;
-					particleSystem10.transform.position = MonsterObject.Instance.joints.back4JNT.joint.transform.position;
-					particleSystem10.transform.localPosition += new Vector3(num5, num6, -0.1f);
-					particleSystem10.transform.LookAt(Camera.main.transform);
-					particleSystem10.transform.localEulerAngles += new Vector3(90f, 0f, 0f);
-					this.particleTimer = (float)UnityEngine.Random.Range(2, 4) / 10f;
+					offsetY += 0.04f;
+					hearts.transform.position = MonsterObject.Instance.joints.back4JNT.joint.transform.position;
+					hearts.transform.localPosition += new Vector3(offsetX, offsetY, -0.1f);
+					hearts.transform.LookAt(Camera.main.transform);
+					hearts.transform.localEulerAngles += new Vector3(90f, 0f, 0f);
+					this.particleTimer = UnityEngine.Random.Range(2, 4) / 10f;
 				}
 			}
 			break;
@@ -1281,7 +1281,7 @@ public class MonsterAnimator : MonoBehaviour
 					this.paintballTween = HOTween.To(this.paintball.transform, 0.5f, new TweenParms().Prop("position", this.paintball.transform.position + new Vector3(-0.4f, 0f, 0f)).OnComplete(delegate(TweenEvent o)
 					{
 						this.paintball.SetActive(false);
-					}, new object[0]));
+					}));
 				}
 				break;
 			case 1:
@@ -1297,7 +1297,7 @@ public class MonsterAnimator : MonoBehaviour
 					this.paintballTween = HOTween.To(this.paintball.transform, 0.5f, new TweenParms().Prop("position", this.paintball.transform.position + new Vector3(0.4f, 0f, 0f)).OnComplete(delegate(TweenEvent o)
 					{
 						this.paintball.SetActive(false);
-					}, new object[0]));
+					}));
 				}
 				break;
 			case 2:
@@ -1313,7 +1313,7 @@ public class MonsterAnimator : MonoBehaviour
 					this.paintballTween = HOTween.To(this.paintball.transform, 0.15f, new TweenParms().Prop("position", Camera.main.transform.position).OnComplete(delegate(TweenEvent o)
 					{
 						this.paintball.SetActive(false);
-					}, new object[0]));
+					}));
 				}
 				break;
 			case 3:
@@ -1352,7 +1352,7 @@ public class MonsterAnimator : MonoBehaviour
 					this.paintballTween = HOTween.To(this.paintball.transform, 0.15f, new TweenParms().Prop("position", Camera.main.transform.position).OnComplete(delegate(TweenEvent o)
 					{
 						this.paintball.SetActive(false);
-					}, new object[0]));
+					}));
 				}
 				break;
 			case 5:
@@ -1379,7 +1379,7 @@ public class MonsterAnimator : MonoBehaviour
 					this.paintballTween = HOTween.To(this.paintball.transform, 0.15f, new TweenParms().Prop("position", Camera.main.transform.position).OnComplete(delegate(TweenEvent o)
 					{
 						this.paintball.SetActive(false);
-					}, new object[0]));
+					}));
 				}
 				break;
 			case 7:
@@ -1408,9 +1408,9 @@ public class MonsterAnimator : MonoBehaviour
 					MonsterObject.Instance.groundRock1.transform.localPosition = new Vector3(0.05813f, -0.02776f, 0.0404f);
 					MonsterObject.Instance.groundRock1.transform.localScale = new Vector3(4.124f, 4.124f, 4.124f);
 					MonsterObject.Instance.groundRock1.transform.localRotation = Quaternion.Euler(new Vector3(357.4f, 6.55f, 1.6f));
-					ParticleSystem particleSystem11 = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.GroundBash, 0.1f);
-					particleSystem11.transform.localPosition = new Vector3(-0.058f, 0f, -0.03338f);
-					particleSystem11.Play();
+					ParticleSystem groundRockBash = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.GroundBash, 0.1f);
+					groundRockBash.transform.localPosition = new Vector3(-0.058f, 0f, -0.03338f);
+					groundRockBash.Play();
 					GameplayCamera.Instance.ShakeCamera(0.003f, 0.1f);
 					MonsterObject.Instance.groundRock1.SetActive(true);
 					this.rocksActive = true;
@@ -1420,33 +1420,33 @@ public class MonsterAnimator : MonoBehaviour
 				if (this.anim[this.currentAnim].normalizedTime >= 0.29f)
 				{
 					this.animStep = 2;
-					GameObject gameObject2 = UnityEngine.Object.Instantiate(MonsterObject.Instance.groundRock1) as GameObject;
-					gameObject2.transform.parent = MonsterObject.Instance.mainMonster.transform.parent;
-					gameObject2.transform.localPosition = new Vector3(0.0913f, -0.0277f, 0.0347f);
-					gameObject2.transform.localEulerAngles = new Vector3(0f, 70f, 0f);
-					gameObject2.transform.localScale = new Vector3(4.124f, 4.124f, 4.124f);
-					GameObject gameObject3 = UnityEngine.Object.Instantiate(MonsterObject.Instance.groundRock1) as GameObject;
-					gameObject3.transform.parent = MonsterObject.Instance.mainMonster.transform.parent;
-					gameObject3.transform.localPosition = new Vector3(0.0107f, -0.022f, 0.0654f);
-					gameObject3.transform.localEulerAngles = new Vector3(0f, 281f, 0f);
-					gameObject3.transform.localScale = new Vector3(3.3f, 3.3f, 3.3f);
+					GameObject firstRock = UnityEngine.Object.Instantiate(MonsterObject.Instance.groundRock1) as GameObject;
+					firstRock.transform.parent = MonsterObject.Instance.mainMonster.transform.parent;
+					firstRock.transform.localPosition = new Vector3(0.0913f, -0.0277f, 0.0347f);
+					firstRock.transform.localEulerAngles = new Vector3(0f, 70f, 0f);
+					firstRock.transform.localScale = new Vector3(4.124f, 4.124f, 4.124f);
+					GameObject secondRock = UnityEngine.Object.Instantiate(MonsterObject.Instance.groundRock1) as GameObject;
+					secondRock.transform.parent = MonsterObject.Instance.mainMonster.transform.parent;
+					secondRock.transform.localPosition = new Vector3(0.0107f, -0.022f, 0.0654f);
+					secondRock.transform.localEulerAngles = new Vector3(0f, 281f, 0f);
+					secondRock.transform.localScale = new Vector3(3.3f, 3.3f, 3.3f);
 					// The extra rocks are tracked so that leaving the clip or the throw step can
 					// shrink and destroy them.
 					this.extraRocks = new List<GameObject>();
-					this.extraRocks.Add(gameObject2);
-					this.extraRocks.Add(gameObject3);
-					ParticleSystem particleSystem12 = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.GroundBash, 0.1f);
-					particleSystem12.transform.localPosition = new Vector3(0.07f, 0f, 0.0108f);
-					particleSystem12.Play();
+					this.extraRocks.Add(firstRock);
+					this.extraRocks.Add(secondRock);
+					ParticleSystem extraRocksBash = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.GroundBash, 0.1f);
+					extraRocksBash.transform.localPosition = new Vector3(0.07f, 0f, 0.0108f);
+					extraRocksBash.Play();
 					GameplayCamera.Instance.ShakeCamera(0.004f, 0.1f);
 					MonsterObject.Instance.groundRock1.SetActive(false);
 					MonsterObject.Instance.groundRock2.SetActive(true);
 					MonsterObject.Instance.groundRock2.transform.localPosition = new Vector3(0.05813f, -0.01557f, 0.0404f);
 					MonsterObject.Instance.groundRock2.transform.localScale = new Vector3(4.124f, 4.124f, 4.124f);
 					MonsterObject.Instance.groundRock2.transform.localRotation = Quaternion.Euler(new Vector3(357.4f, 6.55f, 1.6f));
-					ParticleSystem particleSystem13 = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.GroundBash, 0.2f);
-					particleSystem13.transform.localPosition = new Vector3(-0.058f, 0f, -0.03338f);
-					particleSystem13.Play();
+					ParticleSystem groundRockBash = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.GroundBash, 0.2f);
+					groundRockBash.transform.localPosition = new Vector3(-0.058f, 0f, -0.03338f);
+					groundRockBash.Play();
 				}
 				break;
 			case 2:
@@ -1455,36 +1455,36 @@ public class MonsterAnimator : MonoBehaviour
 					this.animStep = 3;
 					// The first clones are replaced by clones of the second, higher rock stage,
 					// plus one more rock.
-					foreach (GameObject obj in this.extraRocks)
+					foreach (GameObject rock in this.extraRocks)
 					{
-						UnityEngine.Object.Destroy(obj);
+						UnityEngine.Object.Destroy(rock);
 					}
 					this.extraRocks = new List<GameObject>();
-					GameObject gameObject4 = UnityEngine.Object.Instantiate(MonsterObject.Instance.groundRock2) as GameObject;
-					gameObject4.transform.parent = MonsterObject.Instance.mainMonster.transform.parent;
-					gameObject4.transform.localPosition = new Vector3(0.0913f, -0.01521591f, 0.0347f);
-					gameObject4.transform.localEulerAngles = new Vector3(0f, 70f, 0f);
-					gameObject4.transform.localScale = new Vector3(4.124f, 4.124f, 4.124f);
-					gameObject4.name = "rock1";
-					GameObject gameObject5 = UnityEngine.Object.Instantiate(MonsterObject.Instance.groundRock2) as GameObject;
-					gameObject5.transform.parent = MonsterObject.Instance.mainMonster.transform.parent;
-					gameObject5.transform.localPosition = new Vector3(0.0107f, -0.01115663f, 0.0654f);
-					gameObject5.transform.localEulerAngles = new Vector3(0f, 281f, 0f);
-					gameObject5.transform.localScale = new Vector3(3.3f, 3.3f, 3.3f);
-					gameObject5.name = "rock2";
-					GameObject gameObject6 = UnityEngine.Object.Instantiate(MonsterObject.Instance.groundRock1) as GameObject;
-					gameObject6.transform.parent = MonsterObject.Instance.mainMonster.transform.parent;
-					gameObject6.transform.localPosition = new Vector3(0.0347f, -0.0277f, -0.0502f);
-					gameObject6.transform.localEulerAngles = new Vector3(0f, 7f, 0f);
-					gameObject6.transform.localScale = new Vector3(4.124f, 4.124f, 4.124f);
-					gameObject6.SetActive(true);
-					gameObject6.name = "rock3";
-					this.extraRocks.Add(gameObject4);
-					this.extraRocks.Add(gameObject5);
-					this.extraRocks.Add(gameObject6);
-					ParticleSystem particleSystem14 = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.GroundBash, 0.2f);
-					particleSystem14.transform.localPosition = new Vector3(0.07f, 0f, 0.0108f);
-					particleSystem14.Play();
+					GameObject firstRock = UnityEngine.Object.Instantiate(MonsterObject.Instance.groundRock2) as GameObject;
+					firstRock.transform.parent = MonsterObject.Instance.mainMonster.transform.parent;
+					firstRock.transform.localPosition = new Vector3(0.0913f, -0.01521591f, 0.0347f);
+					firstRock.transform.localEulerAngles = new Vector3(0f, 70f, 0f);
+					firstRock.transform.localScale = new Vector3(4.124f, 4.124f, 4.124f);
+					firstRock.name = "rock1";
+					GameObject secondRock = UnityEngine.Object.Instantiate(MonsterObject.Instance.groundRock2) as GameObject;
+					secondRock.transform.parent = MonsterObject.Instance.mainMonster.transform.parent;
+					secondRock.transform.localPosition = new Vector3(0.0107f, -0.01115663f, 0.0654f);
+					secondRock.transform.localEulerAngles = new Vector3(0f, 281f, 0f);
+					secondRock.transform.localScale = new Vector3(3.3f, 3.3f, 3.3f);
+					secondRock.name = "rock2";
+					GameObject thirdRock = UnityEngine.Object.Instantiate(MonsterObject.Instance.groundRock1) as GameObject;
+					thirdRock.transform.parent = MonsterObject.Instance.mainMonster.transform.parent;
+					thirdRock.transform.localPosition = new Vector3(0.0347f, -0.0277f, -0.0502f);
+					thirdRock.transform.localEulerAngles = new Vector3(0f, 7f, 0f);
+					thirdRock.transform.localScale = new Vector3(4.124f, 4.124f, 4.124f);
+					thirdRock.SetActive(true);
+					thirdRock.name = "rock3";
+					this.extraRocks.Add(firstRock);
+					this.extraRocks.Add(secondRock);
+					this.extraRocks.Add(thirdRock);
+					ParticleSystem extraRocksBash = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.GroundBash, 0.2f);
+					extraRocksBash.transform.localPosition = new Vector3(0.07f, 0f, 0.0108f);
+					extraRocksBash.Play();
 					GameplayCamera.Instance.ShakeCamera(0.005f, 0.1f);
 					MonsterObject.Instance.groundRock2.SetActive(false);
 					MonsterObject.Instance.groundRock3.SetActive(true);
@@ -1498,9 +1498,9 @@ public class MonsterAnimator : MonoBehaviour
 					MonsterObject.Instance.groundRock3.transform.localPosition = new Vector3(0.05813f, -0.003954f, 0.0404f);
 					MonsterObject.Instance.groundRock3.transform.localScale = new Vector3(4.124f, 4.124f, 4.124f);
 					MonsterObject.Instance.groundRock3.transform.localRotation = Quaternion.Euler(new Vector3(357.4f, 6.55f, 1.6f));
-					ParticleSystem particleSystem15 = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.GroundBash, 0.3f);
-					particleSystem15.transform.localPosition = new Vector3(-0.058f, 0f, -0.03338f);
-					particleSystem15.Play();
+					ParticleSystem groundRockBash = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.GroundBash, 0.3f);
+					groundRockBash.transform.localPosition = new Vector3(-0.058f, 0f, -0.03338f);
+					groundRockBash.Play();
 				}
 				break;
 			case 3:
@@ -1526,23 +1526,23 @@ public class MonsterAnimator : MonoBehaviour
 						HOTween.To(MonsterObject.Instance.groundRock3.transform, 1f, new TweenParms().Prop("localPosition", new Vector3(-0.1f, 0.5189f, 1.907f)).OnComplete(delegate(TweenEvent o)
 						{
 							MonsterObject.Instance.groundRock3.SetActive(false);
-						}, new object[0]));
+						}));
 					}
 					else
 					{
 						HOTween.To(MonsterObject.Instance.groundRock3.transform, 0.085f, new TweenParms().Prop("position", new Vector3(0.016f, 0.1025f, -0.574f)).OnComplete(delegate(TweenEvent o)
 						{
 							this.SmashScreenWithRock();
-						}, new object[0]));
+						}));
 					}
 					// Each rock's tween calls DestoryExtraRocks when done. The first callback
 					// destroys all of them and clears the list.
-					foreach (GameObject gameObject7 in this.extraRocks)
+					foreach (GameObject rock in this.extraRocks)
 					{
-						HOTween.To(gameObject7.transform, 0.15f, new TweenParms().Prop("localScale", new Vector3(0f, 0f, 0f)).OnComplete(delegate(TweenEvent o)
+						HOTween.To(rock.transform, 0.15f, new TweenParms().Prop("localScale", new Vector3(0f, 0f, 0f)).OnComplete(delegate(TweenEvent o)
 						{
 							this.DestoryExtraRocks();
-						}, new object[0]));
+						}));
 					}
 				}
 				break;
@@ -1602,8 +1602,8 @@ public class MonsterAnimator : MonoBehaviour
 			if (this.animStep == 0 && this.anim[this.currentAnim].normalizedTime >= 0.2f)
 			{
 				this.animStep = 1;
-				ParticleSystem particleSystem16 = UnityEngine.Object.Instantiate(ParticleManager.Inst.Tornado) as ParticleSystem;
-				particleSystem16.transform.position = MonsterObject.Instance.mainMonster.transform.position;
+				ParticleSystem tornado = UnityEngine.Object.Instantiate(ParticleManager.Inst.Tornado) as ParticleSystem;
+				tornado.transform.position = MonsterObject.Instance.mainMonster.transform.position;
 			}
 			break;
 		case "FlySwatting":
@@ -1656,10 +1656,9 @@ public class MonsterAnimator : MonoBehaviour
 			if (this.animStep == 0)
 			{
 				this.animStep = 1;
-				ParticleSystem particleSystem17 = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.Fart1, 0.05f);
-				Vector3 vector = new Vector3(-0.004f, MonsterObject.Instance.joints.back1JNT.joint.transform.position.y, MonsterObject.Instance.joints.back1JNT.joint.transform.position.z);
-				particleSystem17.transform.position = vector;
-				particleSystem17.transform.localEulerAngles = new Vector3(278f, 270f, 90f);
+				ParticleSystem fart = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.Fart1, 0.05f);
+				fart.transform.position = new Vector3(-0.004f, MonsterObject.Instance.joints.back1JNT.joint.transform.position.y, MonsterObject.Instance.joints.back1JNT.joint.transform.position.z);
+				fart.transform.localEulerAngles = new Vector3(278f, 270f, 90f);
 			}
 			break;
 		case "Fart2":
@@ -1704,10 +1703,10 @@ public class MonsterAnimator : MonoBehaviour
 				{
 					this.animStep = 1;
 					MonsterObject.Instance.tongue.SetActive(true);
-					ParticleSystem particleSystem18 = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.TongueSpit, 0.05f);
-					particleSystem18.transform.parent = MonsterObject.Instance.joints.mouthUpperLeftJNT.joint.transform;
-					particleSystem18.transform.localPosition = new Vector3(0.0059f, 0f, 0.001654f);
-					particleSystem18.transform.localEulerAngles = new Vector3(26f, 185f, 233f);
+					ParticleSystem spit = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.TongueSpit, 0.05f);
+					spit.transform.parent = MonsterObject.Instance.joints.mouthUpperLeftJNT.joint.transform;
+					spit.transform.localPosition = new Vector3(0.0059f, 0f, 0.001654f);
+					spit.transform.localEulerAngles = new Vector3(26f, 185f, 233f);
 				}
 				break;
 			case 1:
@@ -1723,9 +1722,9 @@ public class MonsterAnimator : MonoBehaviour
 			if (this.animStep == 0)
 			{
 				this.animStep = 1;
-				ParticleSystem particleSystem19 = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.Thunderbolt, 0.05f);
-				particleSystem19.transform.position = MonsterObject.Instance.monsterAll.transform.position + new Vector3(0f, 0f, 0.02f);
-				particleSystem19.transform.localEulerAngles = new Vector3(90f, 0f, 0f);
+				ParticleSystem thunderbolt = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.Thunderbolt, 0.05f);
+				thunderbolt.transform.position = MonsterObject.Instance.monsterAll.transform.position + new Vector3(0f, 0f, 0.02f);
+				thunderbolt.transform.localEulerAngles = new Vector3(90f, 0f, 0f);
 			}
 			break;
 		case "Puke":
@@ -1745,14 +1744,14 @@ public class MonsterAnimator : MonoBehaviour
 					// CLEANING_PUKE branch then returns to Idle once the clip ends.
 					TempVariables.Instance.SetCurrentState(CurrentState.CLEANING_PUKE);
 					TempVariables.Instance.allowInteraction = false;
-					ParticleSystem particleSystem20 = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.MiniPukeFountain, 0.05f);
-					particleSystem20.transform.parent = MonsterObject.Instance.joints.mouthUpperRightJNT.joint.transform;
-					particleSystem20.transform.localPosition = Vector3.zero;
-					particleSystem20.transform.localEulerAngles = new Vector3(6f, 270f, 280f);
-					ParticleSystem particleSystem21 = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.MiniPukeFountain, 0.05f);
-					particleSystem21.transform.parent = MonsterObject.Instance.joints.mouthUpperLeftJNT.joint.transform;
-					particleSystem21.transform.localPosition = Vector3.zero;
-					particleSystem21.transform.localEulerAngles = new Vector3(346f, 247f, 277f);
+					ParticleSystem rightPuke = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.MiniPukeFountain, 0.05f);
+					rightPuke.transform.parent = MonsterObject.Instance.joints.mouthUpperRightJNT.joint.transform;
+					rightPuke.transform.localPosition = Vector3.zero;
+					rightPuke.transform.localEulerAngles = new Vector3(6f, 270f, 280f);
+					ParticleSystem leftPuke = ParticleManager.Inst.CreateParticleSystem(ParticleManager.Inst.MiniPukeFountain, 0.05f);
+					leftPuke.transform.parent = MonsterObject.Instance.joints.mouthUpperLeftJNT.joint.transform;
+					leftPuke.transform.localPosition = Vector3.zero;
+					leftPuke.transform.localEulerAngles = new Vector3(346f, 247f, 277f);
 				}
 				break;
 			case 2:
@@ -1830,13 +1829,13 @@ public class MonsterAnimator : MonoBehaviour
 						this.screenSplatWait = 20f;
 						UsefulFunctions.SetAlphaOnObjectMaterials(this.screenCover, this.screenSplatAlpha, false);
 					}
-					GameObject gameObject8 = GameObject.Find("PukePiece1");
-					if (gameObject8 != null)
+					GameObject pukePiece1 = GameObject.Find("PukePiece1");
+					if (pukePiece1 != null)
 					{
-						gameObject8.SetActive(true);
-						gameObject8.transform.localScale = new Vector3(0.4640153f, 0.4640153f, 0.4640153f);
-						gameObject8.transform.localPosition = new Vector3(-1.534562f, 0f, 1f);
-						HOTween.To(gameObject8.transform, 1f, new TweenParms().Prop("localPosition", new Vector3(-1.534562f, 0f, 1.230642f)));
+						pukePiece1.SetActive(true);
+						pukePiece1.transform.localScale = new Vector3(0.4640153f, 0.4640153f, 0.4640153f);
+						pukePiece1.transform.localPosition = new Vector3(-1.534562f, 0f, 1f);
+						HOTween.To(pukePiece1.transform, 1f, new TweenParms().Prop("localPosition", new Vector3(-1.534562f, 0f, 1.230642f)));
 					}
 				}
 				break;
@@ -1857,13 +1856,13 @@ public class MonsterAnimator : MonoBehaviour
 						this.screenSplatWait = 20f;
 						UsefulFunctions.SetAlphaOnObjectMaterials(this.screenCover, this.screenSplatAlpha, false);
 					}
-					GameObject gameObject9 = GameObject.Find("PukePiece2");
-					if (gameObject9 != null)
+					GameObject pukePiece2 = GameObject.Find("PukePiece2");
+					if (pukePiece2 != null)
 					{
-						gameObject9.SetActive(true);
-						gameObject9.transform.localScale = new Vector3(0.2849099f, 0.2849099f, 0.2849099f);
-						gameObject9.transform.localPosition = new Vector3(1.296081f, 0f, -1.6f);
-						HOTween.To(gameObject9.transform, 1f, new TweenParms().Prop("localPosition", new Vector3(1.296081f, 0f, -0.87606f)));
+						pukePiece2.SetActive(true);
+						pukePiece2.transform.localScale = new Vector3(0.2849099f, 0.2849099f, 0.2849099f);
+						pukePiece2.transform.localPosition = new Vector3(1.296081f, 0f, -1.6f);
+						HOTween.To(pukePiece2.transform, 1f, new TweenParms().Prop("localPosition", new Vector3(1.296081f, 0f, -0.87606f)));
 					}
 				}
 				break;
@@ -1886,35 +1885,35 @@ public class MonsterAnimator : MonoBehaviour
 						this.screenSplatWait = 2000f;
 						UsefulFunctions.SetAlphaOnObjectMaterials(this.screenCover, this.screenSplatAlpha, false);
 					}
-					GameObject gameObject10 = GameObject.Find("PukePiece3");
-					if (gameObject10 != null)
+					GameObject pukePiece3 = GameObject.Find("PukePiece3");
+					if (pukePiece3 != null)
 					{
-						gameObject10.SetActive(true);
-						gameObject10.transform.localScale = new Vector3(0.152179f, 0.152179f, 0.152179f);
-						gameObject10.transform.localPosition = new Vector3(-1.478089f, 0f, -1.592036f);
-						gameObject10.transform.eulerAngles = new Vector3(45f, 90f, 270f);
+						pukePiece3.SetActive(true);
+						pukePiece3.transform.localScale = new Vector3(0.152179f, 0.152179f, 0.152179f);
+						pukePiece3.transform.localPosition = new Vector3(-1.478089f, 0f, -1.592036f);
+						pukePiece3.transform.eulerAngles = new Vector3(45f, 90f, 270f);
 						this.pukePiece3Rotation = 0f;
 						// This callback runs when the third puke piece lands. It resets hunger to
 						// 50, hides all three pieces by zero scale, shows the final splat for 60
 						// seconds, and rebuilds the paint component so the player can wipe the
 						// screen in the CLEANING_PUKE state.
-						HOTween.To(gameObject10.transform, 0.75f, new TweenParms().Prop("localPosition", new Vector3(-1.478089f, 0f, -1.29258f)).OnComplete(delegate(TweenEvent o)
+						HOTween.To(pukePiece3.transform, 0.75f, new TweenParms().Prop("localPosition", new Vector3(-1.478089f, 0f, -1.29258f)).OnComplete(delegate(TweenEvent o)
 						{
 							Feeding.inst.hungerLevel = 50f;
-							GameObject gameObject11 = GameObject.Find("PukePiece1");
-							if (gameObject11 != null)
+							GameObject firstPiece = GameObject.Find("PukePiece1");
+							if (firstPiece != null)
 							{
-								gameObject11.transform.localScale = Vector3.zero;
+								firstPiece.transform.localScale = Vector3.zero;
 							}
-							GameObject gameObject12 = GameObject.Find("PukePiece2");
-							if (gameObject12 != null)
+							GameObject secondPiece = GameObject.Find("PukePiece2");
+							if (secondPiece != null)
 							{
-								gameObject12.transform.localScale = Vector3.zero;
+								secondPiece.transform.localScale = Vector3.zero;
 							}
-							GameObject gameObject13 = GameObject.Find("PukePiece3");
-							if (gameObject13 != null)
+							GameObject thirdPiece = GameObject.Find("PukePiece3");
+							if (thirdPiece != null)
 							{
-								gameObject13.transform.localScale = Vector3.zero;
+								thirdPiece.transform.localScale = Vector3.zero;
 							}
 							if (this.screenCover == null)
 							{
@@ -1961,7 +1960,7 @@ public class MonsterAnimator : MonoBehaviour
 							TopMenu.inst.SwitchRoom(Room.Home);
 							TempVariables.Instance.SetCurrentState(CurrentState.CLEANING_PUKE);
 							TempVariables.Instance.allowInteraction = true;
-						}, new object[0]));
+						}));
 					}
 				}
 				break;
