@@ -73,7 +73,7 @@ public class Sharing : MonoBehaviour {
             return;
           }
 
-          Android.android.Call("ShareWithFacebook", GetFullPhotoPath(), Keyboard.inst.getText());
+          Android.android.Call("ShareWithFacebook", photoPath, Keyboard.inst.getText());
         }
       }
     } else if(typingTwitter) {
